@@ -1,0 +1,16 @@
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Generators;
+using Devart.SytaTor.DataGeneration.Interfaces;
+
+namespace Devart.SytaTor.DataGeneration.Oracle.Generators
+{
+	/// <summary>
+	/// Thin subclass; options go straight to the base generator.
+	/// </summary>
+	public class OracleBirthDateGenerator : Devart.SytaTor.DataGeneration.Generators.BirthDateGenerator
+	{
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public OracleBirthDateGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
+		
+	}
+}

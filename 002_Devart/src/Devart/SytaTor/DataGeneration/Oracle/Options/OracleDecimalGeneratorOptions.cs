@@ -1,0 +1,109 @@
+namespace Devart.SytaTor.DataGeneration.Oracle.Options {
+    using System;
+    using System.Collections.Generic;
+    using System.Xml.Serialization;
+    using Devart.SytaTor.DataGeneration.DbObjects;
+    using Devart.SytaTor.DataGeneration.Extentions;
+    using Devart.SytaTor.DataGeneration.Options;
+    using Devart.SytaTor.DataGeneration.Validate;
+    using NumericPrecisionHelpers;
+
+    [Serializable]
+    public class OracleDecimalGeneratorOptions : DecimalGeneratorOptions {
+        private int scale;
+        private int precision;
+        private DgColumnType _DataType;
+
+        #region .ctor
+
+        public OracleDecimalGeneratorOptions()
+            : base() {
+        }
+
+        [XmlIgnore]
+        public DgColumnType DataType {
+            get { return _DataType; }
+            private set { _DataType = value; }
+        }
+
+        public OracleDecimalGeneratorOptions(Devart.Shell.IIocContainer container, DgColumn column)
+            : base(container, column) {
+            this.MinValue = Math.Truncate(DefaultMinValue);
+            this.MaxValue = Math.Truncate(DefaultMaxValue);
+        }
+        #endregion
+
+        #region Methods
+        
+        /// <summary>
+        /// With no column type set, the full decimal range is allowed; otherwise a changed scale,
+        /// or scale equal to precision, limits the value to whole numbers of the stored length.
+        /// </summary>
+        public override decimal MinAllowedValue {
+            get {
+                return DataType != null ?
+                    (Scale != scale || Scale == Precision ?
+                                                             Math.Truncate(MathHelper.GetMinDecimal(Unsigned, precision, 0)) :
+                                                             base.MinAllowedValue) :
+                    new Decimal(-1, -1, -1, true, 0);
+            }
+        }
+
+        public override decimal MaxAllowedValue {
+            get {
+                return DataType != null ?
+                    (Scale != scale || Scale == Precision ?
+                                                             Math.Truncate(MathHelper.GetMaxDecimal(precision, 0)) :
+                                                             base.MaxAllowedValue) :
+                    new Decimal(-1, -1, -1, false, 0);
+            }
+        }
+
+        protected override List<ValidationSummary> GetValidateSummaries() {
+            List<ValidationSummary> summaries = base.GetValidateMinMax<decimal>();
+
+            // A min/max range error is returned by itself, without the precision check.
+            if (summaries != null && summaries.Count > 0)
+                return summaries;
+
+            summaries = new List<ValidationSummary>();
+
+            // Precision above 26 is rejected.
+            if (Precision > 26) {
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationThePrecisionCannonBeMoreThan, 26)));
+                return summaries;
+            }
+
+            return summaries;
+        }
+
+        protected override void SetPrecisionScale(DgColumn column) {
+            DataType = column.DataType;
+
+            base.SetPrecisionScale(column);
+
+            // Fields are filled from the column after the base has set its own precision and
+            // scale.
+            int __precision;
+            int _scale;
+            int _length;
+
+            PrecisionScaleHelper.GetColumnPrecisionAndScale(DataType, out __precision, out _scale, out _length);
+
+            this.Precision = __precision;
+            // The field keeps the column's scale, so MinAllowedValue and MaxAllowedValue can tell
+            // when the user has changed Scale.
+            this.Scale = this.scale = _scale;
+
+            this.precision = _length;
+
+            // A column with no precision and no scale gets precision 10; a scale that is negative,
+            // or positive but not below precision, is reset to 0.
+            if (this.Precision == 0 && this.scale == 0)
+                this.Precision = 10;
+            else if ((this.Precision <= this.scale && scale > 0) || scale < 0)
+                this.Scale = 0;
+        }
+        #endregion
+    }
+}

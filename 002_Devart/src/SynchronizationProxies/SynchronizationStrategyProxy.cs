@@ -1,0 +1,397 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.Cache;
+using Devart.Shell;
+
+// ReSharper disable once CheckNamespace
+namespace SynchronizationProxies
+{
+	/// <summary>
+	/// Exposes the comparison engine's direct data sync strategy through the sync interfaces so the
+	/// data generator can insert generated rows straight into the target. Every member forwards to
+	/// the wrapped instance, cast to the base class that declares it.
+	/// </summary>
+	internal class SynchronizationStrategyProxy : IDataDirectSynchronizationStrategy, IDataSynchronizationStrategy, ISynchronizationStrategy, IScriptSynchronizationStrategy
+	{
+		/// <summary>
+		/// Resolved once in the constructor and never replaced, so every forwarded call reaches the
+		/// same engine instance.
+		/// </summary>
+		private readonly DataDirectSynchronizationStrategy _concrete;
+		/// <summary>
+		/// Kept so the serializer given to Initialize stays reachable from the proxy as well as
+		/// from the wrapped strategy.
+		/// </summary>
+		private IDataSerializer _dataSerializer;
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public SynchronizationStrategyProxy(IIocContainer container)
+		{
+			// Fails fast on a null container, before the resolution chain below would dereference
+			// it.
+			Devart.Guard.ArgumentNotNull(container, nameof(container));
+			// The strategy comes from the comparison service's own container, not from the one
+			// passed in, so it is built with the engine's registrations.
+			var temp = container.Resolve<IComparisonService>().Container;
+			this._concrete = temp.Resolve<DataDirectSynchronizationStrategy>();
+		}
+
+		private event EventHandler<OutputMessageEventArgs> _output;
+		public event EventHandler<OutputMessageEventArgs> Output
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			add
+			{
+				// Each handler is stored locally and also subscribed on the wrapped strategy, so
+				// messages raised by the engine reach subscribers of the proxy. Add and remove
+				// must stay paired, or a handler stays attached to the engine.
+				_output += value;
+				((DataSynchronizationStrategy)_concrete).Output += value;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			remove
+			{
+				_output -= value;
+				((DataSynchronizationStrategy)_concrete).Output -= value;
+			}
+		}
+
+		/// <summary>
+		/// The local copy is cleared in Deinitialize. Handlers attached to the wrapped strategy are
+		/// left to its own Deinitialize.
+		/// </summary>
+		private event EventHandler<Devart.SytaTor.ProgressEventArgs> _progress;
+		public event EventHandler<Devart.SytaTor.ProgressEventArgs> Progress 
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			add
+			{
+				// The subscription goes to both the local field and the engine, so removing
+				// through the proxy detaches from both.
+				_progress += value;
+				((CommonSynchronizationStrategy)_concrete).Progress += value;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			remove
+			{
+				_progress -= value;
+				((CommonSynchronizationStrategy)_concrete).Progress -= value;
+			}
+		}
+
+		/// <summary>
+		/// Same pairing as Progress. Error handlers must be removed through this accessor to detach
+		/// them from the engine as well.
+		/// </summary>
+		private event EventHandler<ComparisonErrorEventArgs> _error;
+		public event EventHandler<ComparisonErrorEventArgs> Error{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			add
+			{
+				_error += value;
+				((CommonSynchronizationStrategy)_concrete).Error += value;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			remove
+			{
+				_error -= value;
+				((CommonSynchronizationStrategy)_concrete).Error -= value;
+			}
+		}
+
+		public Devart.SytaTor.IDataConnectionSupport SourceConnectionSupport 
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).SourceConnectionSupport;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).SourceConnectionSupport = value;
+			}
+		}
+
+		public Devart.SytaTor.IDataConnectionSupport TargetConnectionSupport 
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).TargetConnectionSupport;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).TargetConnectionSupport = value;
+			}
+		}
+
+		public string Name
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).Name;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).Name = value;
+			}
+		}
+
+		public string SourceSchema
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).SourceSchema;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).SourceSchema = value;
+			}
+		}
+
+		public string TargetSchema
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).TargetSchema;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).TargetSchema = value;
+			}
+		}
+
+		/// <summary>
+		/// Read-only here; cancellation goes through Cancel, which sets this state on the wrapped
+		/// strategy.
+		/// </summary>
+		public bool CancelRequested
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).CancelRequested;
+			}
+		}
+
+		public bool IgnoreAllErrors
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).IgnoreAllErrors;
+			}
+		}
+
+		public string OperationStatus
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataSynchronizationStrategy)_concrete).OperationStatus;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((DataSynchronizationStrategy)_concrete).OperationStatus = value;
+			}
+		}
+
+		public IOptionGroup Options 
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((CommonSynchronizationStrategy)_concrete).Options;
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			set
+			{
+				((CommonSynchronizationStrategy)_concrete).Options = value;
+			}
+		}
+
+		public bool Silent
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((CommonSynchronizationStrategy)_concrete).Silent;
+			}
+		}
+
+		/// <summary>
+		/// The wrapped strategy is cast to the script strategy type, so this succeeds only while
+		/// the resolved direct strategy derives from it.
+		/// </summary>
+		public Devart.SytaTor.IScriptBuilder ScriptBuilder
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return ((DataScriptSynchronizationStrategy)_concrete).ScriptBuilder;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void PreProcessObjects()
+		{
+			((DataSynchronizationStrategy)_concrete).PreProcessObjects();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void PostProcessObjects()
+		{
+			((DataSynchronizationStrategy)_concrete).PostProcessObjects();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void PreProcessObject(IComparisonObject comparisonObject)
+		{
+			((DataSynchronizationStrategy)_concrete).PreProcessObject(comparisonObject);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void PostProcessObject(IComparisonObject comparisonObject)
+		{
+			((DataSynchronizationStrategy)_concrete).PostProcessObject(comparisonObject);
+		}
+
+		/// <summary>
+		/// Local handler lists are dropped before the engine is deinitialized, so later engine
+		/// events are not relayed through stale delegates.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void Deinitialize()
+		{
+			_progress = null;
+			_error = null;
+			((DataSynchronizationStrategy)_concrete).Deinitialize();
+		}
+
+		/// <summary>
+		/// The serializer is stored before forwarding, so it is set even if the engine's Initialize
+		/// throws.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void Initialize(Devart.SytaTor.Compare.Cache.IDataSerializer dataSerializer)
+		{
+			this._dataSerializer = dataSerializer;
+			((DataSynchronizationStrategy)_concrete).Initialize(dataSerializer);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void DisableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
+		{
+			((DataSynchronizationStrategy)this._concrete).DisableObjects(schema, tableKeyColumnsMap);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void EnableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
+		{
+			((DataSynchronizationStrategy)this._concrete).EnableObjects(schema, tableKeyColumnsMap);
+		}
+
+		/// <summary>
+		/// Returns the engine's cache as is. Disposing it is up to the caller.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public IRecordsCache OpenCacheForReading(string cacheName, System.Guid cacheId)
+		{
+			return ((DataSynchronizationStrategy)_concrete).OpenCacheForReading(cacheName, cacheId);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void OutputFinishMessage(bool success, int count, int total)
+		{
+			((DataSynchronizationStrategy)_concrete).OutputFinishMessage(success, count, total);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessCustomAction(StatementType statementType)
+		{
+			((CommonSynchronizationStrategy)_concrete).ProcessCustomAction(statementType);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessObjectsBeforeTransaction(ICollection<Devart.SytaTor.IDbTable> processingObjects)
+		{
+			((DataSynchronizationStrategy)_concrete).ProcessObjectsBeforeTransaction(processingObjects);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessObjectsAfterTransaction(ICollection<Devart.SytaTor.IDbTable> tables)
+		{
+			((DataSynchronizationStrategy)_concrete).ProcessObjectsAfterTransaction(tables);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessDdlTriggers(string schema, bool enable, IList<string> targetEnabledDdlTriggers, int timeout)
+		{
+			((DataSynchronizationStrategy)_concrete).ProcessDdlTriggers(schema, enable, targetEnabledDdlTriggers, timeout);
+		}
+
+		/// <summary>
+		/// Inserts are the only row operation forwarded; generated data only ever adds rows.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessInserts(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage sourceStorage,
+			ISyncRecordsStorage targetStorage)
+		{
+			((DataSynchronizationStrategy)_concrete).ProcessInserts(schema, comparisonObject, recordsCache, sourceStorage, targetStorage);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessDeletes(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage sourceStorage,
+			ISyncRecordsStorage targetStorage, ISyncRecordsStorage extraStorage)
+		{
+			// Deletes are not supported on this path and always throw. The sync pipeline must not
+			// request them.
+			throw new NotSupportedException();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ProcessUpdates(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage storage)
+		{
+			// Updates always throw for the same reason: generated rows are inserted only.
+			throw new NotSupportedException();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void SetSessionOptions()
+		{
+			((CommonSynchronizationStrategy)_concrete).SetSessionOptions();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void RestoreSessionOptions()
+		{
+			((CommonSynchronizationStrategy)_concrete).RestoreSessionOptions();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void Cancel()
+		{
+			((CommonSynchronizationStrategy)_concrete).Cancel();
+		}
+
+		/// <summary>
+		/// Relies on the same script strategy cast as ScriptBuilder.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void GenerateScriptHeader(IProductInfo productInfo)
+		{
+			((DataScriptSynchronizationStrategy)_concrete).GenerateScriptHeader(productInfo);
+		}
+	}
+}

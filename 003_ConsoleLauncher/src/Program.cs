@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace ConsoleLauncher
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            // Argument zero is the path this process was started with, so the target is the
+            // same-named file with its extension changed to .exe, resolved against the current
+            // directory if relative.
+            string impAssemblyfilePath = Path.GetFullPath(Path.ChangeExtension(Environment.GetCommandLineArgs()[0], "exe"));
+            if (File.Exists(impAssemblyfilePath))
+            {
+                AssemblyName assemblyName = AssemblyName.GetAssemblyName(impAssemblyfilePath);
+                Assembly assembly = AppDomain.CurrentDomain.Load(assemblyName);
+                if (assembly.EntryPoint == null)
+                {
+                    Console.Write(string.Format("The assembly \"{0}\" has no entry point.", assemblyName.FullName));
+                    // Distinct codes: 100 means the file is missing, 101 means it has no entry
+                    // point.
+                    Environment.ExitCode = 101;
+                }
+                else
+                {
+                    // The entry point gets one empty string array, so the target's Main never sees
+                    // this launcher's arguments.
+                    assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+                }
+            }
+            else
+            {
+                Console.Write(string.Format("The file \"{0}\" does not exist.", impAssemblyfilePath));
+                Environment.ExitCode = 100;
+            }
+        }
+    }
+}
