@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using App.ProductInfo;
+using App.Shell;
+using Devart.Shell;
+using Devart.Shell.Studio;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Starts the shell behind the licence check, the way Main builds it, in a fresh
+    /// settings folder; the action runs once the main window shows, then the window closes.</summary>
+    internal static class ShellRunner
+    {
+        public static string NewSettingsFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dg-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ServiceManager.SettingsFolder = folder;
+            ServiceManager.ShowMessageBoxes = false;
+            return folder;
+        }
+
+        public static StudioInitParameters CreateInitParameters()
+        {
+            StudioInitParameters initParameters = StudioShellBase.CreateInitParameters(new DataGeneratorProductInfo());
+            initParameters.MainFormCaption = initParameters.ApplicationName;
+            initParameters.SplashSettings.ImageResourceAssembly = typeof(DataGeneratorShell).Assembly;
+            initParameters.SplashSettings.ImageResourceName = "Images.Splash.jpg";
+            initParameters.DefaultLayoutResourceAssembly = typeof(DataGeneratorShell).Assembly;
+            initParameters.DefaultLayoutResourceName = "DefaultLayout.xml";
+            return initParameters;
+        }
+
+        public static void Run(Action<DataGeneratorShell> inspect)
+        {
+            Exception failure = null;
+            using (var shell = new DataGeneratorShell(CreateInitParameters()))
+            {
+                EventHandler idle = null;
+                idle = (s, e) =>
+                {
+                    Application.Idle -= idle;
+                    try { inspect(shell); }
+                    catch (Exception ex) { failure = ex; }
+                    finally { shell.MainForm.Close(); }
+                };
+                Application.Idle += idle;
+                shell.Start();
+            }
+            if (failure != null)
+                throw new Xunit.Sdk.XunitException(failure.ToString());
+        }
+    }
+}
