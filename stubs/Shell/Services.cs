@@ -258,6 +258,8 @@ namespace Devart.Shell
             EditorFactories.Clear();
             GlobalBuilder = new IocContainerBuilder();
             ProviderBuilders.Clear();
+            services[typeof(Devart.SytaTor.IDatabaseProviderService)] = new Devart.SytaTor.DatabaseProviderService();
+            GlobalBuilder.RegisterSingletone<Devart.SytaTor.Compare.ComparisonService, Devart.SytaTor.Compare.IComparisonService>();
         }
     }
 }

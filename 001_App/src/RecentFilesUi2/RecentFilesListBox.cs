@@ -155,6 +155,12 @@ namespace RecentFilesUi2
 			RefreshItems();
 			refreshPending = false;
 		}
+
+		// The default lookup lists every file with the icon of its type.
+		private RecentFileItem CreateDefaultItem(string filePath)
+		{
+			return new RecentFileItem(filePath);
+		}
 		
 		#region Control events
 		

@@ -31,10 +31,11 @@ namespace App.ProjectPanel
             fid.SetFilePath(filePath);
             fid.SetFileName(Path.GetFileName(filePath));
             fid.SetDirectory(Path.GetDirectoryName(filePath));
-            fid.SetLastModified(File.GetLastWriteTime(filePath).ToString());
+            fid.SetLastModifiedText(File.GetLastWriteTime(filePath).ToString());
             fid.SetSourceSchema(" ");
             fid.SetSourceName("            sytaTor");
             fid.SetTargetDescription("Schema:");
+            fid.SetSourceKind(StorageKind.File);
             fid.SetTargetKind(StorageKind.Database);
             fid.SetSourceDescription(" ");
             fid.SetSourceSchema("Data Generator");

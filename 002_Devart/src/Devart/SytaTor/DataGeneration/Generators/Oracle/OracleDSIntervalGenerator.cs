@@ -172,7 +172,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                         // at scale 3 gives day 1 and fraction 234.
                         var val5 = (double)next / curFracMul;
                         var trunc = Math.Truncate(val5);
-                        var rest = (val5 - trunc) * curFracMul;
+                        var rest = Math.Round((val5 - trunc) * curFracMul);
                         if (next < 0 || min.Days >= 0)
                         {
                             result = new TimeSpan((int)trunc, min.Hours, min.Minutes, min.Seconds, (int)rest);

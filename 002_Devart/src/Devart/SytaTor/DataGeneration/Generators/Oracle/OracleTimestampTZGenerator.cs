@@ -7,6 +7,7 @@ using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.Oracle;
+using TimestampPreviewGenerators;
 
 namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 {

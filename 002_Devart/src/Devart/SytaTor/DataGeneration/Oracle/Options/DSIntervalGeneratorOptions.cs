@@ -265,7 +265,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 TimeSpan minValue = (TimeSpan)value;
                 MinDay = minValue.Days;
                 MinTime = minValue;
-                MinFraction = minValue.Milliseconds;
+                MinFraction = Math.Abs(minValue.Milliseconds);
             }
         }
 
@@ -288,7 +288,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 TimeSpan maxValue = (TimeSpan)value;
                 MaxDay = maxValue.Days;
                 MaxTime = maxValue;
-                MaxFraction = maxValue.Milliseconds;
+                MaxFraction = Math.Abs(maxValue.Milliseconds);
             }
         }
 

@@ -19,7 +19,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         /// </summary>
         /// <param name="container">The container.</param>
         /// <param name="column">The column.</param>
-        public OracleBinaryDoubleGeneratorOptions(IIocContainer container, SytaTor.DataGeneration.DbObjects.DgColumn column)
+        public OracleBinaryDoubleGeneratorOptions(IIocContainer container, DgColumn column)
             : base(container, column) {
         }
         #endregion

@@ -19,7 +19,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         /// </summary>
         /// <param name="container">The container.</param>
         /// <param name="column">The column.</param>
-        public OracleBinaryFloatGeneratorOptions(IIocContainer container, SytaTor.DataGeneration.DbObjects.DgColumn column)
+        public OracleBinaryFloatGeneratorOptions(IIocContainer container, DgColumn column)
             : base(container, column) {
             // Default bounds are cut to whole numbers before narrowing to float.
             this.MinValue = Convert.ToSingle(Math.Truncate(DefaultMinValue));

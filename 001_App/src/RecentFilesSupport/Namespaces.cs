@@ -1,0 +1,8 @@
+// Namespaces the start-page files import without using a type of them.
+namespace DZPyo6zfrWX3EciqoI
+{
+}
+
+namespace Devart.Shell.Interfaces
+{
+}

@@ -1,0 +1,12 @@
+// Namespaces the first-commit files import that hold no type of their own.
+namespace Devart.SytaTor.DataGeneration.DbObjects
+{
+}
+
+namespace Devart.SytaTor.DataGeneration.Interfaces.Generator
+{
+}
+
+namespace Devart.SytaTor.DataGeneration.Resources
+{
+}
