@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
@@ -110,7 +111,10 @@ namespace Devart.SytaTor.DataGeneration.Interfaces
     /// </summary>
     public interface IDgHelper
     {
+        DgTable CreateTable(IDbTable table);
         DgColumn CreateColumn(DgTable table, IDbColumn column);
+        ICollection GetDatabaseNames(IDataConnectionSupport connectionSupport, bool isObject);
+        void InitializeSynchronizationOptions(IDataConnectionSupport connectionSupport, DgDataSynchronizationOptions options, Devart.Shell.IOptionGroup initialValues);
         string GetCustomGeneratorsDirectory();
         void InitializeGeneratorOptions(IGeneratorOptions options, DgColumn column, DgSettings settings, GeneralSettingsProperties properties);
         string GetServerName(string connectionString);

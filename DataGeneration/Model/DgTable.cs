@@ -57,6 +57,17 @@ namespace Devart.SytaTor.DataGeneration
         public bool IsSupported { get; set; }
 
         /// <summary>
+        /// The schema model's table of this name, owned by the schema part of FullName.
+        /// </summary>
+        public static explicit operator DbObjects.DbTable(DgTable table)
+        {
+            if (table == null)
+                return null;
+            int dot = table.FullName == null ? -1 : table.FullName.LastIndexOf('.');
+            return new DbObjects.DbTable(table.Name) { Owner = dot > 0 ? table.FullName.Substring(0, dot) : null };
+        }
+
+        /// <summary>
         /// Sets the table's columns and facts. A unique index of one column makes that column
         /// unique.
         /// </summary>

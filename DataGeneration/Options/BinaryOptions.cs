@@ -19,7 +19,6 @@ namespace Devart.SytaTor.DataGeneration.Options
 
         /// <summary>The largest default size for a column that holds more.</summary>
         protected int suggestedLenghtWhenToBig = 2000;
-        private int minLength = 1;
         private int? maxLength;
         private int maxAllowedLength = DefaultMaxAllowedLength;
 
@@ -33,11 +32,7 @@ namespace Devart.SytaTor.DataGeneration.Options
         }
 
         /// <summary>The fewest bytes of a value.</summary>
-        public int MinLength
-        {
-            get { return minLength; }
-            set { minLength = value; }
-        }
+        public int MinLength { get; set; } = 1;
 
         /// <summary>
         /// The most bytes of a value: what the user set, else what the column holds but no more
@@ -69,9 +64,9 @@ namespace Devart.SytaTor.DataGeneration.Options
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (minLength < 0)
+            if (MinLength < 0)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthNegative));
-            if (minLength > MaxLength)
+            if (MinLength > MaxLength)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthMoreThanMax));
             if (MaxLength > MaxAllowedLength)
                 summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationMaxLengthMoreThanAllowed, MaxAllowedLength)));
@@ -88,11 +83,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>The largest width or height.</summary>
         public const int MaxSize = 2048;
 
-        private int minWidth = 16;
-        private int maxWidth = 128;
-        private int minHeight = 16;
-        private int maxHeight = 128;
-        private ImageFileFormat format = ImageFileFormat.Png;
 
         public ImageGeneratorOptions()
         {
@@ -103,40 +93,20 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public int MinWidth
-        {
-            get { return minWidth; }
-            set { minWidth = value; }
-        }
+        public int MinWidth { get; set; } = 16;
 
-        public int MaxWidth
-        {
-            get { return maxWidth; }
-            set { maxWidth = value; }
-        }
+        public int MaxWidth { get; set; } = 128;
 
-        public int MinHeight
-        {
-            get { return minHeight; }
-            set { minHeight = value; }
-        }
+        public int MinHeight { get; set; } = 16;
 
-        public int MaxHeight
-        {
-            get { return maxHeight; }
-            set { maxHeight = value; }
-        }
+        public int MaxHeight { get; set; } = 128;
 
-        public ImageFileFormat Format
-        {
-            get { return format; }
-            set { format = value; }
-        }
+        public ImageFileFormat Format { get; set; } = ImageFileFormat.Png;
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (minWidth < 1 || minHeight < 1 || maxWidth > MaxSize || maxHeight > MaxSize || minWidth > maxWidth || minHeight > maxHeight)
+            if (MinWidth < 1 || MinHeight < 1 || MaxWidth > MaxSize || MaxHeight > MaxSize || MinWidth > MaxWidth || MinHeight > MaxHeight)
                 summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationImageSize, MaxSize)));
             return summaries;
         }

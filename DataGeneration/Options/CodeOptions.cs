@@ -49,7 +49,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class CreditCardGeneratorOptions : CodeGeneratorOptions
     {
-        private CreditCardTypes cardTypes = CreditCardTypes.All;
 
         public CreditCardGeneratorOptions()
         {
@@ -60,16 +59,12 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public CreditCardTypes CardTypes
-        {
-            get { return cardTypes; }
-            set { cardTypes = value; }
-        }
+        public CreditCardTypes CardTypes { get; set; } = CreditCardTypes.All;
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if ((cardTypes & CreditCardTypes.All) == CreditCardTypes.None)
+            if ((CardTypes & CreditCardTypes.All) == CreditCardTypes.None)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationCardTypes));
             return summaries;
         }
@@ -84,8 +79,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>The highest age allowed.</summary>
         public const int MaxAllowedAge = 150;
 
-        private int minAge = 18;
-        private int maxAge = 65;
 
         public BirthDateGeneratorOptions()
         {
@@ -96,22 +89,14 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public int MinAge
-        {
-            get { return minAge; }
-            set { minAge = value; }
-        }
+        public int MinAge { get; set; } = 18;
 
-        public int MaxAge
-        {
-            get { return maxAge; }
-            set { maxAge = value; }
-        }
+        public int MaxAge { get; set; } = 65;
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (minAge < 0 || maxAge > MaxAllowedAge || minAge > maxAge)
+            if (MinAge < 0 || MaxAge > MaxAllowedAge || MinAge > MaxAge)
                 summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationAgeRange, MaxAllowedAge)));
             return summaries;
         }

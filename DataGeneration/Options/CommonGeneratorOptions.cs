@@ -16,11 +16,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class CommonGeneratorOptions : GeneratorOptions, INullableOptions, IUniqueableOptions, IValueDistributionOptions
     {
-        private bool allowNulls;
-        private int nullProportion;
-        private bool unique;
-        private ValueDistributionMode distributionMode;
-        private int seedValue;
 
         public CommonGeneratorOptions()
         {
@@ -41,35 +36,15 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public bool AllowNulls
-        {
-            get { return allowNulls; }
-            set { allowNulls = value; }
-        }
+        public bool AllowNulls { get; set; }
 
-        public int NullProportion
-        {
-            get { return nullProportion; }
-            set { nullProportion = value; }
-        }
+        public int NullProportion { get; set; }
 
-        public bool Unique
-        {
-            get { return unique; }
-            set { unique = value; }
-        }
+        public bool Unique { get; set; }
 
-        public ValueDistributionMode ValueDistributionMode
-        {
-            get { return distributionMode; }
-            set { distributionMode = value; }
-        }
+        public ValueDistributionMode ValueDistributionMode { get; set; }
 
-        public int SeedValue
-        {
-            get { return seedValue; }
-            set { seedValue = value; }
-        }
+        public int SeedValue { get; set; }
 
         /// <summary>
         /// The column type helper of the provider, or null when the options have no container
@@ -92,10 +67,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>The longest text when the column gives no length (LOB and XML columns).</summary>
         public const int DefaultMaxAllowedLength = 4000;
 
-        private bool allowEmptyStrings;
-        private int emptyStringProportion;
-        private int minStringLenght = 1;
-        private int maxStringLenght = DefaultMaxAllowedLength;
         private int maxStringAllowedLenght = DefaultMaxAllowedLength;
 
         public TextGeneratorOptions()
@@ -117,35 +88,19 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public bool AllowEmptyStrings
-        {
-            get { return allowEmptyStrings; }
-            set { allowEmptyStrings = value; }
-        }
+        public bool AllowEmptyStrings { get; set; }
 
-        public int EmptyStringProportion
-        {
-            get { return emptyStringProportion; }
-            set { emptyStringProportion = value; }
-        }
+        public int EmptyStringProportion { get; set; }
 
         /// <summary>
         /// The shortest text the generator makes, in characters.
         /// </summary>
-        public int MinStringLenght
-        {
-            get { return minStringLenght; }
-            set { minStringLenght = value; }
-        }
+        public int MinStringLenght { get; set; } = 1;
 
         /// <summary>
         /// The longest text the generator makes, in characters; longer texts are cut.
         /// </summary>
-        public int MaxStringLenght
-        {
-            get { return maxStringLenght; }
-            set { maxStringLenght = value; }
-        }
+        public int MaxStringLenght { get; set; } = DefaultMaxAllowedLength;
 
         /// <summary>
         /// The longest text the column can hold.
@@ -166,8 +121,8 @@ namespace Devart.SytaTor.DataGeneration.Options
                 return;
             int allowed = GetMaxStringAllowedLenght(column);
             maxStringAllowedLenght = allowed > 0 ? allowed : DefaultMaxAllowedLength;
-            maxStringLenght = maxStringAllowedLenght;
-            minStringLenght = Math.Min(minStringLenght, maxStringLenght);
+            MaxStringLenght = maxStringAllowedLenght;
+            MinStringLenght = Math.Min(MinStringLenght, MaxStringLenght);
         }
 
         /// <summary>
@@ -183,11 +138,11 @@ namespace Devart.SytaTor.DataGeneration.Options
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (minStringLenght < 0)
+            if (MinStringLenght < 0)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthNegative));
-            if (minStringLenght > maxStringLenght)
+            if (MinStringLenght > MaxStringLenght)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthMoreThanMax));
-            if (maxStringLenght > maxStringAllowedLenght)
+            if (MaxStringLenght > maxStringAllowedLenght)
                 summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationMaxLengthMoreThanAllowed, maxStringAllowedLenght)));
             return summaries;
         }

@@ -77,7 +77,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class ShuffledTextGeneratorOptions : TextGeneratorOptions
     {
-        private string text = "The quick brown fox jumps over the lazy dog while the busy farmer counts his sheep in the green field near the old mill by the river.";
 
         public ShuffledTextGeneratorOptions()
         {
@@ -91,16 +90,12 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>
         /// The text whose words are shuffled.
         /// </summary>
-        public string Text
-        {
-            get { return text; }
-            set { text = value; }
-        }
+        public string Text { get; set; } = "The quick brown fox jumps over the lazy dog while the busy farmer counts his sheep in the green field near the old mill by the river.";
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(Text))
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationTextEmpty));
             return summaries;
         }
@@ -112,7 +107,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class TextFileGeneratorOptions : TextGeneratorOptions
     {
-        private string fileName = string.Empty;
 
         public TextFileGeneratorOptions()
         {
@@ -126,19 +120,15 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>
         /// The path of the text file.
         /// </summary>
-        public string FileName
-        {
-            get { return fileName; }
-            set { fileName = value; }
-        }
+        public string FileName { get; set; } = string.Empty;
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (string.IsNullOrWhiteSpace(fileName))
+            if (string.IsNullOrWhiteSpace(FileName))
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationFileNotSpecified));
-            else if (!File.Exists(fileName))
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFileNotFound, fileName)));
+            else if (!File.Exists(FileName))
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFileNotFound, FileName)));
             return summaries;
         }
     }
@@ -150,10 +140,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class FilesFolderGeneratorOptions : TextGeneratorOptions
     {
-        private string folderPath = string.Empty;
-        private string searchPattern = "*.*";
-        private bool includeSubfolders;
-        private bool isBinaryColumn;
 
         public FilesFolderGeneratorOptions()
         {
@@ -167,42 +153,26 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>
         /// The folder the files are taken from.
         /// </summary>
-        public string FolderPath
-        {
-            get { return folderPath; }
-            set { folderPath = value; }
-        }
+        public string FolderPath { get; set; } = string.Empty;
 
         /// <summary>
         /// The file name pattern, such as *.txt.
         /// </summary>
-        public string SearchPattern
-        {
-            get { return searchPattern; }
-            set { searchPattern = value; }
-        }
+        public string SearchPattern { get; set; } = "*.*";
 
-        public bool IncludeSubfolders
-        {
-            get { return includeSubfolders; }
-            set { includeSubfolders = value; }
-        }
+        public bool IncludeSubfolders { get; set; }
 
         /// <summary>
         /// True when the column holds bytes, so files are given as they are.
         /// </summary>
-        public bool IsBinaryColumn
-        {
-            get { return isBinaryColumn; }
-            set { isBinaryColumn = value; }
-        }
+        public bool IsBinaryColumn { get; set; }
 
         public override void Assign(DgColumn column, DgSettings settings)
         {
             base.Assign(column, settings);
             var helper = GetColumnTypeHelper();
             if (column != null && helper != null)
-                isBinaryColumn = helper.IsBinary(column.DataType);
+                IsBinaryColumn = helper.IsBinary(column.DataType);
         }
 
         /// <summary>
@@ -210,22 +180,22 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// </summary>
         public string[] GetFiles()
         {
-            if (string.IsNullOrWhiteSpace(folderPath) || !Directory.Exists(folderPath))
+            if (string.IsNullOrWhiteSpace(FolderPath) || !Directory.Exists(FolderPath))
                 return new string[0];
-            string pattern = string.IsNullOrWhiteSpace(searchPattern) ? "*" : searchPattern;
-            return Directory.GetFiles(folderPath, pattern, includeSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+            string pattern = string.IsNullOrWhiteSpace(SearchPattern) ? "*" : SearchPattern;
+            return Directory.GetFiles(FolderPath, pattern, IncludeSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
                 .OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToArray();
         }
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (string.IsNullOrWhiteSpace(folderPath))
+            if (string.IsNullOrWhiteSpace(FolderPath))
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationFolderNotSpecified));
-            else if (!Directory.Exists(folderPath))
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFolderNotFound, folderPath)));
+            else if (!Directory.Exists(FolderPath))
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFolderNotFound, FolderPath)));
             else if (GetFiles().Length == 0)
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFolderHasNoFiles, folderPath, searchPattern)));
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationFolderHasNoFiles, FolderPath, SearchPattern)));
             return summaries;
         }
     }
@@ -236,11 +206,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class PasswordGeneratorOptions : TextGeneratorOptions
     {
-        private bool useUpperCase = true;
-        private bool useLowerCase = true;
-        private bool useDigits = true;
-        private bool useSpecialCharacters = true;
-        private string specialCharacters = "!@#$%^&*()-_=+?";
 
         public PasswordGeneratorOptions()
         {
@@ -254,38 +219,18 @@ namespace Devart.SytaTor.DataGeneration.Options
         }
 
         /// <summary>True when each password holds a capital letter.</summary>
-        public bool UseUpperCase
-        {
-            get { return useUpperCase; }
-            set { useUpperCase = value; }
-        }
+        public bool UseUpperCase { get; set; } = true;
 
         /// <summary>True when each password holds a small letter.</summary>
-        public bool UseLowerCase
-        {
-            get { return useLowerCase; }
-            set { useLowerCase = value; }
-        }
+        public bool UseLowerCase { get; set; } = true;
 
         /// <summary>True when each password holds a digit.</summary>
-        public bool UseDigits
-        {
-            get { return useDigits; }
-            set { useDigits = value; }
-        }
+        public bool UseDigits { get; set; } = true;
 
         /// <summary>True when each password holds one of <see cref="SpecialCharacters"/>.</summary>
-        public bool UseSpecialCharacters
-        {
-            get { return useSpecialCharacters; }
-            set { useSpecialCharacters = value; }
-        }
+        public bool UseSpecialCharacters { get; set; } = true;
 
-        public string SpecialCharacters
-        {
-            get { return specialCharacters; }
-            set { specialCharacters = value; }
-        }
+        public string SpecialCharacters { get; set; } = "!@#$%^&*()-_=+?";
 
         /// <summary>
         /// The sets of characters a password takes one character of at least.
@@ -293,14 +238,14 @@ namespace Devart.SytaTor.DataGeneration.Options
         public List<string> GetCharacterSets()
         {
             var sets = new List<string>();
-            if (useUpperCase)
+            if (UseUpperCase)
                 sets.Add("ABCDEFGHIJKLMNOPQRSTUVWXYZ");
-            if (useLowerCase)
+            if (UseLowerCase)
                 sets.Add("abcdefghijklmnopqrstuvwxyz");
-            if (useDigits)
+            if (UseDigits)
                 sets.Add("0123456789");
-            if (useSpecialCharacters && !string.IsNullOrEmpty(specialCharacters))
-                sets.Add(specialCharacters);
+            if (UseSpecialCharacters && !string.IsNullOrEmpty(SpecialCharacters))
+                sets.Add(SpecialCharacters);
             return sets;
         }
 
@@ -380,10 +325,6 @@ namespace Devart.SytaTor.DataGeneration.Options
     [Serializable]
     public class XmlGeneratorOptions : TextGeneratorOptions
     {
-        private string rootName = "root";
-        private int minElements = 1;
-        private int maxElements = 10;
-        private int maxDepth = 3;
 
         public XmlGeneratorOptions()
         {
@@ -394,45 +335,29 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
         }
 
-        public string RootName
-        {
-            get { return rootName; }
-            set { rootName = value; }
-        }
+        public string RootName { get; set; } = "root";
 
         /// <summary>The fewest elements under the root.</summary>
-        public int MinElements
-        {
-            get { return minElements; }
-            set { minElements = value; }
-        }
+        public int MinElements { get; set; } = 1;
 
         /// <summary>The most elements under the root.</summary>
-        public int MaxElements
-        {
-            get { return maxElements; }
-            set { maxElements = value; }
-        }
+        public int MaxElements { get; set; } = 10;
 
         /// <summary>The most levels of elements under the root.</summary>
-        public int MaxDepth
-        {
-            get { return maxDepth; }
-            set { maxDepth = value; }
-        }
+        public int MaxDepth { get; set; } = 3;
 
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
             try
             {
-                XmlConvert.VerifyName(rootName ?? string.Empty);
+                XmlConvert.VerifyName(RootName ?? string.Empty);
             }
             catch (XmlException)
             {
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationXmlRootName, rootName)));
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationXmlRootName, RootName)));
             }
-            if (minElements < 1 || minElements > maxElements || maxDepth < 1)
+            if (MinElements < 1 || MinElements > MaxElements || MaxDepth < 1)
                 summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationXmlElements));
             return summaries;
         }

@@ -32,6 +32,7 @@ namespace Devart.SytaTor.DataGeneration
             Strategy = container.Resolve<IDataDirectSynchronizationStrategy>();
             Settings = new DgSettings();
             RowsCount = 1000;
+            GeneratorSelector = GetDefaultGenerator;
         }
 
         /// <summary>
@@ -68,7 +69,8 @@ namespace Devart.SytaTor.DataGeneration
         public bool DeleteDataBeforePopulation { get; set; }
 
         /// <summary>
-        /// The generator of a column, or null to leave the column to its default.
+        /// The generator of a column, or null to leave the column to its default value; by
+        /// default the best generator the registrator offers.
         /// </summary>
         public Func<DgColumn, IGenerator> GeneratorSelector { get; set; }
 
@@ -176,7 +178,7 @@ namespace Devart.SytaTor.DataGeneration
             using (RowIndicesCache indices = CreateIndicesCache(cacheDirectory))
             {
                 indices.Open(1);
-                for (long row = 0; row < RowsCount; row++)
+                for (long row = 0; row < RowsCount && !strategy.CancelRequested; row++)
                 {
                     object[] values = new object[plan.Generators.Count];
                     for (int i = 0; i < values.Length; i++)
@@ -189,7 +191,7 @@ namespace Devart.SytaTor.DataGeneration
                         values[i] = value;
                     }
                     storage.AddRecord(values);
-                    ((Compare.IRowIndicesCache)indices).Write(new[] { row });
+                    indices.Write(new[] { row });
                 }
                 int before = errors;
                 position = 0;
@@ -201,8 +203,8 @@ namespace Devart.SytaTor.DataGeneration
 
         private RowIndicesCache CreateIndicesCache(string cacheDirectory)
         {
-            if (container.IsRegistered<Compare.IRowIndicesCache>())
-                return (RowIndicesCache)container.Resolve<Compare.IRowIndicesCache>(cacheDirectory);
+            if (container.IsRegistered<IRowIndicesCache>())
+                return (RowIndicesCache)container.Resolve<IRowIndicesCache>(cacheDirectory);
             return new RowIndicesCache(cacheDirectory);
         }
 
@@ -219,6 +221,20 @@ namespace Devart.SytaTor.DataGeneration
                 generators.Add(new KeyValuePair<DgColumn, IGenerator>(column, generator));
             }
             return new TablePlan { Table = table, Schema = DmlGenerator.GetSchema(table) ?? Schema, Generators = generators };
+        }
+
+        /// <summary>
+        /// The best generator the registrator offers for the column, with options the factory
+        /// makes for it under the general settings; null when none is offered.
+        /// </summary>
+        private IGenerator GetDefaultGenerator(DgColumn column)
+        {
+            IDgRegistrator registrator = container.Resolve<IDgRegistrator>();
+            Type type = registrator.GetGenerators(column.DataType, column.Table != null ? column.Table.Name : null, column.Name).FirstOrDefault();
+            if (type == null)
+                return null;
+            IDgFactory factory = container.Resolve<IDgFactory>();
+            return factory.CreateGenerator(type, factory.CreateOptions(type, column, Settings));
         }
 
         /// <summary>

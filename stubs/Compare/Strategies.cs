@@ -411,8 +411,9 @@ namespace Devart.SytaTor.Compare
         {
             if (GetOption("ExcludeComments", false))
                 return;
-            string product = productInfo == null ? string.Empty : productInfo.GetProductName() + " " + productInfo.GetString(ProductInfoString.Version);
-            ScriptBuilder.AppendComment(string.Format(CompareSR.Script_Header, product.Trim(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
+            if (productInfo != null)
+                ScriptBuilder.AppendComment(string.Format(CompareSR.Script_Product, productInfo.GetProductName(), productInfo.GetString(ProductInfoString.Version)));
+            ScriptBuilder.AppendComment(string.Format(CompareSR.Script_Date, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
             ScriptBuilder.AppendComment(string.Format(CompareSR.Script_Target, TargetSchema));
         }
 
@@ -464,6 +465,8 @@ namespace Devart.SytaTor.Compare
                 return base.CreateScriptBuilder();
             if (TargetConnectionSupport == null)
                 throw new InvalidOperationException("The target connection is not set.");
+            if (connection != null)
+                connection.Dispose();
             connection = TargetConnectionSupport.CreateConnection();
             connection.Open();
             return new DirectScriptBuilder(connection);

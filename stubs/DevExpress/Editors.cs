@@ -32,6 +32,12 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
+        /// <summary>An editor keeps the size it is given; layouts don't size it to its contents.</summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return Size;
+        }
+
         internal void RaiseEditValueChanged()
         {
             EditValueChanged?.Invoke(this, EventArgs.Empty);

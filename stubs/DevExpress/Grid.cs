@@ -366,6 +366,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return GetValue(records[shown[rowHandle]], column.FieldName);
         }
 
+        /// <summary>Writes an edited cell's value to the row.</summary>
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             if (filling || e.RowIndex < 0 || e.RowIndex >= shown.Count) return;

@@ -7,9 +7,9 @@
 // - DUAL is a view of the session; TRUNCATE TABLE runs as DELETE; ALTER SESSION is accepted and has no
 //   effect; SCHEMA.OBJECT names reach the other schema files (attached under the schema's name).
 // - CREATE USER name IDENTIFIED BY ... makes the schema file <NAME>.db.
-// - CREATE [OR REPLACE] DIRECTORY name AS 'path' / DROP DIRECTORY: kept in the folder's catalog file
+// - CREATE [OR REPLACE] DIRECTORY name AS 'path': kept in the folder's catalog file
 //   _catalog.sqlite, table DIRECTORIES(DIRECTORY_NAME, DIRECTORY_PATH).
-// - Triggers (PL/SQL can't run here, so they never fire): CREATE [OR REPLACE] TRIGGER, DROP TRIGGER,
+// - Triggers (PL/SQL can't run here, so they never fire): CREATE [OR REPLACE] TRIGGER,
 //   ALTER TRIGGER name ENABLE|DISABLE and ALTER TABLE t ENABLE|DISABLE ALL TRIGGERS are kept in the
 //   schema file's table "ORA$TRIGGERS"(TRIGGER_NAME, TABLE_NAME, TRIGGERING_EVENT, STATUS, DESCRIPTION),
 //   the event as Oracle writes it ("INSERT OR UPDATE").
@@ -17,8 +17,9 @@
 //   "ORA$CONSTRAINTS"(TABLE_NAME, CONSTRAINT_NAME, STATUS). SQLite can't switch one check off, so an
 //   INSERT or UPDATE of a table with a disabled constraint runs with SQLite's check enforcement off.
 //   Enabling a check with VALIDATE (the default) fails when rows break it. Foreign keys aren't enforced.
-// - Collations BINARY_CI and BINARY_AI. Unnamed check constraints are named SYS_C_<TABLE>_<n>; NOT NULL
-//   columns give no check constraint here (the column says it is not nullable).
+//   DROP TABLE drops the table's rows of both catalog tables.
+// - Collations BINARY_CI and BINARY_AI. Unnamed check constraints and foreign keys are named
+//   SYS_C_<TABLE>_<n>; NOT NULL columns give no check constraint here (the column says it is not nullable).
 // Values are stored as SQLite integers, reals, texts (dates as yyyy-MM-dd HH:mm:ss.fffffff[zzz],
 // INTERVAL DAY TO SECOND as [-][d.]hh:mm:ss[.fffffff], INTERVAL YEAR TO MONTH as +Y-MM) and blobs;
 // NUMBER keeps SQLite's precision (integers to 19 digits, others 15 significant digits).
@@ -57,10 +58,8 @@ namespace Devart.Data.Oracle
         private static readonly Regex DropTable = new Regex(@"^\s*DROP\s+TABLE\s+(?<t>" + QId + ")", Options);
 
         private static readonly Regex CreateDirectory = new Regex(@"^CREATE\s+(?<r>OR\s+REPLACE\s+)?DIRECTORY\s+(?<n>" + Id + @")\s+AS\s+'(?<p>(?:[^']|'')*)'$", Options);
-        private static readonly Regex DropDirectory = new Regex(@"^DROP\s+DIRECTORY\s+(?<n>" + Id + ")$", Options);
         private static readonly Regex CreateUser = new Regex(@"^CREATE\s+USER\s+(?<n>" + Id + @")\s+IDENTIFIED\s+BY\s+.+$", Options);
         private static readonly Regex CreateTrigger = new Regex(@"^CREATE\s+(?<r>OR\s+REPLACE\s+)?TRIGGER\s+(?<n>" + QId + @")\s+(BEFORE|AFTER|INSTEAD\s+OF)\s+(?<e>.+?)\s+ON\s+(?<t>" + QId + @")\s.*$", Options);
-        private static readonly Regex DropTrigger = new Regex(@"^DROP\s+TRIGGER\s+(?<n>" + QId + ")$", Options);
         private static readonly Regex AlterTrigger = new Regex(@"^ALTER\s+TRIGGER\s+(?<n>" + QId + @")\s+(?<s>ENABLE|DISABLE)$", Options);
         private static readonly Regex AlterAllTriggers = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+ALL\s+TRIGGERS$", Options);
         private static readonly Regex AlterConstraint = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+(?<v>(NO)?VALIDATE\s+)?CONSTRAINT\s+(?<n>" + Id + ")$", Options);
@@ -182,11 +181,11 @@ namespace Devart.Data.Oracle
             sql = Replace(sql, Truncate, text => "DELETE FROM ");
             foreach (Regex pattern in TypePatterns)
                 sql = Replace(sql, pattern, Quote);
-            string[] schemas = SchemaNames(connection.Folder);
+            var schemas = new Lazy<string[]>(() => SchemaNames(connection.Folder));
             return Replace(sql, SchemaPrefix, text =>
             {
                 string schema = Name(text);
-                string alias = schema == connection.Database || schemas.Contains(schema) ? connection.SchemaAlias(schema) : null;
+                string alias = schema == connection.Database || schemas.Value.Contains(schema) ? connection.SchemaAlias(schema) : null;
                 return alias ?? text;
             });
         }
@@ -201,11 +200,6 @@ namespace Devart.Data.Oracle
             Match m;
             if ((m = CreateDirectory.Match(text)).Success)
                 ServeCreateDirectory(connection, Name(m.Groups["n"].Value), m.Groups["p"].Value.Replace("''", "'"), m.Groups["r"].Success);
-            else if ((m = DropDirectory.Match(text)).Success)
-            {
-                if (WithCatalog(connection, c => Catalog(c, "DELETE FROM DIRECTORIES WHERE DIRECTORY_NAME = @n", Name(m.Groups["n"].Value))) == 0)
-                    throw new OracleException(4043, "object " + Name(m.Groups["n"].Value) + " does not exist");
-            }
             else if ((m = CreateUser.Match(text)).Success)
             {
                 string schema = Name(m.Groups["n"].Value);
@@ -215,8 +209,6 @@ namespace Devart.Data.Oracle
             }
             else if ((m = CreateTrigger.Match(text)).Success)
                 ServeCreateTrigger(connection, m, sql.Trim());
-            else if ((m = DropTrigger.Match(text)).Success)
-                rows = TriggerStatement(connection, m.Groups["n"].Value, "DELETE FROM {0}.\"ORA$TRIGGERS\" WHERE TRIGGER_NAME = @n", null);
             else if ((m = AlterTrigger.Match(text)).Success)
                 rows = TriggerStatement(connection, m.Groups["n"].Value, "UPDATE {0}.\"ORA$TRIGGERS\" SET STATUS = @s WHERE TRIGGER_NAME = @n", Status(m));
             else if ((m = AlterAllTriggers.Match(text)).Success)
@@ -271,8 +263,7 @@ namespace Devart.Data.Oracle
                 using (var command = new SqliteCommand(string.Format(sql, alias), connection.Sqlite, connection.Transaction?.Inner))
                 {
                     command.Parameters.Add(new SqliteParameter("@n", name));
-                    if (status != null)
-                        command.Parameters.Add(new SqliteParameter("@s", status));
+                    command.Parameters.Add(new SqliteParameter("@s", status));
                     rows = Run(connection, null, () => command.ExecuteNonQuery());
                 }
             }

@@ -558,7 +558,8 @@ namespace OracleValueConversion
 			new CultureInfo("he-IL"),
 			new CultureInfo("tr-TR"),
 			new CultureInfo("ja"),
-			new CultureInfo("prs"),
+			// Dari ("prs") is unknown to mono; Persian is its nearest culture there.
+			new CultureInfo("fa"),
 			new CultureInfo("es-AR")
 		};
 

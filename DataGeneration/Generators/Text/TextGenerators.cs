@@ -65,10 +65,10 @@ namespace Devart.SytaTor.DataGeneration.Generators
 
         /// <summary>
         /// Sentences from <paramref name="nextSentence"/> joined by spaces, as many as fit in
-        /// <paramref name="length"/> characters; a first sentence that does not fit is cut after
-        /// its last whole word.
+        /// <paramref name="length"/> characters. A first sentence longer than that is kept whole
+        /// when it fits in <see cref="MaxLength"/>, else cut after its last whole word there.
         /// </summary>
-        protected static string ComposeSentences(Func<string> nextSentence, int length)
+        protected string ComposeSentences(Func<string> nextSentence, int length)
         {
             var sb = new StringBuilder();
             while (sb.Length < length)
@@ -76,8 +76,8 @@ namespace Devart.SytaTor.DataGeneration.Generators
                 string sentence = nextSentence();
                 if (sb.Length == 0)
                 {
-                    if (sentence.Length > length)
-                        return CutWords(sentence, length, ".");
+                    if (sentence.Length > MaxLength)
+                        return CutWords(sentence, MaxLength, ".");
                     sb.Append(sentence);
                 }
                 else if (sb.Length + 1 + sentence.Length <= length)
@@ -115,7 +115,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         {
             if (text.Length <= length)
                 return text;
-            int space = text.LastIndexOf(' ', Math.Max(0, Math.Min(length, text.Length - 1)));
+            int space = text.LastIndexOf(' ', Math.Max(0, Math.Min(length - end.Length, text.Length - 1)));
             string cut = space > 0 ? text.Substring(0, space).TrimEnd(',', ';', ' ') : text.Substring(0, length);
             if (cut.Length + end.Length <= length && !cut.EndsWith(end, StringComparison.Ordinal))
                 cut += end;

@@ -19,7 +19,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         /// </summary>
         /// <param name="container">The container.</param>
         /// <param name="column">The column.</param>
-        public OracleBinaryGeneratorOptions(IIocContainer container, SytaTor.DataGeneration.DbObjects.DgColumn column)
+        public OracleBinaryGeneratorOptions(IIocContainer container, DgColumn column)
             : base(container, column) {
             // Takes effect only when the column is built with a container and column; the
             // parameterless constructor keeps the base default.

@@ -116,8 +116,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             TableLayoutPanel table = new TableLayoutPanel { ColumnCount = 3, RowCount = 4, AutoSize = true, Dock = DockStyle.Top };
             table.Controls.Add(new LabelControl { Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbYear_Text }, 1, 0);
             table.Controls.Add(new LabelControl { Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbMonth_Text }, 2, 0);
-            table.Controls.Add(new LabelControl { Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbMin_Text }, 0, 1);
-            table.Controls.Add(new LabelControl { Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbMax_Text }, 0, 2);
+            table.Controls.Add(new LabelControl { AllowHtmlString = true, Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbMin_Text }, 0, 1);
+            table.Controls.Add(new LabelControl { AllowHtmlString = true, Text = OracleDataGeneratorRes.YMIntervalGeneratorView_lbMax_Text }, 0, 2);
             table.Controls.Add(seMinYear, 1, 1);
             table.Controls.Add(seMinMonth, 2, 1);
             table.Controls.Add(seMaxYear, 1, 2);
