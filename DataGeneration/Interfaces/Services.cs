@@ -101,6 +101,7 @@ namespace Devart.SytaTor.DataGeneration.Interfaces
         string ArrowButtonHint { get; }
         string TooltipProviderDatabase { get; }
         string SqlQueryWelcomeMessage { get; }
+        string GetDestinationServerName(IDataConnection connection);
         string DatabaseNameToString(DgDatabaseName databaseName);
         bool IsEmptyStringSupported { get; }
     }

@@ -22,6 +22,8 @@ namespace Devart.SytaTor.DataGeneration
         {
             // A provider answers whether it supports a USE statement; the value is kept here.
             ChangeDefaultValue("IncludeUseDatabase", false);
+            // The output page's choice, which the options page keeps as it found it.
+            ChangeDefaultValue("OpenScriptInEditor", false);
             SetDefaults();
         }
 

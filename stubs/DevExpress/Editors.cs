@@ -18,6 +18,8 @@ namespace DevExpress.XtraEditors
     /// <summary>An editor: a host for one Windows Forms control that edits <see cref="EditValue"/>.</summary>
     public abstract class BaseEdit : Control, ISupportInitialize
     {
+        private Size givenSize;
+
         internal BaseEdit(Control editor)
         {
             // The host itself takes no focus; tabbing goes straight to the inner control.
@@ -32,10 +34,39 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
-        /// <summary>An editor keeps the size it is given; layouts don't size it to its contents.</summary>
+        /// <summary>
+        /// An editor's preferred size is the size last set on it (not by a layout), so layouts
+        /// don't size it to its contents.
+        /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            return Size;
+            return givenSize;
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, height, specified);
+            if ((specified & BoundsSpecified.Width) != 0) givenSize.Width = width;
+            if ((specified & BoundsSpecified.Height) != 0) givenSize.Height = height;
+        }
+
+        /// <summary>
+        /// In a table layout the editor is auto-sized, so the table takes its size from
+        /// GetPreferredSize rather than from the bounds the table stretched it to; elsewhere it is
+        /// not, so that anchors still stretch it.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            AutoSize = Parent is TableLayoutPanel;
+        }
+
+        /// <summary>Scales the size set on the editor, not the one a layout stretched it to.</summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            Size given = givenSize;
+            base.ScaleControl(factor, specified);
+            givenSize = new Size((int)Math.Round(given.Width * factor.Width), (int)Math.Round(given.Height * factor.Height));
         }
 
         internal void RaiseEditValueChanged()

@@ -94,11 +94,17 @@ namespace Devart.Data.Oracle
 
         public override int ExecuteNonQuery()
         {
-            int served;
-            if (OracleServer.TryServe(OpenConnection(), CommandText, out served))
-                return served;
-            using (var command = CreateSqliteCommand())
-                return OracleServer.Run(Connection, CommandText, () => command.ExecuteNonQuery());
+            OracleConnection connection = OpenConnection();
+            OracleTransaction transaction = OracleServer.IsDdl(CommandText) ? connection.Transaction : null;
+            transaction?.CommitWork();
+            int rows;
+            if (!OracleServer.TryServe(connection, CommandText, out rows))
+            {
+                using (var command = CreateSqliteCommand())
+                    rows = OracleServer.Run(connection, CommandText, () => command.ExecuteNonQuery());
+            }
+            transaction?.CommitWork();
+            return rows;
         }
 
         public override object ExecuteScalar()

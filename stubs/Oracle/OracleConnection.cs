@@ -85,7 +85,7 @@ namespace Devart.Data.Oracle
     public class OracleTransaction : DbTransaction
     {
         private readonly OracleConnection connection;
-        internal readonly SqliteTransaction Inner;
+        internal SqliteTransaction Inner { get; private set; }
 
         internal OracleTransaction(OracleConnection connection, SqliteTransaction inner)
         {
@@ -95,6 +95,13 @@ namespace Devart.Data.Oracle
 
         public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
         protected override DbConnection DbConnection { get { return connection; } }
+
+        /// <summary>Commits the work so far and goes on in a new transaction, as Oracle does before DDL.</summary>
+        internal void CommitWork()
+        {
+            Inner.Commit();
+            Inner = connection.Sqlite.BeginTransaction();
+        }
 
         public override void Commit()
         {

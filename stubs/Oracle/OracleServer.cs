@@ -4,8 +4,9 @@
 //   [LOCAL] TIME ZONE, INTERVAL DAY(p) TO SECOND(s), INTERVAL YEAR(p) TO MONTH, VARCHAR2(n CHAR|BYTE))
 //   are written quoted, which SQLite stores and reports without the quotes. CREATE TABLE t OF XMLTYPE
 //   makes a table whose one column is SYS_NC_ROWINFO$ XMLTYPE, as Oracle shows an XML table.
-// - DUAL is a view of the session; TRUNCATE TABLE runs as DELETE; ALTER SESSION is accepted and has no
-//   effect; SCHEMA.OBJECT names reach the other schema files (attached under the schema's name).
+// - DDL commits the session's open transaction before and after (the transaction goes on). DUAL is a
+//   view of the session; TRUNCATE TABLE runs as DELETE; ALTER SESSION is accepted and has no effect;
+//   SCHEMA.OBJECT names reach the other schema files (attached under the schema's name).
 // - CREATE USER name IDENTIFIED BY ... makes the schema file <NAME>.db.
 // - CREATE [OR REPLACE] DIRECTORY name AS 'path': kept in the folder's catalog file
 //   _catalog.sqlite, table DIRECTORIES(DIRECTORY_NAME, DIRECTORY_PATH).
@@ -63,6 +64,7 @@ namespace Devart.Data.Oracle
         private static readonly Regex AlterTrigger = new Regex(@"^ALTER\s+TRIGGER\s+(?<n>" + QId + @")\s+(?<s>ENABLE|DISABLE)$", Options);
         private static readonly Regex AlterAllTriggers = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+ALL\s+TRIGGERS$", Options);
         private static readonly Regex AlterConstraint = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+(?<v>(NO)?VALIDATE\s+)?CONSTRAINT\s+(?<n>" + Id + ")$", Options);
+        private static readonly Regex Ddl = new Regex(@"^\s*(CREATE|DROP|TRUNCATE|ALTER\s+(?!SESSION\b))", Options);
         private static readonly Regex AlterSession = new Regex(@"^ALTER\s+SESSION\s+SET\s+.+$", Options);
 
         // Mono.Data.Sqlite converts a value by its declared type (a LONG text reads as 0), so the storage class is read from its internals.
@@ -191,6 +193,9 @@ namespace Devart.Data.Oracle
         }
 
         private static string Text(string sql, Group group) { return sql.Substring(group.Index, group.Length); }
+
+        /// <summary>True for DDL, which Oracle runs between two commits of the session's transaction.</summary>
+        internal static bool IsDdl(string sql) { return Ddl.IsMatch(Mask(sql)); }
 
         /// <summary>Serves the statements SQLite has no form for; false when the statement is for SQLite.</summary>
         internal static bool TryServe(OracleConnection connection, string sql, out int rows)

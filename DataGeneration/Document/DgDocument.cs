@@ -1,0 +1,212 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using Devart.Shell;
+using Devart.SytaTor.DataGeneration.Interfaces;
+
+namespace Devart.SytaTor.DataGeneration
+{
+    /// <summary>
+    /// A column's part of the generation plan: whether it is filled, and by which generator with
+    /// which options.
+    /// </summary>
+    public class DgColumnPlan
+    {
+        public bool Include = true;
+        public Type GeneratorType;
+        public IGeneratorOptions Options;
+    }
+
+    /// <summary>
+    /// A data-generation project: the target (provider, connection string, schemas), its tables,
+    /// and each column's generator and options. Saved as the .dgen XML that the start page reads.
+    /// </summary>
+    public class DgDocument
+    {
+        private readonly IIocContainer container;
+        private readonly Dictionary<DgColumn, DgColumnPlan> plans = new Dictionary<DgColumn, DgColumnPlan>();
+        private readonly HashSet<DgTable> excluded = new HashSet<DgTable>();
+
+        public DgDocument(IIocContainer container, string connectionString, DgDatabaseName databaseName)
+        {
+            this.container = container;
+            ConnectionString = connectionString;
+            DatabaseName = databaseName;
+            Settings = new DgSettings();
+            Tables = new List<DgTable>();
+            RowsCount = 1000;
+        }
+
+        public string Provider { get { return OracleDatabaseProvider.ProviderName; } }
+        public string ConnectionString { get; private set; }
+        public Guid CategoryId { get; set; }
+        public DgDatabaseName DatabaseName { get; private set; }
+        public DgSettings Settings { get; private set; }
+        public List<DgTable> Tables { get; private set; }
+        public long RowsCount { get; set; }
+        public string FilePath { get; set; }
+        public IIocContainer Container { get { return container; } }
+
+        public IDataConnectionSupport ConnectionSupport
+        {
+            get { return new DataConnection(ConnectionString, ConnectionString).ConnectionSupport; }
+        }
+
+        /// <summary>
+        /// Reads the tables of the document's schemas from the target; each generatable column
+        /// gets the best generator the registrator offers for its type.
+        /// </summary>
+        public void Fill()
+        {
+            var helper = container.Resolve<IDgHelper>();
+            var support = ConnectionSupport;
+            support.Open();
+            foreach (string schema in (string[])DatabaseName)
+            {
+                var items = new ArrayList();
+                support.CreateChildren(items, schema, false, SchemaType.Data, null);
+                foreach (IDbTable table in items.OfType<IDbTable>())
+                {
+                    DgTable dgTable = helper.CreateTable(table);
+                    Tables.Add(dgTable);
+                    foreach (DgColumn column in dgTable.DataGenerationColumns)
+                    {
+                        var offered = OfferedGenerators(column);
+                        if (offered.Count > 0)
+                            SetGenerator(column, offered[0]);
+                    }
+                }
+            }
+        }
+
+        public IList<Type> OfferedGenerators(DgColumn column)
+        {
+            return container.Resolve<IDgRegistrator>().GetGenerators(column.DataType, column.Table.Name, column.Name);
+        }
+
+        public DgColumnPlan GetPlan(DgColumn column)
+        {
+            DgColumnPlan plan;
+            return plans.TryGetValue(column, out plan) ? plan : null;
+        }
+
+        /// <summary>
+        /// Gives the column another generator, with new options made for the column.
+        /// </summary>
+        public void SetGenerator(DgColumn column, Type generatorType)
+        {
+            var plan = GetPlan(column) ?? (plans[column] = new DgColumnPlan());
+            plan.GeneratorType = generatorType;
+            plan.Options = container.Resolve<IDgFactory>().CreateOptions(generatorType, column, Settings);
+        }
+
+        public bool IsIncluded(DgTable table)
+        {
+            return !excluded.Contains(table);
+        }
+
+        public void SetIncluded(DgTable table, bool include)
+        {
+            if (include) excluded.Remove(table); else excluded.Add(table);
+        }
+
+        /// <summary>
+        /// The included tables, to be populated.
+        /// </summary>
+        public IEnumerable<DgTable> SelectedTables
+        {
+            get { return Tables.Where(IsIncluded); }
+        }
+
+        /// <summary>
+        /// The generator of an included column, working by its options; null leaves the column
+        /// to its default value.
+        /// </summary>
+        public IGenerator CreateGenerator(DgColumn column)
+        {
+            var plan = GetPlan(column);
+            if (plan == null || !plan.Include || plan.GeneratorType == null)
+                return null;
+            return container.Resolve<IDgFactory>().CreateGenerator(plan.GeneratorType, plan.Options);
+        }
+
+        public void Save(string path)
+        {
+            var tables = Tables.Select(t => new XElement("Table", new XAttribute("Name", t.FullName), new XAttribute("Include", IsIncluded(t)),
+                t.Columns.Where(c => GetPlan(c) != null).Select(c => new XElement("Column", new XAttribute("Name", c.Name),
+                    new XAttribute("Include", GetPlan(c).Include), new XAttribute("Generator", GetPlan(c).GeneratorType.FullName),
+                    SerializeOptions(GetPlan(c).Options)))));
+            // DatabaseName goes last: the start page's reader skips the element that follows it.
+            new XDocument(new XElement("DataGeneration",
+                new XElement("Settings",
+                    new XElement("Provider", Provider),
+                    new XElement("ConnectionString", ConnectionString),
+                    new XElement("CategoryId", CategoryId),
+                    new XElement("RowsCount", RowsCount),
+                    new XElement("DatabaseName", ((string[])DatabaseName).Select(n => new XElement("Name", n)))),
+                new XElement("Tables", tables))).Save(path);
+            FilePath = path;
+        }
+
+        /// <summary>
+        /// Reads a saved project: its target, and for the tables the target still has, the saved
+        /// choices of each column.
+        /// </summary>
+        public static DgDocument Load(IIocContainer container, string path)
+        {
+            var root = XDocument.Load(path).Root;
+            var settings = root.Element("Settings");
+            var document = new DgDocument(container, (string)settings.Element("ConnectionString"),
+                (DgDatabaseName)settings.Element("DatabaseName").Elements("Name").Select(n => n.Value).ToArray());
+            document.CategoryId = (Guid?)settings.Element("CategoryId") ?? Guid.Empty;
+            document.RowsCount = (long?)settings.Element("RowsCount") ?? document.RowsCount;
+            document.FilePath = path;
+            document.Fill();
+            foreach (var element in root.Element("Tables").Elements("Table"))
+            {
+                var table = document.Tables.FirstOrDefault(t => t.FullName == (string)element.Attribute("Name"));
+                if (table == null)
+                    continue;
+                document.SetIncluded(table, (bool)element.Attribute("Include"));
+                foreach (var columnElement in element.Elements("Column"))
+                {
+                    var column = table.Columns.FirstOrDefault(c => c.Name == (string)columnElement.Attribute("Name"));
+                    var type = column == null ? null : document.OfferedGenerators(column).FirstOrDefault(t => t.FullName == (string)columnElement.Attribute("Generator"));
+                    if (type == null)
+                        continue;
+                    document.SetGenerator(column, type);
+                    var plan = document.GetPlan(column);
+                    plan.Include = (bool)columnElement.Attribute("Include");
+                    DeserializeOptions(columnElement.Element("Options"), plan.Options);
+                }
+            }
+            return document;
+        }
+
+        private static XElement SerializeOptions(IGeneratorOptions options)
+        {
+            var element = new XElement("Options");
+            using (var writer = element.CreateWriter())
+                new XmlSerializer(options.GetType()).Serialize(writer, options);
+            return element;
+        }
+
+        /// <summary>
+        /// Copies the saved values onto options made for the column, which keep what the column
+        /// gave them (its data type).
+        /// </summary>
+        private static void DeserializeOptions(XElement element, IGeneratorOptions target)
+        {
+            var saved = new XmlSerializer(target.GetType()).Deserialize(element.Elements().First().CreateReader());
+            foreach (var property in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                if (property.CanRead && property.CanWrite && property.GetSetMethod() != null && property.GetIndexParameters().Length == 0
+                    && !property.IsDefined(typeof(XmlIgnoreAttribute), true))
+                    property.SetValue(target, property.GetValue(saved));
+        }
+    }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor.DataGeneration.Generators;
+using Devart.SytaTor.DataGeneration.Interfaces;
+
+namespace Devart.SytaTor.DataGeneration.Views
+{
+    /// <summary>
+    /// The editor of a data-generation document: its tables and columns (each included or left
+    /// out), the generator of the selected column with its option view, and a preview of values.
+    /// </summary>
+    public class DgDocumentView : UserControl
+    {
+        private readonly DgDocument document;
+        private readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true, HideSelection = false, Name = "Tables" };
+        private readonly ComboBox generators = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Name = "Generators" };
+        private readonly Panel optionsHost = new Panel { Dock = DockStyle.Fill, AutoScroll = true, Name = "Options" };
+        private readonly ListBox preview = new ListBox { Dock = DockStyle.Bottom, Height = 160, Name = "Preview" };
+        private readonly ToolStripTextBox rows = new ToolStripTextBox { Name = "RowsCount" };
+        private bool loading;
+
+        public DgDocumentView(DgDocument document)
+        {
+            this.document = document;
+            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 260 };
+            split.Panel1.Controls.Add(tree);
+            var previewButton = new Button { Text = "Preview", Dock = DockStyle.Bottom };
+            previewButton.Click += (s, e) => RefreshPreview();
+            split.Panel2.Controls.AddRange(new Control[] { optionsHost, previewButton, preview, generators });
+            var bar = new ToolStrip();
+            bar.Items.Add(new ToolStripButton("Populate", null, (s, e) => Populate?.Invoke(this, EventArgs.Empty)) { Name = "Populate" });
+            bar.Items.Add(new ToolStripButton("Save", null, (s, e) => Save?.Invoke(this, EventArgs.Empty)) { Name = "Save" });
+            bar.Items.Add(new ToolStripLabel("Rows:"));
+            bar.Items.Add(rows);
+            Controls.Add(split);
+            Controls.Add(bar);
+
+            rows.Text = document.RowsCount.ToString();
+            rows.TextChanged += (s, e) => { long n; if (long.TryParse(rows.Text, out n) && n > 0) document.RowsCount = n; };
+            tree.AfterCheck += OnAfterCheck;
+            tree.AfterSelect += (s, e) => ShowColumn();
+            generators.SelectedIndexChanged += OnGeneratorChanged;
+            FillTree();
+        }
+
+        public DgDocument Document { get { return document; } }
+
+        /// <summary>Raised by the Populate command.</summary>
+        public event EventHandler Populate;
+
+        /// <summary>Raised by the Save command.</summary>
+        public event EventHandler Save;
+
+        public DgColumn SelectedColumn { get { return tree.SelectedNode?.Tag as DgColumn; } }
+
+        private void FillTree()
+        {
+            loading = true;
+            foreach (DgTable table in document.Tables)
+            {
+                var node = tree.Nodes.Add(table.FullName);
+                node.Tag = table;
+                node.Checked = document.IsIncluded(table);
+                foreach (DgColumn column in table.DataGenerationColumns.Where(c => document.GetPlan(c) != null))
+                    node.Nodes.Add(new TreeNode(column.Name + " (" + column.DataType.Name + ")") { Tag = column, Checked = document.GetPlan(column).Include });
+            }
+            loading = false;
+        }
+
+        private void OnAfterCheck(object sender, TreeViewEventArgs e)
+        {
+            if (loading)
+                return;
+            if (e.Node.Tag is DgTable table)
+                document.SetIncluded(table, e.Node.Checked);
+            else if (e.Node.Tag is DgColumn column)
+                document.GetPlan(column).Include = e.Node.Checked;
+        }
+
+        /// <summary>Selects a column, as a click on its node does.</summary>
+        public void SelectColumn(DgColumn column)
+        {
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Tag == column);
+        }
+
+        private void ShowColumn()
+        {
+            var column = SelectedColumn;
+            loading = true;
+            generators.Items.Clear();
+            if (column != null)
+            {
+                foreach (Type type in document.OfferedGenerators(column))
+                    generators.Items.Add(new GeneratorItem(type));
+                generators.SelectedIndex = generators.Items.Cast<GeneratorItem>().ToList().FindIndex(i => i.Type == document.GetPlan(column).GeneratorType);
+            }
+            loading = false;
+            ShowOptions();
+        }
+
+        /// <summary>Gives the selected column another offered generator.</summary>
+        public void SelectGenerator(Type generatorType)
+        {
+            generators.SelectedIndex = generators.Items.Cast<GeneratorItem>().ToList().FindIndex(i => i.Type == generatorType);
+        }
+
+        private void OnGeneratorChanged(object sender, EventArgs e)
+        {
+            if (loading || SelectedColumn == null)
+                return;
+            document.SetGenerator(SelectedColumn, ((GeneratorItem)generators.SelectedItem).Type);
+            ShowOptions();
+        }
+
+        /// <summary>
+        /// The generator's option view (its DgOptionView with its view model), or the options'
+        /// plain property grid where it names none.
+        /// </summary>
+        public Control OptionsView { get { return optionsHost.Controls.Count > 0 ? optionsHost.Controls[0] : null; } }
+
+        private void ShowOptions()
+        {
+            optionsHost.Controls.Clear();
+            var plan = SelectedColumn == null ? null : document.GetPlan(SelectedColumn);
+            if (plan != null)
+            {
+                var attribute = plan.GeneratorType.GetCustomAttribute<DgOptionViewAttribute>(true);
+                Control view;
+                if (attribute != null)
+                {
+                    view = (Control)Activator.CreateInstance(attribute.ViewType);
+                    // The view model comes from the module's container, made for these options.
+                    var resolve = typeof(IIocContainer).GetMethods().First(m => m.Name == "Resolve" && m.GetParameters().Length == 1)
+                        .MakeGenericMethod(attribute.ViewModelType ?? typeof(GeneratorOptionsViewModel));
+                    object viewModel = resolve.Invoke(document.Container, new object[] { new object[] { plan.Options, SelectedColumn, document.Settings } });
+                    view.GetType().GetProperty("ViewModel")?.SetValue(view, viewModel);
+                    (view as IGeneratorOptionsView)?.OnReady();
+                }
+                else
+                {
+                    view = new PropertyGrid { SelectedObject = plan.Options, Dock = DockStyle.Fill };
+                }
+                optionsHost.Controls.Add(view);
+            }
+            RefreshPreview();
+        }
+
+        /// <summary>
+        /// Ten values of the selected column's generator, through its DgPreviewGenerator and the
+        /// preview value converter where given.
+        /// </summary>
+        public void RefreshPreview()
+        {
+            preview.Items.Clear();
+            var column = SelectedColumn;
+            if (column == null || document.GetPlan(column) == null)
+                return;
+            try
+            {
+                IGenerator generator = document.CreateGenerator(column) ?? document.Container.Resolve<IDgFactory>().CreateGenerator(document.GetPlan(column).GeneratorType, document.GetPlan(column).Options);
+                var previewType = generator.GetType().GetCustomAttribute<DgPreviewGeneratorAttribute>(true)?.PreviewGenerator;
+                if (previewType != null)
+                    generator = (IGenerator)Activator.CreateInstance(previewType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { generator }, null);
+                var converter = document.Container.IsRegistered<IDgPreviewValueConverter>() ? document.Container.Resolve<IDgPreviewValueConverter>() : null;
+                for (int i = 0; i < 10; i++)
+                {
+                    object value = generator.Generate(null);
+                    if (converter != null)
+                        value = converter.Convert(column.DataType.Name, value);
+                    preview.Items.Add(value == null || value is DBNull ? "(null)" : value.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                preview.Items.Add(ex.Message);
+            }
+        }
+
+        public string[] PreviewValues { get { return preview.Items.Cast<object>().Select(o => o.ToString()).ToArray(); } }
+
+        private sealed class GeneratorItem
+        {
+            public GeneratorItem(Type type) { Type = type; }
+            public Type Type { get; }
+            public override string ToString() { return Type.GetCustomAttribute<DgInfoAttribute>(true)?.GetName() ?? Type.Name; }
+        }
+    }
+}
