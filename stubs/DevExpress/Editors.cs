@@ -545,7 +545,7 @@ namespace DevExpress.XtraEditors
                 rawText = value ?? string.Empty;
                 bold = allowHtmlString && rawText.IndexOf("<b>", StringComparison.OrdinalIgnoreCase) >= 0;
                 base.Text = allowHtmlString ? Regex.Replace(rawText, "<[^>]*>", string.Empty) : rawText;
-                if (AutoSize) Size = GetPreferredSize(Size.Empty);
+                if (AutoSize && bold) Size = GetPreferredSize(Size.Empty);
                 Invalidate();
             }
         }

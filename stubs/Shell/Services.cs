@@ -221,6 +221,12 @@ namespace Devart.Shell
             ServiceCreated?.Invoke(typeof(T).GUID, service);
         }
 
+        /// <summary>Puts a saved file at the head of the recent-files list.</summary>
+        public static void AddRecentFile(string path)
+        {
+            Services.AddRecentFile(path);
+        }
+
         /// <summary>Opens files of this extension in the editor the factory makes.</summary>
         public static void RegisterEditor(string extension, EditorFactory factory)
         {
