@@ -21,7 +21,21 @@ namespace Tests
             Directory.CreateDirectory(folder);
             ServiceManager.SettingsFolder = folder;
             ServiceManager.ShowMessageBoxes = false;
+            // Projects name their server stand-in by a folder relative to this one.
+            Environment.CurrentDirectory = folder;
             return folder;
+        }
+
+        /// <summary>A server stand-in in the current folder, holding these (empty) schemas.</summary>
+        public static void CreateServer(string server, params string[] schemas)
+        {
+            Directory.CreateDirectory(server);
+            using (var connection = new Devart.Data.Oracle.OracleConnection("Server=" + server + ";User Id=SYSTEM;Password=x"))
+            {
+                connection.Open();
+                foreach (string schema in schemas)
+                    new Devart.Data.Oracle.OracleCommand("CREATE USER " + schema + " IDENTIFIED BY x", connection).ExecuteNonQuery();
+            }
         }
 
         public static StudioInitParameters CreateInitParameters()

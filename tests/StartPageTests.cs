@@ -76,6 +76,8 @@ namespace Tests
                 f => second = Project(f, "billing.dgen", TwoSchemas.Replace("Data Source=db01", "Server=db02;Port=1522")),
                 f => Path.Combine(f, "gone.dgen"),
                 f => Project(f, "notes.txt", TwoSchemas));
+            ShellRunner.CreateServer("db01", "HR", "SCOTT");
+            ShellRunner.CreateServer("db02", "HR", "SCOTT");
 
             ShellRunner.Run(shell =>
             {
@@ -187,7 +189,8 @@ namespace Tests
         public void RecentFilesListBoxListsFilesThroughItsLookupAndOpensTheClickedOne()
         {
             string first = null, second = null;
-            RecentFiles(f => first = Project(f, "a.dgen", ""), f => Path.Combine(f, "gone.dgen"), f => second = Project(f, "b.dgen", ""));
+            RecentFiles(f => first = Project(f, "a.dgen", TwoSchemas), f => Path.Combine(f, "gone.dgen"), f => second = Project(f, "b.dgen", TwoSchemas));
+            ShellRunner.CreateServer("db01", "HR", "SCOTT");
             ShellRunner.Run(shell =>
             {
                 var box = new RecentFilesListBox { Dock = DockStyle.Fill };

@@ -124,8 +124,10 @@ namespace Tests
             string text = Path.Combine(folder, "notes.txt");
             string upper = Path.Combine(folder, "second.DGEN");
             string later = Path.Combine(folder, "third.dgen");
+            ShellRunner.CreateServer("db", "HR");
             foreach (string file in new[] { text, upper, later })
-                File.WriteAllText(file, "<DataGeneration />");
+                File.WriteAllText(file, "<DataGeneration><Settings><Provider>Oracle</Provider><ConnectionString>Server=db;User Id=HR</ConnectionString>"
+                    + "<DatabaseName><Name>HR</Name></DatabaseName></Settings><Tables /></DataGeneration>");
             File.WriteAllLines(Path.Combine(folder, "recent.txt"), new[] { Path.Combine(folder, "gone.dgen"), text, upper, later });
 
             ShellRunner.Run(shell =>

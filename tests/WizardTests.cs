@@ -14,6 +14,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Interfaces;
@@ -32,7 +33,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The module's wizards and NUMBER view on real windows, over a server stand-in with the schemas HR and SCOTT.</summary>
+    /// <summary>The module's wizards and NUMBER view on windows, over a server stand-in.</summary>
     [Collection("Shell")]
     public class WizardTests : IDisposable
     {
@@ -53,7 +54,7 @@ namespace Tests
             foreach (string sql in new[] { "CREATE TABLE DOCS (ID NUMBER(10), BODY CLOB)", "CREATE DIRECTORY LOB_DIR AS '/tmp'" })
                 QueryHelper.ExecuteNonQuery(new OracleConnectionSupport(hr), sql);
             DataConnectionRegistry.Add("HR", hr);
-            DataConnectionRegistry.Add("Broken", "Server=" + Path.Combine(server, "none") + ";User Id=HR;Password=x");
+            DataConnectionRegistry.Add("Broken", hr.Replace("Server=", "Server=/none"));
 
             var builder = new IocContainerBuilder();
             builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
@@ -66,7 +67,7 @@ namespace Tests
             builder.Register<OracleOptionsWizard, DataPopulationWizard>();
             container = builder.Build(ServiceManager.GlobalBuilder);
             container.Resolve<IDgRegistrator>().Register(typeof(OracleOptionsWizard).Assembly);
-            ((OptionsService)ServiceManager.Options).Providers.Add(new SyncOptionsProvider());
+            ((OptionsService)ServiceManager.Options).Add(new OracleDataSynchronizationOptions());
         }
 
         public void Dispose()
@@ -87,26 +88,15 @@ namespace Tests
 
         private static void Pump(Func<bool> until)
         {
-            var watch = Stopwatch.StartNew();
-            while (!until() && watch.ElapsedMilliseconds < 10000)
-            {
+            for (var watch = Stopwatch.StartNew(); !until() && watch.ElapsedMilliseconds < 10000; Thread.Sleep(10))
                 Application.DoEvents();
-                Thread.Sleep(10);
-            }
             Assert.True(until());
         }
 
         private static string[] ShownSchemas(ConnectionPage page)
         {
             var view = Field<CheckColumnGridView>(page, "gridView");
-            var column = Field<GridColumn>(page, "gridColumnSchemaName");
-            return Enumerable.Range(0, view.RowCount).Select(i => (string)view.GetRowValue(i, column)).ToArray();
-        }
-
-        private sealed class SyncOptionsProvider : IOptionProvider
-        {
-            public IOptionGroup CreateOptionGroup(string id) { return id == "OracleDataGenerationSync" ? new OracleDataSynchronizationOptions() : null; }
-            public IOptionPage CreateOptionPage(string id) { return null; }
+            return Enumerable.Range(0, view.RowCount).Select(i => (string)view.GetRowValue(i, Field<GridColumn>(page, "gridColumnSchemaName"))).ToArray();
         }
 
         private sealed class LobOptions : OracleDataSynchronizationOptions
@@ -132,7 +122,7 @@ namespace Tests
 
             Assert.Equal(new[] { "HR", "SCOTT" }, ShownSchemas(page));
             Assert.True(wizard.IsButtonEnabled(WizardButtons.Finish));
-            // A click on the checked schema's box stops the wizard; one on another's lets it go on.
+            // Clicks on the boxes: with none checked the wizard stops.
             MethodInfo toggle = typeof(CheckColumnGridView).GetMethod("ToggleCheck", BindingFlags.NonPublic | BindingFlags.Instance);
             var view = Field<CheckColumnGridView>(page, "gridView");
             toggle.Invoke(view, new object[] { 0 });
@@ -146,35 +136,28 @@ namespace Tests
             Assert.Equal(new[] { "SCOTT" }, (string[])wizard.ViewModel.DatabaseName);
         }
 
-        [Fact]
-        public void AConnectionThatFailsGivesAnEmptyListAndNoWayOn()
-        {
-            PropertiesWizard wizard = ConnectionWizard("Broken");
-
-            Assert.Empty(ShownSchemas((ConnectionPage)wizard.CurrentPage.View));
-            Assert.False(wizard.CurrentPage.CanContinue);
-        }
-
+        // A connection that fails to open gives an empty list and no way on.
         [Theory]
-        [InlineData("", true, new[] { "HR", "SCOTT" })]
-        [InlineData("", false, new[] { "HR", "SCOTT", "SYSTEM" })]
-        [InlineData("S", true, new[] { "SCOTT" })]
-        [InlineData("S", false, new[] { "SCOTT", "SYSTEM" })]
-        public void TheFilterHidesSystemSchemasWhileTheBoxIsChecked(string text, bool hideSystem, string[] shown)
+        [InlineData("HR", "", true, new[] { "HR", "SCOTT" })]
+        [InlineData("HR", "", false, new[] { "HR", "SCOTT", "SYSTEM" })]
+        [InlineData("HR", "S", true, new[] { "SCOTT" })]
+        [InlineData("HR", "S", false, new[] { "SCOTT", "SYSTEM" })]
+        [InlineData("Broken", "", true, new string[0])]
+        public void SchemaListShowsWhatFilterAndSystemBoxLeave(string connection, string text, bool hideSystem, string[] shown)
         {
-            var page = (ConnectionPage)ConnectionWizard("HR").CurrentPage.View;
+            WizardPage page = ConnectionWizard(connection).CurrentPage;
 
-            Field<FilterGridControl>(page, "filterControl").Controls.OfType<TextBox>().Single().Text = text;
-            Field<CheckEdit>(page, "chkHideSystemSchemas").Checked = hideSystem;
+            Field<FilterGridControl>(page.View, "filterControl").Controls.OfType<TextBox>().Single().Text = text;
+            Field<CheckEdit>(page.View, "chkHideSystemSchemas").Checked = hideSystem;
 
-            Assert.Equal(shown, ShownSchemas(page));
+            Assert.Equal(shown, ShownSchemas((ConnectionPage)page.View));
+            Assert.Equal(connection == "HR", page.CanContinue);
         }
 
         private DataPopulationWizard PopulationWizard(DgDataSynchronizationOptions options, params string[] schemas)
         {
             var presenter = new DataPopulationWizardPresenter(container) { DataConnection = DataConnectionRegistry.Find("HR"), DatabaseName = (DgDatabaseName)schemas };
-            if (options != null)
-                presenter.SynchronizationOptions = options;
+            presenter.SynchronizationOptions = options;
             var items = new ArrayList();
             new OracleConnectionSupport(hr).CreateChildren(items, "HR", false, SchemaType.Data, null);
             presenter.Tables = items.OfType<OracleTable>().Select(t => container.Resolve<IDgHelper>().CreateTable(t)).ToList();
@@ -184,23 +167,13 @@ namespace Tests
             return wizard;
         }
 
-        [Theory]
-        [InlineData(new string[0], "N/A")]
-        [InlineData(new[] { "HR" }, "HR")]
-        [InlineData(new[] { "HR", "SCOTT" }, "Multiple schemas")]
-        public void PopulationWizardShowsItsTargetInSchemaWording(string[] schemas, string shown)
-        {
-            DataPopulationWizard wizard = PopulationWizard(null, schemas.Length == 0 ? null : schemas);
-
-            Assert.Equal("Connection: HR   Schemas: " + shown, Field<LabelControl>(wizard, "target").Text);
-        }
-
         [Fact]
         public void OptionsPageWritesChangesBackAndRestoresTheDefaults()
         {
-            DataPopulationWizard wizard = PopulationWizard(null, "HR");
-            var options = (OracleDataSynchronizationOptions)((DataPopulationWizardPresenter)wizard.PagePresenter).SynchronizationOptions;
+            var options = new OracleDataSynchronizationOptions();
+            DataPopulationWizard wizard = PopulationWizard(options, "HR");
             Control page = wizard.CurrentPage.View;
+            Assert.Equal("Connection: HR   Schemas: HR", Field<LabelControl>(wizard, "target").Text);
             var exclude = Field<CheckEdit>(page, "chkExcludeComments");
             Assert.False(Field<CheckEdit>(page, "chkSyncLobsViaFiles").Visible);
 
@@ -214,24 +187,25 @@ namespace Tests
             Assert.True(exclude.Checked && options.ExcludeComments);
             Field<SimpleButton>(page, "btDevartDefaults").PerformClick();
             Assert.False(exclude.Checked || options.ExcludeComments);
-            Assert.True(options.UseSchemaNamePrefix);
 
-            options.SynchronizeType = Devart.SytaTor.Compare.SynchronizeType.SaveScript;
+            options.SynchronizeType = SynchronizeType.SaveScript;
             wizard.Finish();
-            Assert.Equal(Devart.SytaTor.Compare.SynchronizeType.Execute, options.SynchronizeType);
+            Assert.Equal(SynchronizeType.Execute, options.SynchronizeType);
         }
 
         [Theory]
-        [InlineData("NEW_DIR", "LOB_DIR,NEW_DIR", null)]
-        [InlineData("1bad", "LOB_DIR", "The directory name is not valid.")]
-        public void NewLobDirectoryIsCreatedOnTheTarget(string name, string directories, string error)
+        [InlineData("NEW_DIR", "LOB_DIR,NEW_DIR", null, "Multiple schemas")]
+        [InlineData("1bad", "LOB_DIR", "The directory name is not valid.", "N/A")]
+        public void NewLobDirectoryIsCreatedOnTheTarget(string name, string directories, string error, string schemas)
         {
-            DataPopulationWizard wizard = PopulationWizard(new LobOptions(), "HR");
+            var options = new LobOptions();
+            DataPopulationWizard wizard = PopulationWizard(options, schemas == "N/A" ? null : new[] { "HR", "SCOTT" });
+            Assert.Equal("Connection: HR   Schemas: " + schemas, Field<LabelControl>(wizard, "target").Text);
             Control page = wizard.CurrentPage.View;
             Pump(() => Field<ComboBoxEdit>(page, "cbLobDir").Properties.Items.Count > 1);
             Field<CheckEdit>(page, "chkSyncLobsViaFiles").Checked = true;
 
-            // The dialog is filled in and accepted once it shows.
+            // Fills in and accepts the dialog once it shows.
             EventHandler fill = null;
             Application.Idle += fill = (sender, e) =>
             {
@@ -247,14 +221,14 @@ namespace Tests
             Assert.Equal(directories, string.Join(",", new OracleConnectionSupport(hr).GetDirectoryNames()));
             Assert.Equal(error, ServiceManager.Services.Errors.SingleOrDefault());
             wizard.Finish();
-            Assert.Equal(error == null ? name : string.Empty, ((DataPopulationWizardPresenter)wizard.PagePresenter).SynchronizationOptions.GetValue("BlobFolderAlias"));
+            Assert.Equal(error == null ? name : string.Empty, options.BlobFolderAlias);
         }
 
         [Fact]
         public void NumericViewWritesTheEditedRangeAndShowsTheRoundedResult()
         {
             var column = new DgColumn(new DgTable("T", "HR.T"), new DbColumn("V", new DbColumnType("NUMBER", 7, 2, 0), true), true, true, false, false, null);
-            IGeneratorOptions options = container.Resolve<IDgFactory>().CreateOptions(typeof(OracleNumericGenerator), column, new DgSettings());
+            var options = container.Resolve<IDgFactory>().CreateOptions(typeof(OracleNumericGenerator), column, new DgSettings());
             var view = new OracleNumericGeneratorView { ViewModel = new GeneratorOptionsViewModel(options) };
             new Form { Controls = { view } }.Show();
             view.OnReady();

@@ -49,6 +49,7 @@ namespace Devart.SytaTor.DataGeneration
         public DgSettings Settings { get; private set; }
         public List<DgTable> Tables { get; private set; }
         public long RowsCount { get; set; }
+        public bool DeleteDataBeforePopulation { get; set; }
         public string FilePath { get; set; }
         public IIocContainer Container { get { return container; } }
 
@@ -148,6 +149,7 @@ namespace Devart.SytaTor.DataGeneration
                     new XElement("ConnectionString", ConnectionString),
                     new XElement("CategoryId", CategoryId),
                     new XElement("RowsCount", RowsCount),
+                    new XElement("DeleteDataBeforePopulation", DeleteDataBeforePopulation),
                     new XElement("DatabaseName", ((string[])DatabaseName).Select(n => new XElement("Name", n)))),
                 new XElement("Tables", tables))).Save(path);
             FilePath = path;
@@ -165,6 +167,7 @@ namespace Devart.SytaTor.DataGeneration
                 (DgDatabaseName)settings.Element("DatabaseName").Elements("Name").Select(n => n.Value).ToArray());
             document.CategoryId = (Guid?)settings.Element("CategoryId") ?? Guid.Empty;
             document.RowsCount = (long?)settings.Element("RowsCount") ?? document.RowsCount;
+            document.DeleteDataBeforePopulation = (bool?)settings.Element("DeleteDataBeforePopulation") ?? false;
             document.FilePath = path;
             document.Fill();
             foreach (var element in root.Element("Tables").Elements("Table"))

@@ -33,6 +33,9 @@ namespace Devart.SytaTor.DataGeneration.Views
             var bar = new ToolStrip();
             bar.Items.Add(new ToolStripButton("Populate", null, (s, e) => Populate?.Invoke(this, EventArgs.Empty)) { Name = "Populate" });
             bar.Items.Add(new ToolStripButton("Save", null, (s, e) => Save?.Invoke(this, EventArgs.Empty)) { Name = "Save" });
+            var delete = new ToolStripButton("Delete data before population") { CheckOnClick = true, Checked = document.DeleteDataBeforePopulation, Name = "DeleteData" };
+            delete.CheckedChanged += (s, e) => document.DeleteDataBeforePopulation = delete.Checked;
+            bar.Items.Add(delete);
             bar.Items.Add(new ToolStripLabel("Rows:"));
             bar.Items.Add(rows);
             Controls.Add(split);

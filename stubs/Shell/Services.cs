@@ -119,7 +119,16 @@ namespace Devart.Shell
                 document = new Document(path);
                 EditorFactory factory;
                 ServiceManager.EditorFactories.TryGetValue(Path.GetExtension(path).ToLowerInvariant(), out factory);
-                document.View = factory != null ? factory(document) : new Label { Text = path };
+                try
+                {
+                    document.View = factory != null ? factory(document) : new Label { Text = path };
+                }
+                catch (Exception e)
+                {
+                    // An editor that can't open its document is reported, as the shell does.
+                    ShowError(null, "{0}", e.Message);
+                    return null;
+                }
                 Opened.Add(document);
                 ServiceManager.Host?.AddDocumentWindow(document);
                 WindowCreated?.Invoke(document);

@@ -10,3 +10,7 @@ namespace Devart.SytaTor.DataGeneration.Interfaces.Generator
 namespace Devart.SytaTor.DataGeneration.Resources
 {
 }
+
+namespace Devart.SytaTor.Data.Oracle
+{
+}

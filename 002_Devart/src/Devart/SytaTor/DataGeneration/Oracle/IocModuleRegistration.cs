@@ -39,9 +39,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 
 			// Oracle-specific wizard and view-model types are registered against the shared view
 			// types, so resolving the base type yields the Oracle variant.
-			builder.Register<OracleConnectionWizard, Views.PropertiesWizard>();
-			builder.Register<OracleOptionsWizard, Views.DataPopulationWizard>();
-			builder.Register<WeightedListValueOptionsViewModel, Views.WeightedListOptionsViewModel>();
+			builder.Register<OracleConnectionWizard, DataGeneration.Views.PropertiesWizard>();
+			builder.Register<OracleOptionsWizard, DataGeneration.Views.DataPopulationWizard>();
+			builder.Register<WeightedListValueOptionsViewModel, DataGeneration.Views.WeightedListOptionsViewModel>();
+			builder.Register<Views.YMIntervalGeneratorViewModel, Views.IYMIntervalGeneratorViewModel>();
 			builder.Register<Options.OracleWeightedListGeneratorSingleValuesOptions, Devart.SytaTor.DataGeneration.Options.WeightedListGeneratorSingleValuesOptions>();
 
 			builder.Register<OracleRowIndicesCache, IRowIndicesCache>();
