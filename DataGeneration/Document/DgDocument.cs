@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -191,25 +192,66 @@ namespace Devart.SytaTor.DataGeneration
             return document;
         }
 
+        /// <summary>
+        /// The options' public settable values: as text where their type converts to and from
+        /// text, else as XML; a value of neither kind is not saved.
+        /// </summary>
         private static XElement SerializeOptions(IGeneratorOptions options)
         {
             var element = new XElement("Options");
-            using (var writer = element.CreateWriter())
-                new XmlSerializer(options.GetType()).Serialize(writer, options);
+            foreach (PropertyInfo property in SavedProperties(options))
+            {
+                object value = property.GetValue(options);
+                if (value == null)
+                    continue;
+                var item = new XElement("Option", new XAttribute("Name", property.Name));
+                if (value.GetType() != property.PropertyType)
+                    item.Add(new XAttribute("Type", value.GetType().AssemblyQualifiedName));
+                TypeConverter converter = TypeDescriptor.GetConverter(value.GetType());
+                if (converter.CanConvertFrom(typeof(string)) && converter.CanConvertTo(typeof(string)))
+                {
+                    item.Value = converter.ConvertToInvariantString(value);
+                }
+                else
+                {
+                    var writer = new StringWriter();
+                    try
+                    {
+                        new XmlSerializer(value.GetType()).Serialize(writer, value);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        continue;
+                    }
+                    item.Add(XElement.Parse(writer.ToString()));
+                }
+                element.Add(item);
+            }
             return element;
         }
 
         /// <summary>
-        /// Copies the saved values onto options made for the column, which keep what the column
+        /// Puts the saved values onto options made for the column, which keep what the column
         /// gave them (its data type).
         /// </summary>
         private static void DeserializeOptions(XElement element, IGeneratorOptions target)
         {
-            var saved = new XmlSerializer(target.GetType()).Deserialize(element.Elements().First().CreateReader());
-            foreach (var property in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                if (property.CanRead && property.CanWrite && property.GetSetMethod() != null && property.GetIndexParameters().Length == 0
-                    && !property.IsDefined(typeof(XmlIgnoreAttribute), true))
-                    property.SetValue(target, property.GetValue(saved));
+            foreach (XElement item in element.Elements("Option"))
+            {
+                PropertyInfo property = SavedProperties(target).FirstOrDefault(p => p.Name == (string)item.Attribute("Name"));
+                if (property == null)
+                    continue;
+                Type type = item.Attribute("Type") == null ? property.PropertyType : Type.GetType((string)item.Attribute("Type"));
+                property.SetValue(target, item.HasElements
+                    ? new XmlSerializer(type).Deserialize(item.Elements().First().CreateReader())
+                    : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(item.Value));
+            }
+        }
+
+        private static IEnumerable<PropertyInfo> SavedProperties(IGeneratorOptions options)
+        {
+            return options.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanRead && p.GetSetMethod() != null
+                && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(XmlIgnoreAttribute), true));
         }
     }
 }

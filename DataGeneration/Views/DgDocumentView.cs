@@ -152,7 +152,7 @@ namespace Devart.SytaTor.DataGeneration.Views
         }
 
         /// <summary>
-        /// Ten values of the selected column's generator, through its DgPreviewGenerator and the
+        /// Ten values of the selected column's generator, through its DgPreviewGenerator or the
         /// preview value converter where given.
         /// </summary>
         public void RefreshPreview()
@@ -167,7 +167,8 @@ namespace Devart.SytaTor.DataGeneration.Views
                 var previewType = generator.GetType().GetCustomAttribute<DgPreviewGeneratorAttribute>(true)?.PreviewGenerator;
                 if (previewType != null)
                     generator = (IGenerator)Activator.CreateInstance(previewType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { generator }, null);
-                var converter = document.Container.IsRegistered<IDgPreviewValueConverter>() ? document.Container.Resolve<IDgPreviewValueConverter>() : null;
+                // A preview generator gives the text itself; other values go through the converter.
+                var converter = previewType == null && document.Container.IsRegistered<IDgPreviewValueConverter>() ? document.Container.Resolve<IDgPreviewValueConverter>() : null;
                 for (int i = 0; i < 10; i++)
                 {
                     object value = generator.Generate(null);
