@@ -47,6 +47,8 @@ namespace Tests
                     + "CREATED DATE, STAMP TIMESTAMP(3) WITH TIME ZONE, SPAN INTERVAL DAY(2) TO SECOND(6), DATA BLOB)",
                 "CREATE UNIQUE INDEX T_ID ON T (ID)",
                 "CREATE TRIGGER T_BI BEFORE INSERT ON T FOR EACH ROW BEGIN NULL; END;",
+                "CREATE TRIGGER T_BU BEFORE UPDATE ON T FOR EACH ROW BEGIN NULL; END;",
+                "ALTER TRIGGER T_BU DISABLE",
                 "CREATE TABLE C (T_ID NUMBER(10), CONSTRAINT C_T FOREIGN KEY (T_ID) REFERENCES T (ID), CONSTRAINT C_POS CHECK (T_ID > 0))");
 
             // The module's registrations the population rests on, as its IoC module makes them.
@@ -356,7 +358,7 @@ namespace Tests
             population.Strategy.Progress += (s, e) =>
             {
                 OracleTable t = DbTable("T"), c = DbTable("C");
-                seen.Add(Tuple.Create(t.Triggers.Cast<OracleTrigger>().Single().Enabled, c.Constraints.Cast<DbConstraint>().Any(k => k.Enabled),
+                seen.Add(Tuple.Create(t.Triggers.Cast<OracleTrigger>().Any(k => k.Enabled), c.Constraints.Cast<DbConstraint>().Any(k => k.Enabled),
                     e.Position < e.Total, Rows("SELECT ID FROM T").Count));
             };
 
@@ -365,7 +367,7 @@ namespace Tests
             Assert.Contains(seen, x => x.Item3);
             Assert.All(seen, x => Assert.False(x.Item1 || x.Item2));
             Assert.Equal(single, seen.Where(x => x.Item3).All(x => x.Item4 == 0));
-            Assert.True(DbTable("T").Triggers.Cast<OracleTrigger>().Single().Enabled);
+            Assert.Equal(new[] { true, false }, DbTable("T").Triggers.Cast<OracleTrigger>().OrderBy(k => k.Name).Select(k => k.Enabled));
             Assert.True(DbTable("C").Constraints.Cast<DbConstraint>().All(k => k.Enabled));
             Assert.Equal(50, Rows("SELECT T_ID FROM C").Count);
         }

@@ -89,7 +89,7 @@ namespace Tests
         private static void Populate(DgDocumentView view)
         {
             using (Answer(FinishPopulation, CloseOutput))
-                ((ToolStrip)view.Controls[1]).Items["Populate"].PerformClick();
+                view.Controls.OfType<ToolStrip>().Single().Items["Populate"].PerformClick();
         }
 
         [Fact]
@@ -149,7 +149,7 @@ namespace Tests
 
                 document.FilePath = path;
                 document.DeleteDataBeforePopulation = true;
-                ((ToolStrip)view.Controls[1]).Items["Save"].PerformClick();
+                view.Controls.OfType<ToolStrip>().Single().Items["Save"].PerformClick();
             });
 
             Assert.Equal(path, File.ReadAllLines(Path.Combine(folder, "recent.txt")).First());

@@ -137,7 +137,8 @@ namespace Devart.SytaTor.DataGeneration
                     strategy.ProcessObjectsAfterTransaction(dbTables);
                 }
                 strategy.RestoreSessionOptions();
-                if (!success && Options != null && Options.GetValue("RollbackOnError") is bool && (bool)Options.GetValue("RollbackOnError"))
+                // The first error rolled back the whole run.
+                if (errors > 0 && GetOption("RollbackOnError", false))
                     InsertedCount = 0;
                 strategy.OutputFinishMessage(success, InsertedCount, total);
                 if (!IsDirect)
@@ -159,10 +160,14 @@ namespace Devart.SytaTor.DataGeneration
             get { return Options == null || Options.SynchronizeType == SynchronizeType.Execute; }
         }
 
+        private bool GetOption(string name, bool defaultValue)
+        {
+            return Options != null && Options.IsOptionSupported(name) ? (bool)Options.GetValue(name) : defaultValue;
+        }
+
         private IDataSynchronizationStrategy CreateDeleteStrategy(IEnumerable<DgTable> tables)
         {
-            bool prefix = Options == null || !Options.IsOptionSupported("UseSchemaNamePrefix") || (bool)Options.GetValue("UseSchemaNamePrefix");
-            IDmlGenerator generator = new DmlGenerator(prefix);
+            IDmlGenerator generator = new DmlGenerator(GetOption("UseSchemaNamePrefix", true));
             List<DgTable> list = tables.ToList();
             if (container.IsRegistered<DataSynchronizationStrategyDecorator>())
                 return container.Resolve<DataSynchronizationStrategyDecorator>(Strategy, list, generator);

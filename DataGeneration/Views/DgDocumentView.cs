@@ -19,17 +19,18 @@ namespace Devart.SytaTor.DataGeneration.Views
         private readonly ComboBox generators = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Name = "Generators" };
         private readonly Panel optionsHost = new Panel { Dock = DockStyle.Fill, AutoScroll = true, Name = "Options" };
         private readonly ListBox preview = new ListBox { Dock = DockStyle.Bottom, Height = 160, Name = "Preview" };
-        private readonly ToolStripTextBox rows = new ToolStripTextBox { Name = "RowsCount" };
+        private readonly ToolStripTextBox rows = new ToolStripTextBox { Name = "RowsCount", Width = 80 };
         private bool loading;
 
         public DgDocumentView(DgDocument document)
         {
             this.document = document;
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 260 };
-            split.Panel1.Controls.Add(tree);
+            var generatorPanel = new Panel { Dock = DockStyle.Fill };
             var previewButton = new Button { Text = "Preview", Dock = DockStyle.Bottom };
             previewButton.Click += (s, e) => RefreshPreview();
-            split.Panel2.Controls.AddRange(new Control[] { optionsHost, previewButton, preview, generators });
+            generatorPanel.Controls.AddRange(new Control[] { optionsHost, previewButton, preview, generators });
+            tree.Dock = DockStyle.Left;
+            tree.Width = 320;
             var bar = new ToolStrip();
             bar.Items.Add(new ToolStripButton("Populate", null, (s, e) => Populate?.Invoke(this, EventArgs.Empty)) { Name = "Populate" });
             bar.Items.Add(new ToolStripButton("Save", null, (s, e) => Save?.Invoke(this, EventArgs.Empty)) { Name = "Save" });
@@ -38,7 +39,9 @@ namespace Devart.SytaTor.DataGeneration.Views
             bar.Items.Add(delete);
             bar.Items.Add(new ToolStripLabel("Rows:"));
             bar.Items.Add(rows);
-            Controls.Add(split);
+            Controls.Add(generatorPanel);
+            Controls.Add(new Splitter { Dock = DockStyle.Left });
+            Controls.Add(tree);
             Controls.Add(bar);
 
             rows.Text = document.RowsCount.ToString();

@@ -38,16 +38,12 @@ namespace Devart.SytaTor.Compare.Cache
     {
         long Count { get; }
 
-        int ColumnsCount { get; }
-
         long Read(long recordIndex, int columnIndex);
     }
 
     /// <summary>The records of one side of a synchronization, by index.</summary>
     public interface ISyncRecordsStorage : IDisposable
     {
-        long Count { get; }
-
         object[] ReadRecord(long recordIndex);
     }
 
@@ -283,11 +279,6 @@ namespace Devart.SytaTor.Compare.Cache
             file = new RecordsFile(System.IO.Path.Combine(cacheDirectory, Guid.NewGuid().ToString("N") + ".rec"), serializer, 0, null);
         }
 
-        public long Count
-        {
-            get { return file.Count; }
-        }
-
         public void AddRecord(object[] values)
         {
             file.Append(values);
@@ -337,11 +328,6 @@ namespace Devart.SytaTor.Compare.Cache
         }
 
         public Guid Id { get; }
-
-        public string CacheDirectory
-        {
-            get { return cacheDirectory; }
-        }
 
         private string FilePath
         {

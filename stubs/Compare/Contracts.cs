@@ -17,12 +17,6 @@ namespace Devart.SytaTor
         public long Position { get; }
 
         public long Total { get; }
-
-        /// <summary>Whole percent done; 100 when there is nothing to do.</summary>
-        public int Percent
-        {
-            get { return Total <= 0 ? 100 : (int)(Position * 100 / Total); }
-        }
     }
 
     /// <summary>
@@ -63,16 +57,13 @@ namespace Devart.SytaTor.Compare
     /// <summary>A statement failed. A handler may ask that further errors of the run be ignored.</summary>
     public class ComparisonErrorEventArgs : EventArgs
     {
-        public ComparisonErrorEventArgs(Exception exception, string objectName, string statement)
+        public ComparisonErrorEventArgs(Exception exception, string statement)
         {
             Exception = exception;
-            ObjectName = objectName;
             Statement = statement;
         }
 
         public Exception Exception { get; }
-
-        public string ObjectName { get; }
 
         public string Statement { get; }
 

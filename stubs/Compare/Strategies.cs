@@ -10,6 +10,8 @@ using System.Globalization;
 using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor.Compare.Cache;
+using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.DbObjects.Oracle;
 
 namespace Devart.SytaTor.Compare
 {
@@ -143,7 +145,6 @@ namespace Devart.SytaTor.Compare
     /// </summary>
     public abstract class DataSynchronizationStrategy : CommonSynchronizationStrategy
     {
-        private long processed;
         private long objectProcessed;
         private bool failed;
 
@@ -181,7 +182,6 @@ namespace Devart.SytaTor.Compare
             CancelRequested = false;
             IgnoreAllErrors = false;
             failed = false;
-            processed = 0;
         }
 
         /// <summary>Ends the run: its handlers are dropped and what it holds is released.</summary>
@@ -259,13 +259,17 @@ namespace Devart.SytaTor.Compare
                 string owner = table.FullName != null && table.FullName.EndsWith("." + table.Name)
                     ? table.FullName.Substring(0, table.FullName.Length - table.Name.Length - 1) : schema;
                 string name = QualifiedName(owner, table.Name);
-                if (GetOption("DisableDmlTriggers", false) && table.Triggers.Count > 0)
-                    Statements.AppendStatement(string.Format("ALTER TABLE {0} {1} ALL TRIGGERS;", name, action));
+                // Only what the model read as enabled is touched, so what was disabled stays so.
+                if (GetOption("DisableDmlTriggers", false))
+                {
+                    foreach (OracleTrigger trigger in table.Triggers.OfType<OracleTrigger>().Where(t => t.Enabled))
+                        Statements.AppendStatement(string.Format("ALTER TRIGGER {0} {1};", QualifiedName(owner, trigger.Name), action));
+                }
                 foreach (IDbConstraint constraint in table.Constraints)
                 {
                     bool change = constraint.Type == "ForeignKey" ? GetOption("DisableForeignKeys", false)
                         : constraint.Type == "CheckConstraint" && GetOption("DropKeys", false);
-                    if (change)
+                    if (change && (constraint as DbConstraint)?.Enabled != false)
                         Statements.AppendStatement(string.Format("ALTER TABLE {0} {1} CONSTRAINT {2};", name, action, QuoteName(constraint.Name)));
                 }
             }
@@ -327,11 +331,10 @@ namespace Devart.SytaTor.Compare
                 {
                     Statements.AppendStatement(statement, parameters);
                     objectProcessed++;
-                    processed++;
                 }
                 catch (DbException e)
                 {
-                    HandleError(comparisonObject, TextScriptBuilder.FormatStatement(statement, parameters), e);
+                    HandleError(TextScriptBuilder.FormatStatement(statement, parameters), e);
                 }
                 if ((i + 1) % step == 0 || i + 1 == total)
                     OnProgress(i + 1, total);
@@ -340,12 +343,12 @@ namespace Devart.SytaTor.Compare
                 OnProgress(i, total);
         }
 
-        private void HandleError(IComparisonObject comparisonObject, string statement, Exception e)
+        private void HandleError(string statement, Exception e)
         {
             OnOutput(string.Format(CompareSR.Synchronization_Error, e.Message));
             if (!IgnoreAllErrors)
             {
-                ComparisonErrorEventArgs args = new ComparisonErrorEventArgs(e, comparisonObject.Name, statement);
+                ComparisonErrorEventArgs args = new ComparisonErrorEventArgs(e, statement);
                 OnError(args);
                 IgnoreAllErrors = args.IgnoreAll;
             }
@@ -454,7 +457,7 @@ namespace Devart.SytaTor.Compare
         private DbTransaction transaction;
 
         /// <summary>True when the statements go to the server (SynchronizeType is Execute).</summary>
-        public bool IsDirect
+        protected bool IsDirect
         {
             get { return GetOption("SynchronizeType", SynchronizeType.Execute) == SynchronizeType.Execute; }
         }
