@@ -17,15 +17,10 @@ namespace Devart.SytaTor.DataGeneration.Options
     /// (random with a seed, or the rows in order).
     /// </summary>
     [Serializable]
-    public abstract class DatabaseValuesGeneratorOptions : GeneratorOptions, INullableOptions, IUniqueableOptions, IValueDistributionOptions
+    public abstract class DatabaseValuesGeneratorOptions : CommonGeneratorOptions
     {
         private string providerName = "Oracle";
         private string connectionString;
-        private bool allowNulls;
-        private int nullProportion;
-        private bool unique;
-        private ValueDistributionMode distributionMode;
-        private int seedValue;
 
         protected DatabaseValuesGeneratorOptions()
         {
@@ -49,40 +44,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
             get { return connectionString; }
             set { connectionString = value; }
-        }
-
-        public bool AllowNulls
-        {
-            get { return allowNulls; }
-            set { allowNulls = value; }
-        }
-
-        public int NullProportion
-        {
-            get { return nullProportion; }
-            set { nullProportion = value; }
-        }
-
-        public bool Unique
-        {
-            get { return unique; }
-            set { unique = value; }
-        }
-
-        /// <summary>
-        /// SequentialValues gives the rows in order (starting again after the last); the other
-        /// modes choose rows at random.
-        /// </summary>
-        public ValueDistributionMode ValueDistributionMode
-        {
-            get { return distributionMode; }
-            set { distributionMode = value; }
-        }
-
-        public int SeedValue
-        {
-            get { return seedValue; }
-            set { seedValue = value; }
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Devart.SytaTor.DataGeneration.Options
 
         public int NullProportion { get; set; }
 
-        public bool Unique { get; set; }
+        public virtual bool Unique { get; set; }
 
         public ValueDistributionMode ValueDistributionMode { get; set; }
 

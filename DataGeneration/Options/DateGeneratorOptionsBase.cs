@@ -17,14 +17,9 @@ namespace Devart.SytaTor.DataGeneration.Options
     /// </summary>
     /// <typeparam name="T">The type of the column's values (DateTime, DateTimeOffset).</typeparam>
     [Serializable]
-    public abstract class DateGeneratorOptionsBase<T> : GeneratorOptions, INullableOptions, IUniqueableOptions,
-        IIncrementOptions, IValueDistributionOptions, IValueDistributionSequential, IDateTimeRangeOptions
+    public abstract class DateGeneratorOptionsBase<T> : CommonGeneratorOptions,
+        IIncrementOptions, IValueDistributionSequential, IDateTimeRangeOptions
     {
-        private bool allowNulls;
-        private int nullProportion;
-        private bool unique;
-        private ValueDistributionMode distributionMode;
-        private int seedValue;
         private object increment = new TimeSpan(1, 0, 0, 0);
         private DateTimeRangeType dateTimeRange = DateTimeRangeType.GeneratorRange;
         private int offsetFromColumnMinDays;
@@ -38,39 +33,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         protected DateGeneratorOptionsBase(DgColumn column, DgSettings settings)
             : base(column, settings)
         {
-        }
-
-        public bool AllowNulls
-        {
-            get { return allowNulls; }
-            set { allowNulls = value; }
-        }
-
-        /// <summary>
-        /// The share of nulls in percent.
-        /// </summary>
-        public int NullProportion
-        {
-            get { return nullProportion; }
-            set { nullProportion = value; }
-        }
-
-        public bool Unique
-        {
-            get { return unique; }
-            set { unique = value; }
-        }
-
-        public ValueDistributionMode ValueDistributionMode
-        {
-            get { return distributionMode; }
-            set { distributionMode = value; }
-        }
-
-        public int SeedValue
-        {
-            get { return seedValue; }
-            set { seedValue = value; }
         }
 
         /// <summary>

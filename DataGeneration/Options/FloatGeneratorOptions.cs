@@ -73,15 +73,5 @@ namespace Devart.SytaTor.DataGeneration.Options
             get { return (decimal)maxValue; }
             set { maxValue = (double)value; }
         }
-
-        protected internal override decimal MinAllowedNumber
-        {
-            get { return MathHelper.GetMinDecimal(Unsigned, Precision, Scale); }
-        }
-
-        protected internal override decimal MaxAllowedNumber
-        {
-            get { return MathHelper.GetMaxDecimal(Precision, Scale); }
-        }
     }
 }

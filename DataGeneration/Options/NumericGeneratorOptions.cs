@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Devart.Shell;
-using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Validate;
 
@@ -14,8 +13,8 @@ namespace Devart.SytaTor.DataGeneration.Options
     /// derived class gives the range in its own number type.
     /// </summary>
     [Serializable]
-    public abstract class NumericGeneratorOptions : GeneratorOptions, INullableOptions, IUniqueableOptions,
-        IPrecisionScaleOptions, IIncrementOptions, IValueDistributionOptions, IValueDistributionSequential, IMinMaxValueOptions
+    public abstract class NumericGeneratorOptions : CommonGeneratorOptions,
+        IPrecisionScaleOptions, IIncrementOptions, IValueDistributionSequential, IMinMaxValueOptions
     {
         /// <summary>The precision used when the column gives none.</summary>
         public const int DefaultPrecision = 10;
@@ -25,25 +24,20 @@ namespace Devart.SytaTor.DataGeneration.Options
         private int precision = DefaultPrecision;
         private int scale;
         private bool unsigned;
-        private bool allowNulls;
-        private int nullProportion;
-        private bool unique;
         private bool isAlwaysUnique;
         private object increment = 1m;
-        private ValueDistributionMode distributionMode;
-        private int seedValue;
 
         protected NumericGeneratorOptions()
         {
         }
 
         protected NumericGeneratorOptions(IIocContainer container, DgColumn column)
-            : base(container, column, null)
+            : base(container, column)
         {
         }
 
         protected NumericGeneratorOptions(DgColumn column, DgSettings settings)
-            : base(null, column, settings)
+            : base(column, settings)
         {
         }
 
@@ -69,22 +63,10 @@ namespace Devart.SytaTor.DataGeneration.Options
             protected set { unsigned = value; }
         }
 
-        public bool AllowNulls
+        public override bool Unique
         {
-            get { return allowNulls; }
-            set { allowNulls = value; }
-        }
-
-        public int NullProportion
-        {
-            get { return nullProportion; }
-            set { nullProportion = value; }
-        }
-
-        public bool Unique
-        {
-            get { return unique || isAlwaysUnique; }
-            set { unique = value; }
+            get { return base.Unique || isAlwaysUnique; }
+            set { base.Unique = value; }
         }
 
         /// <summary>
@@ -94,18 +76,6 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
             get { return isAlwaysUnique; }
             set { isAlwaysUnique = value; }
-        }
-
-        public ValueDistributionMode ValueDistributionMode
-        {
-            get { return distributionMode; }
-            set { distributionMode = value; }
-        }
-
-        public int SeedValue
-        {
-            get { return seedValue; }
-            set { seedValue = value; }
         }
 
         /// <summary>
@@ -135,11 +105,23 @@ namespace Devart.SytaTor.DataGeneration.Options
         /// <summary>The maximum as a decimal.</summary>
         protected internal abstract decimal MaxNumber { get; set; }
 
-        /// <summary>The smallest value the type allows, as a decimal.</summary>
-        protected internal abstract decimal MinAllowedNumber { get; }
+        /// <summary>
+        /// The smallest value the type allows, as a decimal; by default the smallest number of the
+        /// precision and scale.
+        /// </summary>
+        protected internal virtual decimal MinAllowedNumber
+        {
+            get { return MathHelper.GetMinDecimal(Unsigned, Precision, Scale); }
+        }
 
-        /// <summary>The largest value the type allows, as a decimal.</summary>
-        protected internal abstract decimal MaxAllowedNumber { get; }
+        /// <summary>
+        /// The largest value the type allows, as a decimal; by default the largest number of the
+        /// precision and scale.
+        /// </summary>
+        protected internal virtual decimal MaxAllowedNumber
+        {
+            get { return MathHelper.GetMaxDecimal(Precision, Scale); }
+        }
 
         /// <summary>
         /// Fits the options to a column: precision and scale from its type, and a range that no

@@ -33,6 +33,24 @@ namespace Devart.SytaTor.Compare.Cache
         Stream OpenRead();
     }
 
+    /// <summary>Reads blob streams out.</summary>
+    internal static class BlobStreams
+    {
+        /// <summary>The bytes of a blob stream; any other value as it is.</summary>
+        public static object ToBytes(object value)
+        {
+            IBlobStream blob = value as IBlobStream;
+            if (blob == null)
+                return value;
+            using (Stream stream = blob.OpenRead())
+            using (MemoryStream copy = new MemoryStream())
+            {
+                stream.CopyTo(copy);
+                return copy.ToArray();
+            }
+        }
+    }
+
     /// <summary>A cache of records whose values are row indices of a records storage.</summary>
     public interface IRecordsCache : IDisposable
     {
@@ -63,16 +81,7 @@ namespace Devart.SytaTor.Compare.Cache
 
         public void Serialize(BinaryWriter writer, object value)
         {
-            IBlobStream blob = value as IBlobStream;
-            if (blob != null)
-            {
-                using (Stream stream = blob.OpenRead())
-                using (MemoryStream copy = new MemoryStream())
-                {
-                    stream.CopyTo(copy);
-                    value = copy.ToArray();
-                }
-            }
+            value = BlobStreams.ToBytes(value);
             if (value == null) writer.Write((byte)Tag.Null);
             else if (value is DBNull) writer.Write((byte)Tag.DbNull);
             else if (value is bool) { writer.Write((byte)Tag.Boolean); writer.Write((bool)value); }

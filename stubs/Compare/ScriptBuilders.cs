@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -64,16 +63,7 @@ namespace Devart.SytaTor.Compare
         public static string FormatLiteral(object value)
         {
             CultureInfo c = CultureInfo.InvariantCulture;
-            IBlobStream blob = value as IBlobStream;
-            if (blob != null)
-            {
-                using (Stream stream = blob.OpenRead())
-                using (MemoryStream copy = new MemoryStream())
-                {
-                    stream.CopyTo(copy);
-                    value = copy.ToArray();
-                }
-            }
+            value = BlobStreams.ToBytes(value);
             if (value == null || value is DBNull || IsProviderNull(value))
                 return "NULL";
             if (value is string || value is char)
@@ -190,15 +180,7 @@ namespace Devart.SytaTor.Compare
 
         private static object ParameterValue(object value)
         {
-            IBlobStream blob = value as IBlobStream;
-            if (blob == null)
-                return value ?? DBNull.Value;
-            using (Stream stream = blob.OpenRead())
-            using (MemoryStream copy = new MemoryStream())
-            {
-                stream.CopyTo(copy);
-                return copy.ToArray();
-            }
+            return BlobStreams.ToBytes(value) ?? DBNull.Value;
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.SytaTor.Utils;
 
 namespace Devart.SytaTor.Controls
 {
@@ -150,26 +151,11 @@ namespace Devart.SytaTor.Controls
         /// <summary>Adds a connection (or edits the given one) in a dialog and picks it.</summary>
         private void EditConnection(DataConnection connection)
         {
-            using (var dialog = new Form { Text = connection == null ? "New Connection" : "Edit Connection", FormBorderStyle = FormBorderStyle.FixedDialog,
-                       StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ClientSize = new Size(420, 110) })
+            using (var dialog = new Form())
             {
-                var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-                layout.ColumnStyles.Add(new ColumnStyle());
-                layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
                 var name = new TextBox { Dock = DockStyle.Fill, Text = connection?.Name ?? string.Empty, ReadOnly = connection != null };
                 var connectionString = new TextBox { Dock = DockStyle.Fill, Text = connection?.ConnectionString ?? string.Empty };
-                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-                var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Fill, AutoSize = true };
-                buttons.Controls.AddRange(new Control[] { cancel, ok });
-                layout.Controls.Add(new Label { Text = "&Name:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);
-                layout.Controls.Add(name, 1, 0);
-                layout.Controls.Add(new Label { Text = "Connection &string:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 1);
-                layout.Controls.Add(connectionString, 1, 1);
-                layout.Controls.Add(buttons, 1, 2);
-                dialog.Controls.Add(layout);
-                dialog.AcceptButton = ok;
-                dialog.CancelButton = cancel;
+                TwoFieldDialog.LayOut(dialog, connection == null ? "New Connection" : "Edit Connection", new Size(420, 110), "&Name:", name, "Connection &string:", connectionString);
                 if (dialog.ShowDialog(FindForm()) != DialogResult.OK || name.Text.Trim().Length == 0)
                     return;
                 DataConnection saved = DataConnectionRegistry.Add(name.Text.Trim(), connectionString.Text.Trim());

@@ -114,6 +114,34 @@ namespace Devart.SytaTor.Utils
         }
     }
 
+    /// <summary>Lays out a fixed dialog of two labelled fields with OK and Cancel.</summary>
+    internal static class TwoFieldDialog
+    {
+        public static void LayOut(Form dialog, string title, Size clientSize, string firstLabel, Control first, string secondLabel, Control second)
+        {
+            dialog.Text = title;
+            dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.MinimizeBox = dialog.MaximizeBox = false;
+            dialog.ClientSize = clientSize;
+            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
+            layout.ColumnStyles.Add(new ColumnStyle());
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            layout.Controls.Add(new Label { Text = firstLabel, AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);
+            layout.Controls.Add(first, 1, 0);
+            layout.Controls.Add(new Label { Text = secondLabel, AutoSize = true, Anchor = AnchorStyles.Left }, 0, 1);
+            layout.Controls.Add(second, 1, 1);
+            layout.Controls.Add(buttons, 1, 2);
+            dialog.Controls.Add(layout);
+            dialog.AcceptButton = ok;
+            dialog.CancelButton = cancel;
+        }
+    }
+
     /// <summary>Asks for the name and the server path of a new Oracle directory.</summary>
     public class DirectoryCreationDialog : Form
     {
@@ -122,26 +150,7 @@ namespace Devart.SytaTor.Utils
 
         public DirectoryCreationDialog()
         {
-            Text = "New Directory";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = MaximizeBox = false;
-            ClientSize = new Size(380, 104);
-            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
-            layout.ColumnStyles.Add(new ColumnStyle());
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
-            layout.Controls.Add(new Label { Text = "&Name:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 0);
-            layout.Controls.Add(name, 1, 0);
-            layout.Controls.Add(new Label { Text = "&Path on the server:", AutoSize = true, Anchor = AnchorStyles.Left }, 0, 1);
-            layout.Controls.Add(path, 1, 1);
-            layout.Controls.Add(buttons, 1, 2);
-            Controls.Add(layout);
-            AcceptButton = ok;
-            CancelButton = cancel;
+            TwoFieldDialog.LayOut(this, "New Directory", new Size(380, 104), "&Name:", name, "&Path on the server:", path);
         }
 
         public string GetDirectoryName() { return name.Text.Trim(); }

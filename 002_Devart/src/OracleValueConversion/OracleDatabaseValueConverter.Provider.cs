@@ -26,43 +26,19 @@ namespace OracleValueConversion
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderDate(DgColumnType columnType, object value, out object result)
 		{
-			if (value is OracleDate)
-			{
-				result = value;
-				return true;
-			}
-
-			object date;
-			result = ConvertToDate(columnType, value, out date) ? (object)new OracleDate((DateTime)date) : null;
-			return result != null;
+			return ConvertAndWrap<OracleDate>(columnType, value, ConvertToDate, date => new OracleDate((DateTime)date), out result);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderTimestamp(DgColumnType columnType, object value, out object result)
 		{
-			if (value is OracleTimeStamp)
-			{
-				result = value;
-				return true;
-			}
-
-			object timestamp;
-			result = ConvertToTimestamp(columnType, value, out timestamp) ? (object)new OracleTimeStamp((DateTime)timestamp) : null;
-			return result != null;
+			return ConvertAndWrap<OracleTimeStamp>(columnType, value, ConvertToTimestamp, timestamp => new OracleTimeStamp((DateTime)timestamp), out result);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderDayToSecond(DgColumnType columnType, object value, out object result)
 		{
-			if (value is OracleIntervalDS)
-			{
-				result = value;
-				return true;
-			}
-
-			object interval;
-			result = ConvertToDayToSecondInterval(columnType, value, out interval) ? (object)new OracleIntervalDS((TimeSpan)interval) : null;
-			return result != null;
+			return ConvertAndWrap<OracleIntervalDS>(columnType, value, ConvertToDayToSecondInterval, interval => new OracleIntervalDS((TimeSpan)interval), out result);
 		}
 
 		/// <summary>
@@ -72,22 +48,28 @@ namespace OracleValueConversion
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderYearToMonth(DgColumnType columnType, object value, out object result)
 		{
-			if (value is OracleIntervalYM)
+			return ConvertAndWrap<OracleIntervalYM>(columnType, value, ConvertToYearToMonthInterval, interval =>
+			{
+				YMInterval y = (YMInterval)interval;
+				return new OracleIntervalYM(y.Year, y.Month);
+			}, out result);
+		}
+
+		/// <summary>
+		/// Passes a value already of the provider type <typeparamref name="T"/> through; converts
+		/// any other value with the general converter and wraps the result in the provider type.
+		/// </summary>
+		private static bool ConvertAndWrap<T>(DgColumnType columnType, object value, ConvertValueDelegate convert, Func<object, object> wrap, out object result)
+		{
+			if (value is T)
 			{
 				result = value;
 				return true;
 			}
 
-			object interval;
-			if (!ConvertToYearToMonthInterval(columnType, value, out interval))
-			{
-				result = null;
-				return false;
-			}
-
-			YMInterval y = (YMInterval)interval;
-			result = new OracleIntervalYM(y.Year, y.Month);
-			return true;
+			object converted;
+			result = convert(columnType, value, out converted) ? wrap(converted) : null;
+			return result != null;
 		}
 	}
 }
