@@ -19,7 +19,7 @@ namespace Devart.SytaTor.DataGeneration.Views
         private readonly ComboBox generators = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Name = "Generators" };
         private readonly Panel optionsHost = new Panel { Dock = DockStyle.Fill, AutoScroll = true, Name = "Options" };
         private readonly ListBox preview = new ListBox { Dock = DockStyle.Bottom, Height = 160, Name = "Preview" };
-        private readonly ToolStripTextBox rows = new ToolStripTextBox { Name = "RowsCount", Width = 80 };
+        private readonly NumericUpDown rows = new NumericUpDown { Name = "RowsCount", Minimum = 1, Maximum = int.MaxValue, Width = 90 };
         private bool loading;
 
         public DgDocumentView(DgDocument document)
@@ -34,18 +34,18 @@ namespace Devart.SytaTor.DataGeneration.Views
             var bar = new ToolStrip();
             bar.Items.Add(new ToolStripButton("Populate", null, (s, e) => Populate?.Invoke(this, EventArgs.Empty)) { Name = "Populate" });
             bar.Items.Add(new ToolStripButton("Save", null, (s, e) => Save?.Invoke(this, EventArgs.Empty)) { Name = "Save" });
-            var delete = new ToolStripButton("Delete data before population") { CheckOnClick = true, Checked = document.DeleteDataBeforePopulation, Name = "DeleteData" };
+            var delete = new CheckBox { Text = "Delete data before population", AutoSize = true, Checked = document.DeleteDataBeforePopulation, Name = "DeleteData" };
             delete.CheckedChanged += (s, e) => document.DeleteDataBeforePopulation = delete.Checked;
-            bar.Items.Add(delete);
-            bar.Items.Add(new ToolStripLabel("Rows:"));
-            bar.Items.Add(rows);
+            var settings = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30 };
+            settings.Controls.AddRange(new Control[] { new Label { Text = "Rows:", AutoSize = true, Margin = new Padding(3, 7, 0, 0) }, rows, delete });
             Controls.Add(generatorPanel);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
+            Controls.Add(settings);
             Controls.Add(bar);
 
-            rows.Text = document.RowsCount.ToString();
-            rows.TextChanged += (s, e) => { long n; if (long.TryParse(rows.Text, out n) && n > 0) document.RowsCount = n; };
+            rows.Value = Math.Min(rows.Maximum, document.RowsCount);
+            rows.ValueChanged += (s, e) => document.RowsCount = (long)rows.Value;
             tree.AfterCheck += OnAfterCheck;
             tree.AfterSelect += (s, e) => ShowColumn();
             generators.SelectedIndexChanged += OnGeneratorChanged;
