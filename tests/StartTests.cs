@@ -84,7 +84,7 @@ namespace Tests
                 Assert.IsType<ToolStripSeparator>(toolbar.Items[index - 1]);
                 Assert.NotNull(((ToolStripMenuItem)menu.Items["CRDatabaseMenu"]).DropDownItems["ExecuteScript"]);
                 Assert.NotNull(menu.Items["CROracleSQLMenu"]);
-                Assert.NotEmpty(menu.Items.Find("SchemaLocator", true).Concat(((ToolStripMenuItem)menu.Items["CRViewMenu"]).DropDownItems.Find("SchemaLocator", false)));
+                Assert.NotNull(((ToolStripMenuItem)menu.Items["CRViewMenu"]).DropDownItems["SchemaLocator"]);
 
                 var startPage = form.Controls.Find("StartPage", true).OfType<TabPage>().Single();
                 Assert.IsType<StartPageControl>(startPage.Controls[0]);

@@ -54,9 +54,12 @@ namespace Devart.SytaTor.DataGeneration
         public string FilePath { get; set; }
         public IIocContainer Container { get { return container; } }
 
-        public IDataConnectionSupport ConnectionSupport
+        /// <summary>
+        /// The target, named by its connection string.
+        /// </summary>
+        public DataConnection Connection
         {
-            get { return new DataConnection(ConnectionString, ConnectionString).ConnectionSupport; }
+            get { return new DataConnection(ConnectionString, ConnectionString); }
         }
 
         /// <summary>
@@ -66,23 +69,30 @@ namespace Devart.SytaTor.DataGeneration
         public void Fill()
         {
             var helper = container.Resolve<IDgHelper>();
-            var support = ConnectionSupport;
+            var support = Connection.ConnectionSupport;
             support.Open();
-            foreach (string schema in (string[])DatabaseName)
+            try
             {
-                var items = new ArrayList();
-                support.CreateChildren(items, schema, false, SchemaType.Data, null);
-                foreach (IDbTable table in items.OfType<IDbTable>())
+                foreach (string schema in (string[])DatabaseName)
                 {
-                    DgTable dgTable = helper.CreateTable(table);
-                    Tables.Add(dgTable);
-                    foreach (DgColumn column in dgTable.DataGenerationColumns)
+                    var items = new ArrayList();
+                    support.CreateChildren(items, schema, false, SchemaType.Data, null);
+                    foreach (IDbTable table in items.OfType<IDbTable>())
                     {
-                        var offered = OfferedGenerators(column);
-                        if (offered.Count > 0)
-                            SetGenerator(column, offered[0]);
+                        DgTable dgTable = helper.CreateTable(table);
+                        Tables.Add(dgTable);
+                        foreach (DgColumn column in dgTable.DataGenerationColumns)
+                        {
+                            var offered = OfferedGenerators(column);
+                            if (offered.Count > 0)
+                                SetGenerator(column, offered[0]);
+                        }
                     }
                 }
+            }
+            finally
+            {
+                support.Close();
             }
         }
 
@@ -183,7 +193,9 @@ namespace Devart.SytaTor.DataGeneration
                     var type = column == null ? null : document.OfferedGenerators(column).FirstOrDefault(t => t.FullName == (string)columnElement.Attribute("Generator"));
                     if (type == null)
                         continue;
-                    document.SetGenerator(column, type);
+                    // Fill gave the column the best generator with fresh options; another one gets its own.
+                    if (document.GetPlan(column).GeneratorType != type)
+                        document.SetGenerator(column, type);
                     var plan = document.GetPlan(column);
                     plan.Include = (bool)columnElement.Attribute("Include");
                     DeserializeOptions(columnElement.Element("Options"), plan.Options);

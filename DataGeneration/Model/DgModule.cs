@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
-using Devart.SytaTor.Compare;
 using Devart.SytaTor.DataGeneration.Views;
 
 namespace Devart.SytaTor.DataGeneration
@@ -104,7 +103,7 @@ namespace Devart.SytaTor.DataGeneration
         {
             var presenter = new DataPopulationWizardPresenter(document.Container)
             {
-                DataConnection = new DataConnection(document.ConnectionString, document.ConnectionString),
+                DataConnection = document.Connection,
                 DatabaseName = document.DatabaseName,
                 Tables = document.SelectedTables.ToList(),
             };

@@ -101,7 +101,7 @@ namespace Devart.SytaTor.DataGeneration.Views
             {
                 foreach (Type type in document.OfferedGenerators(column))
                     generators.Items.Add(new GeneratorItem(type));
-                generators.SelectedIndex = generators.Items.Cast<GeneratorItem>().ToList().FindIndex(i => i.Type == document.GetPlan(column).GeneratorType);
+                generators.SelectedIndex = IndexOfGenerator(document.GetPlan(column).GeneratorType);
             }
             loading = false;
             ShowOptions();
@@ -110,7 +110,12 @@ namespace Devart.SytaTor.DataGeneration.Views
         /// <summary>Gives the selected column another offered generator.</summary>
         public void SelectGenerator(Type generatorType)
         {
-            generators.SelectedIndex = generators.Items.Cast<GeneratorItem>().ToList().FindIndex(i => i.Type == generatorType);
+            generators.SelectedIndex = IndexOfGenerator(generatorType);
+        }
+
+        private int IndexOfGenerator(Type generatorType)
+        {
+            return generators.Items.Cast<GeneratorItem>().ToList().FindIndex(i => i.Type == generatorType);
         }
 
         private void OnGeneratorChanged(object sender, EventArgs e)
@@ -162,11 +167,13 @@ namespace Devart.SytaTor.DataGeneration.Views
         {
             preview.Items.Clear();
             var column = SelectedColumn;
-            if (column == null || document.GetPlan(column) == null)
+            var plan = column == null ? null : document.GetPlan(column);
+            if (plan == null)
                 return;
             try
             {
-                IGenerator generator = document.CreateGenerator(column) ?? document.Container.Resolve<IDgFactory>().CreateGenerator(document.GetPlan(column).GeneratorType, document.GetPlan(column).Options);
+                // A column left out of the population still previews its generator.
+                IGenerator generator = document.Container.Resolve<IDgFactory>().CreateGenerator(plan.GeneratorType, plan.Options);
                 var previewType = generator.GetType().GetCustomAttribute<DgPreviewGeneratorAttribute>(true)?.PreviewGenerator;
                 if (previewType != null)
                     generator = (IGenerator)Activator.CreateInstance(previewType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { generator }, null);

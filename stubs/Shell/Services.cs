@@ -180,14 +180,19 @@ namespace Devart.Shell
     /// <summary>The shell's static entry to its services.</summary>
     public static class ServiceManager
     {
-        internal static HostServices Services = new HostServices();
+        internal static HostServices Services;
         internal static StudioShellBase Host;
         internal static readonly Dictionary<string, EditorFactory> EditorFactories = new Dictionary<string, EditorFactory>();
         private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
         private static readonly Dictionary<Guid, IIocContainer> containers = new Dictionary<Guid, IIocContainer>();
-        internal static IocContainerBuilder GlobalBuilder = new IocContainerBuilder();
+        internal static IocContainerBuilder GlobalBuilder;
         internal static readonly Dictionary<Guid, IocContainerBuilder> ProviderBuilders = new Dictionary<Guid, IocContainerBuilder>();
         private static string settingsFolder;
+
+        static ServiceManager()
+        {
+            Reset();
+        }
 
         /// <summary>Where the user's settings and the recent-files list are kept.</summary>
         public static string SettingsFolder
@@ -207,7 +212,7 @@ namespace Devart.Shell
         public static IMessageService Messages { get { return Services; } }
         public static IWaitService Wait { get { return Services; } }
         public static IWindowService Windows { get { return Services; } }
-        public static IOptionsService Options { get; internal set; } = new OptionsService();
+        public static IOptionsService Options { get; internal set; }
 
         public static event Action<Guid, object> ServiceCreated;
 
@@ -222,12 +227,6 @@ namespace Devart.Shell
             if (services.TryGetValue(typeof(T), out service))
                 return (T)service;
             return Services is T own ? own : default(T);
-        }
-
-        public static void AddService<T>(T service)
-        {
-            services[typeof(T)] = service;
-            ServiceCreated?.Invoke(typeof(T).GUID, service);
         }
 
         /// <summary>Puts a saved file at the head of the recent-files list.</summary>

@@ -249,7 +249,6 @@ namespace Devart.Shell.Studio
         }
 
         public object ProductInfo { get { return parameters.ProductInfo; } }
-        public StudioInitParameters InitParameters { get { return parameters; } }
         public Form MainForm { get; private set; }
         internal ICommandBarService CommandBarService { get { return commandBars; } }
 
