@@ -47,10 +47,8 @@ namespace Tests
             ServiceManager.Reset();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             string server = Path.Combine(Path.GetTempPath(), "dg-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(server);
+            ShellRunner.CreateServer(server, "HR", "SCOTT");
             hr = "Server=" + server + ";User Id=HR;Password=x";
-            foreach (string sql in new[] { "CREATE USER HR IDENTIFIED BY x", "CREATE USER SCOTT IDENTIFIED BY x" })
-                QueryHelper.ExecuteNonQuery(new OracleConnectionSupport(hr.Replace("=HR", "=SYSTEM")), sql);
             foreach (string sql in new[] { "CREATE TABLE DOCS (ID NUMBER(10), BODY CLOB)", "CREATE DIRECTORY LOB_DIR AS '/tmp'" })
                 QueryHelper.ExecuteNonQuery(new OracleConnectionSupport(hr), sql);
             DataConnectionRegistry.Add("HR", hr);

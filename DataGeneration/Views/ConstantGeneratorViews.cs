@@ -95,14 +95,6 @@ namespace Devart.SytaTor.DataGeneration.Views
             set { viewModel = value as ConstantGeneratorViewModel; }
         }
 
-        /// <summary>
-        /// The editor of the constant, once the view is ready.
-        /// </summary>
-        public BaseEdit Editor
-        {
-            get { return editor; }
-        }
-
         public void OnReady()
         {
             if (viewModel == null)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Wizards;

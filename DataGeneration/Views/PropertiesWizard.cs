@@ -43,15 +43,12 @@ namespace Devart.SytaTor.DataGeneration.Views
 
     public class PropertiesWizardPresenter
     {
-        public PropertiesWizardPresenter(PropertiesWizard wizard, IIocContainer container)
+        public PropertiesWizardPresenter(PropertiesWizard wizard)
         {
             Wizard = wizard;
-            Container = container;
         }
 
         public PropertiesWizard Wizard { get; private set; }
-
-        public IIocContainer Container { get; private set; }
     }
 
     /// <summary>
@@ -63,7 +60,7 @@ namespace Devart.SytaTor.DataGeneration.Views
 
         protected PropertiesWizard(IIocContainer container)
         {
-            presenter = new PropertiesWizardPresenter(this, container);
+            presenter = new PropertiesWizardPresenter(this);
             ViewModel = new PropertiesWizardViewModel();
             Text = DataGeneratorSR.DocWizardCaption;
             if (container.IsRegistered<IDgUiHelper>())

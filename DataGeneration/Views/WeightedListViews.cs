@@ -126,14 +126,6 @@ namespace Devart.SytaTor.DataGeneration.Views
             set { viewModel = value as WeightedListOptionsViewModel; }
         }
 
-        /// <summary>
-        /// The grid of the entries.
-        /// </summary>
-        public DataGridView Grid
-        {
-            get { return grid; }
-        }
-
         public void OnReady()
         {
             addButton.Enabled = removeButton.Enabled = viewModel != null;

@@ -210,68 +210,18 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Edits a time of day; EditValue takes a TimeSpan or DateTime and gives a DateTime after an edit.</summary>
-    public class TimeEdit : BaseEdit
+    /// <summary>An editor on a DateTimePicker: EditValue stays as set, the picker shows it.</summary>
+    public abstract class PickerEdit : BaseEdit
     {
-        private readonly EditPicker picker;
         private object editValue;
 
-        public TimeEdit() : this(new EditPicker(true)) { }
-
-        private TimeEdit(EditPicker picker) : base(picker)
+        internal PickerEdit(EditPicker picker) : base(picker)
         {
-            this.picker = picker;
-            picker.UserChanged = value => SetEditValue(value);
-            Properties.Changed = ApplyProperties;
-            ApplyProperties();
-        }
-
-        public RepositoryItemTimeEdit Properties { get; } = new RepositoryItemTimeEdit();
-
-        public override object EditValue
-        {
-            get { return editValue; }
-            set { SetEditValue(value); }
-        }
-
-        private void SetEditValue(object value)
-        {
-            bool changed = !Equals(editValue, value);
-            editValue = value;
-            if (value is TimeSpan)
-            {
-                long ticks = ((TimeSpan)value).Ticks % TimeSpan.TicksPerDay;
-                picker.Show(DateTime.Today.AddTicks(ticks < 0 ? ticks + TimeSpan.TicksPerDay : ticks));
-            }
-            else if (value is DateTime)
-                picker.Show((DateTime)value);
-            if (changed) RaiseEditValueChanged();
-        }
-
-        private void ApplyProperties()
-        {
-            string format = Properties.GetFormat();
-            picker.CustomFormat = format.Length > 0 ? format : CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
-        }
-    }
-
-    /// <summary>Edits a date (with its time when CalendarTimeEditing is on) through a drop-down calendar.</summary>
-    public class DateEdit : BaseEdit
-    {
-        private readonly EditPicker picker;
-        private object editValue;
-
-        public DateEdit() : this(new EditPicker(false)) { }
-
-        private DateEdit(EditPicker picker) : base(picker)
-        {
-            this.picker = picker;
+            Picker = picker;
             picker.UserChanged = value => SetEditValue(FromPicker(value));
-            Properties.Changed = ApplyProperties;
-            ApplyProperties();
         }
 
-        public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
+        internal EditPicker Picker { get; }
 
         public override object EditValue
         {
@@ -296,9 +246,48 @@ namespace DevExpress.XtraEditors
             bool changed = !Equals(editValue, value);
             editValue = value;
             DateTime? shown = ToPicker(value);
-            if (shown.HasValue) picker.Show(shown.Value);
+            if (shown.HasValue) Picker.Show(shown.Value);
             if (changed) RaiseEditValueChanged();
         }
+    }
+
+    /// <summary>Edits a time of day; EditValue takes a TimeSpan or DateTime and gives a DateTime after an edit.</summary>
+    public class TimeEdit : PickerEdit
+    {
+        public TimeEdit() : base(new EditPicker(true))
+        {
+            Properties.Changed = ApplyProperties;
+            ApplyProperties();
+        }
+
+        public RepositoryItemTimeEdit Properties { get; } = new RepositoryItemTimeEdit();
+
+        /// <summary>A TimeSpan shows as that time of day.</summary>
+        internal override DateTime? ToPicker(object value)
+        {
+            if (!(value is TimeSpan))
+                return base.ToPicker(value);
+            long ticks = ((TimeSpan)value).Ticks % TimeSpan.TicksPerDay;
+            return DateTime.Today.AddTicks(ticks < 0 ? ticks + TimeSpan.TicksPerDay : ticks);
+        }
+
+        private void ApplyProperties()
+        {
+            string format = Properties.GetFormat();
+            Picker.CustomFormat = format.Length > 0 ? format : CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
+        }
+    }
+
+    /// <summary>Edits a date (with its time when CalendarTimeEditing is on) through a drop-down calendar.</summary>
+    public class DateEdit : PickerEdit
+    {
+        public DateEdit() : base(new EditPicker(false))
+        {
+            Properties.Changed = ApplyProperties;
+            ApplyProperties();
+        }
+
+        public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
 
         private void ApplyProperties()
         {
@@ -308,7 +297,7 @@ namespace DevExpress.XtraEditors
                 DateTimeFormatInfo info = CultureInfo.CurrentCulture.DateTimeFormat;
                 format = Properties.CalendarTimeEditing == DefaultBoolean.True ? info.ShortDatePattern + " " + info.LongTimePattern : info.ShortDatePattern;
             }
-            picker.CustomFormat = format;
+            Picker.CustomFormat = format;
         }
     }
 

@@ -250,11 +250,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return handle >= 0 ? handle : GridControl.InvalidRowHandle;
         }
 
-        public object GetRow(int rowHandle)
-        {
-            return rowHandle >= 0 && rowHandle < shown.Count ? records[shown[rowHandle]] : null;
-        }
-
         public void BeginDataUpdate()
         {
             dataUpdateCount++;

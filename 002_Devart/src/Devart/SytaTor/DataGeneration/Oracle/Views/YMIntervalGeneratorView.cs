@@ -1,6 +1,5 @@
 namespace Devart.SytaTor.DataGeneration.Oracle.Views
 {
-    using System;
     using System.Windows.Forms;
     using Devart.Shell.Controls;
     using Devart.SytaTor.DataGeneration.Interfaces;
