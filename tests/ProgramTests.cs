@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using Devart.Data.Oracle;
 using Devart.Shell;
@@ -22,7 +19,7 @@ using Devart.SytaTor.DataGeneration.Views;
 using OracleConnectionWizards;
 using OracleDataGenHelpers;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
+using static Tests.ShellRunner;
 
 namespace Tests
 {
@@ -31,11 +28,6 @@ namespace Tests
     public class ProgramTests
     {
         private const string Target = "Server=db;User Id=HR;Password=x";
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
 
         /// <summary>Answers the modal windows that open, in order, each by its step.</summary>
         private static Timer Answer(params Func<Form, bool>[] steps)
@@ -57,8 +49,7 @@ namespace Tests
             var wizard = (PropertiesWizard)form;
             var page = (ConnectionPage)wizard.CurrentPage.View;
             Field<DestinationControl>(page, "destinationControl").SetProperty(DestinationProperty.Provider, DataConnectionRegistry.Find("HR"));
-            for (var watch = Stopwatch.StartNew(); !page.CanContinue && watch.ElapsedMilliseconds < 10000; Thread.Sleep(10))
-                Application.DoEvents();
+            Pump(() => page.CanContinue);
             typeof(CheckColumnGridView).GetMethod("ToggleCheck", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(Field<CheckColumnGridView>(page, "gridView"), new object[] { 1 });
             wizard.Finish();

@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using App.ProductInfo;
 using App.Shell;
@@ -47,6 +50,24 @@ namespace Tests
             initParameters.DefaultLayoutResourceAssembly = typeof(DataGeneratorShell).Assembly;
             initParameters.DefaultLayoutResourceName = "DefaultLayout.xml";
             return initParameters;
+        }
+
+        /// <summary>A private field of a control, declared on its class or a base.</summary>
+        internal static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+        }
+
+        /// <summary>Pumps the message loop until the condition holds (10 s at most).</summary>
+        internal static void Pump(Func<bool> until)
+        {
+            for (var watch = Stopwatch.StartNew(); !until() && watch.ElapsedMilliseconds < 10000; Thread.Sleep(10))
+                Application.DoEvents();
+            Assert.True(until());
         }
 
         public static void Run(Action<DataGeneratorShell> inspect)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -30,6 +29,7 @@ using OracleConnectionWizards;
 using OracleDataGenHelpers;
 using OracleDataPopulationWizards;
 using Xunit;
+using static Tests.ShellRunner;
 
 namespace Tests
 {
@@ -73,22 +73,6 @@ namespace Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Dispose();
             SynchronizationContext.SetSynchronizationContext(context);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); ; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-        }
-
-        private static void Pump(Func<bool> until)
-        {
-            for (var watch = Stopwatch.StartNew(); !until() && watch.ElapsedMilliseconds < 10000; Thread.Sleep(10))
-                Application.DoEvents();
-            Assert.True(until());
         }
 
         private static string[] ShownSchemas(ConnectionPage page)
