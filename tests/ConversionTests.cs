@@ -41,14 +41,8 @@ namespace Tests
             {
                 connection.Open();
                 foreach (string sql in statements)
-                    connection.CreateCommand().With(sql).ExecuteNonQuery();
+                    new OracleCommand(sql, connection).ExecuteNonQuery();
             }
-        }
-
-        private static OracleCommand With(this OracleCommand command, string sql)
-        {
-            command.CommandText = sql;
-            return command;
         }
 
         /// <summary>The registrations the module's IoC module makes for these services.</summary>

@@ -44,7 +44,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
         public DbConnection Connection { get { return connection; } }
         public bool IsOpen { get { return connection != null && connection.State == ConnectionState.Open; } }
         public object DbObjectManager { get { return objectManager; } }
-        internal string Folder { get { return Path.GetFullPath(new OracleConnectionStringBuilder(ConnectionString).Server); } }
+        internal string Folder { get { return new OracleConnection(ConnectionString).Folder; } }
 
         public void Open()
         {
@@ -171,14 +171,6 @@ namespace Devart.SytaTor
             connections.Add(connection);
             Save(connections);
             return connection;
-        }
-
-        public static bool Remove(string name)
-        {
-            var connections = GetConnections();
-            var remaining = connections.Where(c => c.Name != name).ToList();
-            Save(remaining);
-            return remaining.Count < connections.Count;
         }
 
         private static void Save(IEnumerable<DataConnection> connections)

@@ -102,7 +102,6 @@ namespace Devart.SytaTor.DbObjects
     {
         public DbForeignKey(string name) : base(name) { }
         public override string Type { get { return "ForeignKey"; } }
-        public string ReferencedTable { get; set; }
     }
 }
 
@@ -191,7 +190,7 @@ namespace Devart.SytaTor.DbObjects.Oracle
                 OracleServer.ParseType(c.Type, out name, out precision, out scale, out length);
                 table.Columns.Add(new DbColumn(c.Name, new DbColumnType(name, precision, scale, length), !c.NotNull) { Owner = owner, Collation = c.Collation });
             }
-            Func<string, DbColumn> column = n => table.Columns.Cast<DbColumn>().First(c => string.Equals(c.Name, n, StringComparison.OrdinalIgnoreCase));
+            Func<string, DbColumn> column = n => table.Columns.FirstOrDefault(c => string.Equals(c.Name, n, StringComparison.OrdinalIgnoreCase));
             foreach (CatalogIndex i in source.Indexes)
             {
                 var index = new OracleIndex(i.Name) { Owner = owner, Unique = i.Unique };
@@ -203,11 +202,10 @@ namespace Devart.SytaTor.DbObjects.Oracle
                 var check = c as CheckDefinition;
                 DbConstraint constraint = check != null
                     ? new OracleCheckConstraint(c.Name) { Condition = check.Condition }
-                    : (DbConstraint)new DbForeignKey(c.Name) { ReferencedTable = ((ForeignKeyDefinition)c).ReferencedTable };
+                    : (DbConstraint)new DbForeignKey(c.Name);
                 constraint.Owner = owner;
                 constraint.Enabled = c.Enabled;
-                c.Columns.Where(n => table.Columns.Cast<DbColumn>().Any(x => string.Equals(x.Name, n, StringComparison.OrdinalIgnoreCase)))
-                    .ToList().ForEach(n => constraint.Columns.Add(column(n)));
+                c.Columns.Select(column).Where(x => x != null).ToList().ForEach(constraint.Columns.Add);
                 table.Constraints.Add(constraint);
             }
             foreach (CatalogTrigger t in source.Triggers)

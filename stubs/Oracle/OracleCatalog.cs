@@ -25,7 +25,6 @@ namespace Devart.Data.Oracle
 
     internal sealed class ForeignKeyDefinition : ConstraintDefinition
     {
-        public string ReferencedTable;
     }
 
     /// <summary>What a CREATE TABLE text says beyond SQLite's catalog: check constraints, foreign keys, collations, constraint names.</summary>
@@ -90,10 +89,10 @@ namespace Devart.Data.Oracle
                         Condition = text.Substring(check.Index + check.Length, end - check.Index - check.Length).Trim(),
                     }));
                 }
-                Match key = Regex.Match(code, Named + (tableLevel ? @"\bFOREIGN\s+KEY\s*\((?<c>[^)]*)\)\s*" : "") + @"\bREFERENCES\s+(?:" + Id + @"\s*\.\s*)?(?<t>" + Id + ")", Options);
+                Match key = Regex.Match(code, Named + (tableLevel ? @"\bFOREIGN\s+KEY\s*\((?<c>[^)]*)\)\s*" : "") + @"\bREFERENCES\s+(?:" + Id + @"\s*\.\s*)?" + Id, Options);
                 if (key.Success)
                 {
-                    var foreignKey = new ForeignKeyDefinition { Name = ConstraintName(key), ReferencedTable = OracleServer.Name(key.Groups["t"].Value) };
+                    var foreignKey = new ForeignKeyDefinition { Name = ConstraintName(key) };
                     if (tableLevel)
                         foreignKey.Columns = key.Groups["c"].Value.Split(',').Select(c => OracleServer.Name(c)).ToList();
                     found.Add(new KeyValuePair<string, ConstraintDefinition>(column, foreignKey));

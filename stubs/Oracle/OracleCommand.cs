@@ -15,9 +15,6 @@ namespace Devart.Data.Oracle
     {
         private string name = string.Empty;
 
-        public OracleParameter() { }
-        public OracleParameter(string name, object value) { ParameterName = name; Value = value; }
-
         public override DbType DbType { get; set; } = DbType.Object;
         public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
         public override bool IsNullable { get; set; } = true;
@@ -34,15 +31,7 @@ namespace Devart.Data.Oracle
     {
         private readonly List<OracleParameter> items = new List<OracleParameter>();
 
-        public new OracleParameter this[int index] { get { return items[index]; } set { items[index] = value; } }
         public new OracleParameter this[string name] { get { return items[IndexOf(name)]; } set { items[IndexOf(name)] = value; } }
-
-        public OracleParameter Add(string name, object value)
-        {
-            var parameter = new OracleParameter(name, value);
-            items.Add(parameter);
-            return parameter;
-        }
 
         public override int Count { get { return items.Count; } }
         public override object SyncRoot { get { return ((ICollection)items).SyncRoot; } }
@@ -177,18 +166,12 @@ namespace Devart.Data.Oracle
             return string.IsNullOrEmpty(declared) ? null : declared;
         }
 
-        public override Type GetFieldType(int ordinal) { return OracleServer.ClrType(GetDataTypeName(ordinal), false); }
-        public override Type GetProviderSpecificFieldType(int ordinal) { return OracleServer.ClrType(GetDataTypeName(ordinal), true); }
+        public override Type GetFieldType(int ordinal) { return OracleServer.ClrType(GetDataTypeName(ordinal)); }
         public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
 
         public override object GetValue(int ordinal)
         {
-            return OracleServer.FromStorage(OracleServer.RawValue(inner, ordinal), GetDataTypeName(ordinal), false);
-        }
-
-        public override object GetProviderSpecificValue(int ordinal)
-        {
-            return OracleServer.FromStorage(OracleServer.RawValue(inner, ordinal), GetDataTypeName(ordinal), true);
+            return OracleServer.FromStorage(OracleServer.RawValue(inner, ordinal), GetDataTypeName(ordinal));
         }
 
         public override int GetValues(object[] values)

@@ -13,7 +13,7 @@ using Mono.Data.Sqlite;
 
 namespace Devart.Data.Oracle
 {
-    /// <summary>The Oracle connection string: Server, User Id, Password, Port.</summary>
+    /// <summary>The Oracle connection string: Server and User Id.</summary>
     public class OracleConnectionStringBuilder : DbConnectionStringBuilder
     {
         public OracleConnectionStringBuilder() { }
@@ -30,18 +30,6 @@ namespace Devart.Data.Oracle
         {
             get { return Get("User Id") ?? Get("User ID") ?? Get("UID") ?? Get("User") ?? string.Empty; }
             set { this["User Id"] = value; }
-        }
-
-        public string Password
-        {
-            get { return Get("Password") ?? Get("PWD") ?? string.Empty; }
-            set { this["Password"] = value; }
-        }
-
-        public int Port
-        {
-            get { return int.TryParse(Get("Port"), out int port) ? port : 1521; }
-            set { this["Port"] = value; }
         }
 
         private string Get(string key)

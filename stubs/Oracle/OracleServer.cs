@@ -89,8 +89,9 @@ namespace Devart.Data.Oracle
 
         internal static string SchemaFile(string folder, string schema)
         {
-            string name = SchemaNames(folder).FirstOrDefault(n => n == schema)
-                ?? SchemaNames(folder).FirstOrDefault(n => string.Equals(n, schema, StringComparison.OrdinalIgnoreCase));
+            string[] names = SchemaNames(folder);
+            string name = names.FirstOrDefault(n => n == schema)
+                ?? names.FirstOrDefault(n => string.Equals(n, schema, StringComparison.OrdinalIgnoreCase));
             return name == null ? null : Path.Combine(folder, name + ".db");
         }
 
@@ -122,12 +123,12 @@ namespace Devart.Data.Oracle
 
         #region Statements
 
-        internal static void Execute(OracleConnection connection, string sql, params SqliteParameter[] parameters)
+        internal static int Execute(OracleConnection connection, string sql, params SqliteParameter[] parameters)
         {
             using (var command = new SqliteCommand(sql, connection.Sqlite, connection.Transaction?.Inner))
             {
                 command.Parameters.AddRange(parameters);
-                Run(connection, null, () => command.ExecuteNonQuery());
+                return Run(connection, null, () => command.ExecuteNonQuery());
             }
         }
 
@@ -215,7 +216,7 @@ namespace Devart.Data.Oracle
             else if ((m = CreateTrigger.Match(text)).Success)
                 ServeCreateTrigger(connection, m, sql.Trim());
             else if ((m = AlterTrigger.Match(text)).Success)
-                rows = TriggerStatement(connection, m.Groups["n"].Value, "UPDATE {0}.\"ORA$TRIGGERS\" SET STATUS = @s WHERE TRIGGER_NAME = @n", Status(m));
+                TriggerStatement(connection, m.Groups["n"].Value, "UPDATE {0}.\"ORA$TRIGGERS\" SET STATUS = @s WHERE TRIGGER_NAME = @n", Status(m));
             else if ((m = AlterAllTriggers.Match(text)).Success)
             {
                 string alias, table = ExistingTable(connection, m.Groups["t"].Value, out alias);
@@ -257,24 +258,11 @@ namespace Devart.Data.Oracle
                 new SqliteParameter("@n", name), new SqliteParameter("@t", table), new SqliteParameter("@e", events), new SqliteParameter("@d", description));
         }
 
-        private static int TriggerStatement(OracleConnection connection, string qualified, string sql, string status)
+        private static void TriggerStatement(OracleConnection connection, string qualified, string sql, string status)
         {
-            string schema, name;
-            Split(connection, qualified, out schema, out name);
-            string alias = connection.SchemaAlias(schema);
-            int rows = 0;
-            if (alias != null && HasCatalogTables(connection, alias))
-            {
-                using (var command = new SqliteCommand(string.Format(sql, alias), connection.Sqlite, connection.Transaction?.Inner))
-                {
-                    command.Parameters.Add(new SqliteParameter("@n", name));
-                    command.Parameters.Add(new SqliteParameter("@s", status));
-                    rows = Run(connection, null, () => command.ExecuteNonQuery());
-                }
-            }
-            if (rows == 0)
+            string name, alias = CatalogAlias(connection, qualified, out name);
+            if (alias == null || Execute(connection, string.Format(sql, alias), new SqliteParameter("@n", name), new SqliteParameter("@s", status)) == 0)
                 throw new OracleException(4080, "trigger '" + name + "' does not exist");
-            return 0;
         }
 
         private static void ServeAlterConstraint(OracleConnection connection, Match m)
@@ -307,9 +295,16 @@ namespace Devart.Data.Oracle
             return (string)table;
         }
 
-        private static bool HasCatalogTables(OracleConnection connection, string alias)
+        /// <summary>
+        /// The SQLite name of the schema of SCHEMA.NAME (see Split) when that schema has the catalog
+        /// tables, else null; name is the object's name.
+        /// </summary>
+        private static string CatalogAlias(OracleConnection connection, string qualified, out string name)
         {
-            return Convert.ToInt64(Scalar(connection, "SELECT COUNT(*) FROM " + alias + ".sqlite_master WHERE name = 'ORA$TRIGGERS'")) > 0;
+            string schema;
+            Split(connection, qualified, out schema, out name);
+            string alias = connection.SchemaAlias(schema);
+            return alias != null && Convert.ToInt64(Scalar(connection, "SELECT COUNT(*) FROM " + alias + ".sqlite_master WHERE name = 'ORA$TRIGGERS'")) > 0 ? alias : null;
         }
 
         private static void EnsureCatalogTables(OracleConnection connection, string alias)
@@ -320,19 +315,15 @@ namespace Devart.Data.Oracle
 
         private static bool HasDisabledConstraint(OracleConnection connection, string qualified)
         {
-            string schema, name;
-            Split(connection, qualified, out schema, out name);
-            string alias = connection.SchemaAlias(schema);
-            return alias != null && HasCatalogTables(connection, alias)
+            string name, alias = CatalogAlias(connection, qualified, out name);
+            return alias != null
                 && Convert.ToInt64(Scalar(connection, "SELECT COUNT(*) FROM " + alias + ".\"ORA$CONSTRAINTS\" WHERE TABLE_NAME = @t COLLATE NOCASE AND STATUS = 'DISABLED'", new SqliteParameter("@t", name))) > 0;
         }
 
         private static void ForgetTable(OracleConnection connection, string qualified)
         {
-            string schema, name;
-            Split(connection, qualified, out schema, out name);
-            string alias = connection.SchemaAlias(schema);
-            if (alias == null || !HasCatalogTables(connection, alias))
+            string name, alias = CatalogAlias(connection, qualified, out name);
+            if (alias == null)
                 return;
             foreach (string catalog in new[] { "ORA$TRIGGERS", "ORA$CONSTRAINTS" })
                 Execute(connection, "DELETE FROM " + alias + "." + Quote(catalog) + " WHERE TABLE_NAME = @t COLLATE NOCASE", new SqliteParameter("@t", name));
@@ -521,18 +512,18 @@ namespace Devart.Data.Oracle
             }
         }
 
-        internal static Type ClrType(string declaredType, bool providerSpecific)
+        internal static Type ClrType(string declaredType)
         {
             switch (KindOf(declaredType))
             {
-                case Kind.Number: return providerSpecific ? typeof(OracleNumber) : typeof(decimal);
+                case Kind.Number: return typeof(decimal);
                 case Kind.Float: return typeof(float);
                 case Kind.Double: return typeof(double);
-                case Kind.Date: return providerSpecific ? typeof(OracleDate) : typeof(DateTime);
-                case Kind.Timestamp: return providerSpecific ? typeof(OracleTimeStamp) : typeof(DateTime);
-                case Kind.TimestampTz: return providerSpecific ? typeof(OracleTimeStamp) : typeof(DateTimeOffset);
-                case Kind.IntervalDS: return providerSpecific ? typeof(OracleIntervalDS) : typeof(TimeSpan);
-                case Kind.IntervalYM: return providerSpecific ? typeof(OracleIntervalYM) : typeof(string);
+                case Kind.Date: return typeof(DateTime);
+                case Kind.Timestamp: return typeof(DateTime);
+                case Kind.TimestampTz: return typeof(DateTimeOffset);
+                case Kind.IntervalDS: return typeof(TimeSpan);
+                case Kind.IntervalYM: return typeof(string);
                 case Kind.Binary: return typeof(byte[]);
                 case Kind.Text: return typeof(string);
                 default: return typeof(object);
@@ -604,8 +595,8 @@ namespace Devart.Data.Oracle
             }
         }
 
-        /// <summary>A stored value as the .NET (or, providerSpecific, the Oracle) type of the declared type.</summary>
-        internal static object FromStorage(object raw, string declaredType, bool providerSpecific)
+        /// <summary>A stored value as the .NET type of the declared type.</summary>
+        internal static object FromStorage(object raw, string declaredType)
         {
             if (raw is DBNull)
                 return raw;
@@ -616,29 +607,22 @@ namespace Devart.Data.Oracle
                 case Kind.Unknown:
                     if (raw is string || raw is byte[])
                         return raw;
-                    decimal number = raw is double ? (decimal)(double)raw : (long)raw;
-                    return providerSpecific ? (object)new OracleNumber(number) : number;
+                    goto case Kind.Number;
                 case Kind.Number:
-                    decimal d = text != null ? decimal.Parse(text, NumberStyles.Float, invariant) : raw is double ? (decimal)(double)raw : (long)raw;
-                    return providerSpecific ? (object)new OracleNumber(d) : d;
+                    return text != null ? decimal.Parse(text, NumberStyles.Float, invariant) : raw is double ? (decimal)(double)raw : (long)raw;
                 case Kind.Float: return (float)Convert.ToDouble(raw, invariant);
                 case Kind.Double: return Convert.ToDouble(raw, invariant);
                 case Kind.Date:
                     DateTime date = DateTime.Parse(text, invariant);
-                    date = date.AddTicks(-(date.Ticks % TimeSpan.TicksPerSecond));
-                    return providerSpecific ? (object)new OracleDate(date) : date;
+                    return date.AddTicks(-(date.Ticks % TimeSpan.TicksPerSecond));
                 case Kind.Timestamp:
-                    DateTime stamp = DateTime.Parse(text, invariant);
-                    return providerSpecific ? (object)new OracleTimeStamp(stamp) : stamp;
+                    return DateTime.Parse(text, invariant);
                 case Kind.TimestampTz:
-                    DateTimeOffset zoned = DateTimeOffset.Parse(text, invariant, DateTimeStyles.AssumeUniversal);
-                    return providerSpecific ? (object)new OracleTimeStamp(zoned) : zoned;
+                    return DateTimeOffset.Parse(text, invariant, DateTimeStyles.AssumeUniversal);
                 case Kind.IntervalDS:
-                    TimeSpan span = TimeSpan.ParseExact(text, "c", invariant);
-                    return providerSpecific ? (object)new OracleIntervalDS(span) : span;
+                    return TimeSpan.ParseExact(text, "c", invariant);
                 case Kind.IntervalYM:
-                    OracleIntervalYM ym = OracleIntervalYM.Parse(text);
-                    return providerSpecific ? (object)ym : ym.ToString();
+                    return OracleIntervalYM.Parse(text).ToString();
                 case Kind.Binary:
                     return raw as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(raw, invariant));
                 default:

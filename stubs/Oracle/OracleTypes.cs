@@ -10,8 +10,6 @@ namespace Devart.Data.Oracle
     {
         private readonly decimal? value;
 
-        public static readonly OracleNumber Null = new OracleNumber();
-
         public OracleNumber(long value) { this.value = value; }
         public OracleNumber(decimal value) { this.value = value; }
 
