@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
@@ -8,7 +7,7 @@ namespace Controls
     /// An owner-drawn list box whose items react to a click on a part of them: derived lists paint
     /// their items, tell which item (if any) lies under a point and act on the clicked one.
     /// </summary>
-    internal class ListBoxBase : ListBoxControl
+    internal abstract class ListBoxBase : ListBoxControl
     {
         private bool ownerDraw;
         private bool variableItemHeight;
@@ -42,24 +41,14 @@ namespace Controls
             SetVariableItemHeight(value);
         }
 
-        /// <summary>Paints one item; the base draws its text.</summary>
-        protected virtual void PaintItem(ListBoxDrawItemEventArgs e)
-        {
-            e.Graphics.FillRectangle(SystemBrushes.Window, e.Bounds);
-            TextRenderer.DrawText(e.Graphics, GetItemText(e.Item), Font, e.Bounds, ForeColor, TextFormatFlags.Left);
-        }
+        /// <summary>Paints one item.</summary>
+        protected abstract void PaintItem(ListBoxDrawItemEventArgs e);
 
         /// <summary>The index of the item whose clickable part lies under the point, or -1.</summary>
-        protected virtual int IndexFromPointCustom(int x, int y)
-        {
-            int index = IndexFromPoint(x, y);
-            return index < Items.Count ? index : -1;
-        }
+        protected abstract int IndexFromPointCustom(int x, int y);
 
         /// <summary>Called when the clickable part of an item is clicked.</summary>
-        protected virtual void OnItemClicked(int index)
-        {
-        }
+        protected abstract void OnItemClicked(int index);
 
         protected override void OnMouseMove(MouseEventArgs e)
         {

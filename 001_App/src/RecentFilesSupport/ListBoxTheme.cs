@@ -1,25 +1,28 @@
 using System.Drawing;
+using Devart.Shell;
 
 namespace Styling
 {
-    /// <summary>Colors and fonts of the recent-files list box.</summary>
+    /// <summary>Colors and fonts of the recent-files list box: those of the start page's list.</summary>
     internal class ListBoxTheme
     {
+        private static readonly ListTheme Palette = new ListTheme();
+
         /// <summary>Font of the path and last-modified text.</summary>
-        public Font mrThqHoaT9 = new Font(SystemFonts.DefaultFont.FontFamily, 8.25f);
+        public Font mrThqHoaT9 = Palette.PathFont;
         /// <summary>Font of the file name.</summary>
-        public Font zk1hr43N49 = new Font(SystemFonts.DefaultFont.FontFamily, 11f, FontStyle.Bold);
+        public Font zk1hr43N49 = Palette.TitleFont;
         /// <summary>Selection color.</summary>
-        public Color xCvhu62Ne2 = Color.FromArgb(232, 241, 252);
+        public Color xCvhu62Ne2 = Palette.SelectionColor;
         /// <summary>Color the selection fades to at its bottom.</summary>
-        public Color su9hWLK8Ue = Color.FromArgb(208, 225, 247);
+        public Color su9hWLK8Ue = Palette.SelectionGradientColor;
         /// <summary>Color of the separator under an item.</summary>
-        public Color C0xhsVYX9O = Color.FromArgb(200, 210, 225);
+        public Color C0xhsVYX9O = Palette.SeparatorColor;
         /// <summary>Color of the file name.</summary>
-        public Color IYmhGJWxwP = Color.FromArgb(21, 66, 139);
+        public Color IYmhGJWxwP = Palette.TitleColor;
         /// <summary>Color of the path and last-modified text.</summary>
-        public Color r9OhhEvO2q = Color.Gray;
+        public Color r9OhhEvO2q = Palette.PathColor;
         /// <summary>Color of the focus rectangle.</summary>
-        public Color Mmxh2aCUIj = Color.FromArgb(79, 129, 189);
+        public Color Mmxh2aCUIj = Palette.FocusColor;
     }
 }

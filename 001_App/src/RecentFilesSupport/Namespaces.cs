@@ -2,7 +2,3 @@
 namespace DZPyo6zfrWX3EciqoI
 {
 }
-
-namespace Devart.Shell.Interfaces
-{
-}

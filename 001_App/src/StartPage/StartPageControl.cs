@@ -2,19 +2,16 @@ using System;
 using System.Windows.Forms;
 using App.ProjectPanel;
 using Devart.Shell;
-using Views;
 
 namespace Devart.SytaTor.Studio
 {
     /// <summary>The start page tool window: the list of recent data generation projects.</summary>
     public class StartPageControl : UserControl, IToolWindowControl
     {
-        private readonly DataGeneratorFileInfoProvider recentProjects;
-
         public StartPageControl()
         {
             Name = "StartPage";
-            recentProjects = new DataGeneratorFileInfoProvider(ServiceManager.GetContainer(Guid.Empty), new ListTheme());
+            var recentProjects = new DataGeneratorFileInfoProvider(ServiceManager.GetContainer(Guid.Empty), new ListTheme());
             recentProjects.Name = "RecentProjects";
             recentProjects.SetFileExtension(".dgen");
             recentProjects.Dock = DockStyle.Fill;
@@ -22,12 +19,6 @@ namespace Devart.SytaTor.Studio
             // Filled from the shell's recent files at once; later the list refreshes itself when
             // that list or the Shell option MruItemsCount changes.
             recentProjects.Fill();
-        }
-
-        /// <summary>The recent-projects list.</summary>
-        internal IRecentFilesView RecentProjects
-        {
-            get { return recentProjects; }
         }
     }
 }
