@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using ColumnTypeImpls;
 using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Enums;
@@ -13,7 +12,6 @@ using Devart.SytaTor.DataGeneration.Oracle;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Oracle;
-using Devart.Shell;
 using DgRegistrationImpl;
 using Xunit;
 
@@ -29,13 +27,8 @@ namespace Tests
         /// <summary>The best generator offered for a column of the type, with its options made by the factory.</summary>
         private static IGenerator Make(string type, int? precision, int? scale, Action<IGeneratorOptions> tune = null)
         {
-            var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
-            builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
-            builder.RegisterSingletone<DgFactory, IDgFactory>();
-            var container = builder.Build();
+            var container = NumericTests.NewContainer();
             var registrator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
-            registrator.Register(typeof(OracleDateGenerator).Assembly);
             var column = new DgColumn(new DgTable("EVENTS", "HR.EVENTS"),
                 new DbColumn("AT", new DbColumnType(type, precision, scale, 0), true), true, true, false, false, null);
             Assert.True(registrator.HasRegisteredGenerators(column.DataType));
@@ -44,11 +37,6 @@ namespace Tests
             var options = factory.CreateOptions(generatorType, column, new DgSettings());
             tune?.Invoke(options);
             return factory.CreateGenerator(generatorType, options);
-        }
-
-        private static List<T> Take<T>(IGenerator generator, int count)
-        {
-            return Enumerable.Range(0, count).Select(_ => (T)generator.Generate(null)).ToList();
         }
 
         private static void Dates(IGeneratorOptions o, DateTime min, DateTime max, TimeSpan minTime, TimeSpan maxTime)
@@ -70,7 +58,7 @@ namespace Tests
                 Assert.Equal(type == "DATE" ? "OracleDateGenerator" : type.EndsWith(" TIME ZONE") && !type.Contains("LOCAL")
                     ? "OracleTimestampTZGenerator" : type.Contains("LOCAL") ? "OracleTimestampLTZGenerator" : "OracleTimestampGenerator",
                     generator.GetType().Name);
-                var values = Take<object>(generator, 400);
+                var values = Gen.Take<object>(generator, 400);
                 if (type == "TIMESTAMP WITH TIME ZONE")
                 {
                     // Seen from UTC, a clock time in zone z (-5..+5) lies up to five hours on either side.
@@ -97,7 +85,7 @@ namespace Tests
         {
             var generator = Make("TIMESTAMP", null, digits);
             Assert.Equal(Math.Min(digits, 3), ((IPrecisionScaleOptions)generator.Options).Scale);
-            var values = Take<DateTime>(generator, 300);
+            var values = Gen.Take<DateTime>(generator, 300);
             Assert.All(values, v => Assert.Equal(0, v.Ticks % (TimeSpan.TicksPerMillisecond * step)));
             Assert.Equal(digits > 0, values.Any(v => v.Millisecond != 0));
             Assert.All(values, v => Assert.InRange(v, new DateTime(1970, 1, 1), DateTime.Now));
@@ -106,7 +94,7 @@ namespace Tests
         [Fact]
         public void Fixed_parts_keep_their_minimum_and_the_randomized_ones_vary()
         {
-            var fixedTime = Take<DateTime>(Make("TIMESTAMP", null, 3, o =>
+            var fixedTime = Gen.Take<DateTime>(Make("TIMESTAMP", null, 3, o =>
             {
                 Dates(o, Jan1, Jan1.AddDays(30), new TimeSpan(10, 20, 30), new TimeSpan(11, 0, 0));
                 var t = (OracleTimestampGeneratorOptions)o;
@@ -118,7 +106,7 @@ namespace Tests
             Assert.All(fixedTime, v => Assert.InRange(v.Millisecond, 100, 199));
             Assert.Equal(31, fixedTime.Select(v => v.Date).Distinct().Count());
 
-            var fixedDate = Take<DateTime>(Make("DATE", null, null, o =>
+            var fixedDate = Gen.Take<DateTime>(Make("DATE", null, null, o =>
             {
                 Dates(o, Jan1, Jan1.AddDays(30), new TimeSpan(10, 0, 0), new TimeSpan(11, 0, 0));
                 ((OracleDateGeneratorOptions)o).IsRandomizeDate = false;
@@ -140,10 +128,10 @@ namespace Tests
             };
             var start = Jan1.AddHours(6);
             Assert.Equal(new[] { start, start.AddHours(24.5), start.AddHours(49), start, start.AddHours(24.5) },
-                Take<DateTime>(Make("DATE", null, null, tune), 5));
+                Gen.Take<DateTime>(Make("DATE", null, null, tune), 5));
 
             var unique = Make("DATE", null, null, o => { tune(o); ((OracleDateGeneratorOptions)o).Unique = true; });
-            Take<DateTime>(unique, 3);
+            Gen.Take<DateTime>(unique, 3);
             Assert.Throws<GeneratorCollisionException>(() => unique.Generate(null));
         }
 
@@ -159,18 +147,18 @@ namespace Tests
             });
             Assert.True(generator.CanGenerateAll(12));
             Assert.False(generator.CanGenerateAll(13));
-            Assert.Equal(Enumerable.Range(0, 12).Select(i => Jan1.AddDays(i)), Take<DateTime>(generator, 12).OrderBy(v => v));
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => Jan1.AddDays(i)), Gen.Take<DateTime>(generator, 12).OrderBy(v => v));
             Assert.Throws<GeneratorCollisionException>(() => generator.Generate(null));
         }
 
         [Fact]
         public void Time_zone_timestamps_carry_offsets_of_the_zone_range_in_every_mode()
         {
-            var random = Take<DateTimeOffset>(Make("TIMESTAMP WITH TIME ZONE", null, 3), 500);
+            var random = Gen.Take<DateTimeOffset>(Make("TIMESTAMP WITH TIME ZONE", null, 3), 500);
             Assert.All(random, v => Assert.InRange(v.Offset, TimeSpan.FromHours(-5), TimeSpan.FromHours(5)));
             Assert.True(random.Select(v => v.Offset).Distinct().Count() >= 9);
 
-            var sequence = Take<DateTimeOffset>(Make("TIMESTAMP WITH TIME ZONE", null, 3, o =>
+            var sequence = Gen.Take<DateTimeOffset>(Make("TIMESTAMP WITH TIME ZONE", null, 3, o =>
             {
                 Dates(o, Jan1, Jan1.AddDays(20), new TimeSpan(12, 0, 0), new TimeSpan(12, 0, 0));
                 var t = (OracleTimestampTZGeneratorOptions)o;
@@ -236,7 +224,7 @@ namespace Tests
             Assert.IsType<OracleDSIntervalGenerator>(generator);
             var options = (DSIntervalGeneratorOptions)generator.Options;
             Assert.Equal(new TimeSpan(99, 23, 59, 59, 999), options.MaxAllowedValue);
-            var values = Take<TimeSpan>(generator, 400);
+            var values = Gen.Take<TimeSpan>(generator, 400);
             Assert.All(values, v => Assert.InRange(v, TimeSpan.Zero, new TimeSpan(99, 23, 59, 59, 999)));
             Assert.True(values.Select(v => v.Days).Distinct().Count() > 50);
             Assert.Contains(values, v => v.Milliseconds % 10 != 0);
@@ -260,7 +248,7 @@ namespace Tests
         {
             var options = (DSIntervalGeneratorOptions)Make("INTERVAL DAY TO SECOND", 2, scale).Options;
             Assert.Equal(scale > 0, options.IsRandomizeFraction);
-            var values = Take<TimeSpan>(Make("INTERVAL DAY TO SECOND", 2, scale), 300);
+            var values = Gen.Take<TimeSpan>(Make("INTERVAL DAY TO SECOND", 2, scale), 300);
             Assert.All(values, v => Assert.Equal(0, v.Milliseconds % step));
             Assert.Equal(scale > 0, values.Any(v => v.Milliseconds != 0));
         }
@@ -279,7 +267,7 @@ namespace Tests
                 d.IsRandomizeTime = false;
                 d.Unique = unique;
             });
-            var values = Take<TimeSpan>(generator, unique ? 4501 : 300);
+            var values = Gen.Take<TimeSpan>(generator, unique ? 4501 : 300);
             Assert.All(values, v =>
             {
                 Assert.InRange(v, new TimeSpan(-5, -3, 0, 0, -999), new TimeSpan(-1, -2, 0, 0));
@@ -303,9 +291,9 @@ namespace Tests
                 d.IsRandomizeFraction = false;
                 d.ValueDistributionMode = ValueDistributionMode.SequentialValues;
             };
-            Assert.Equal(new[] { 1, 2, 3, 1 }.Select(v => TimeSpan.FromDays(v)), Take<TimeSpan>(Make("INTERVAL DAY TO SECOND", 2, 0, ds), 4));
+            Assert.Equal(new[] { 1, 2, 3, 1 }.Select(v => TimeSpan.FromDays(v)), Gen.Take<TimeSpan>(Make("INTERVAL DAY TO SECOND", 2, 0, ds), 4));
             var unique = Make("INTERVAL DAY TO SECOND", 2, 0, o => { ds(o); ((DSIntervalGeneratorOptions)o).Unique = true; });
-            Take<TimeSpan>(unique, 3);
+            Gen.Take<TimeSpan>(unique, 3);
             Assert.Throws<GeneratorCollisionException>(() => unique.Generate(null));
 
             var ym = Make("INTERVAL YEAR TO MONTH", 2, null, o =>
@@ -316,7 +304,7 @@ namespace Tests
                 y.Increment = new YMInterval(0, 2);
                 y.ValueDistributionMode = ValueDistributionMode.SequentialValues;
             });
-            Assert.Equal("+1-10 +2-0 +2-2 +1-10", string.Join(" ", Take<YMInterval>(ym, 4)));
+            Assert.Equal("+1-10 +2-0 +2-2 +1-10", string.Join(" ", Gen.Take<YMInterval>(ym, 4)));
         }
 
         [Fact]
@@ -324,7 +312,7 @@ namespace Tests
         {
             var generator = Make("INTERVAL YEAR TO MONTH", 1, null);
             Assert.IsType<OracleYMIntervalGenerator>(generator);
-            var values = Take<YMInterval>(generator, 300);
+            var values = Gen.Take<YMInterval>(generator, 300);
             Assert.All(values, v => Assert.True(v >= new YMInterval(0, 0) && v <= new YMInterval(9, 11) && v.Month <= 11, v.ToString()));
             Assert.True(values.Distinct().Count() > 80);
 
@@ -335,7 +323,7 @@ namespace Tests
                 y.MaxValue = new YMInterval(4, 5);
                 y.Unique = true;
             });
-            Assert.Equal(Enumerable.Range(42, 12), Take<YMInterval>(unique, 12).Select(v => v.Year * 12 + v.Month).OrderBy(v => v));
+            Assert.Equal(Enumerable.Range(42, 12), Gen.Take<YMInterval>(unique, 12).Select(v => v.Year * 12 + v.Month).OrderBy(v => v));
             Assert.Equal(DataGeneratorSR.CollisionErrorMessage, Assert.ThrowsAny<InvalidOperationException>(() => unique.Generate(null)).Message);
         }
 

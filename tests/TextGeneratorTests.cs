@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using ColumnTypeImpls;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration;
@@ -24,16 +23,7 @@ namespace Tests
     /// </summary>
     internal static class Gen
     {
-        private static readonly Lazy<IIocContainer> Container = new Lazy<IIocContainer>(() =>
-        {
-            var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
-            builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
-            builder.RegisterSingletone<DgFactory, IDgFactory>();
-            var container = builder.Build();
-            container.Resolve<IDgRegistrator>().Register(typeof(OracleStringGenerator).Assembly);
-            return container;
-        });
+        private static readonly Lazy<IIocContainer> Container = new Lazy<IIocContainer>(NumericTests.NewContainer);
 
         public static IList<Type> Offered(string type)
         {

@@ -100,14 +100,6 @@ namespace Devart.SytaTor.DataGeneration.Generators
         }
 
         /// <summary>
-        /// True when values run in sequence from the start of the range.
-        /// </summary>
-        protected bool IsSequentialMode
-        {
-            get { return isSequentialMode; }
-        }
-
-        /// <summary>
         /// The random source, seeded by the options.
         /// </summary>
         protected Randomizer Random
@@ -175,6 +167,14 @@ namespace Devart.SytaTor.DataGeneration.Generators
         protected virtual decimal GetDistinctValuesCount()
         {
             return decimal.MaxValue;
+        }
+
+        /// <summary>
+        /// A random element of a list.
+        /// </summary>
+        protected TItem Pick<TItem>(IList<TItem> list)
+        {
+            return list[Random.Next(0, list.Count)];
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         {
             decimal total = items.Sum(i => (decimal)Math.Max(0, i.Weight));
             if (total <= 0)
-                return items[Random.Next(0, items.Count)];
+                return Pick(items);
             decimal point = Random.NextIndex(total);
             foreach (WeightedListItem item in items)
             {
@@ -59,6 +59,17 @@ namespace Devart.SytaTor.DataGeneration.Generators
                 point -= weight;
             }
             return items[items.Count - 1];
+        }
+
+        /// <summary>
+        /// The entry reached from <paramref name="item"/> by drawing within nested entries until
+        /// one holds a value or no entries.
+        /// </summary>
+        protected WeightedListItem PickNestedItem(WeightedListItem item)
+        {
+            while (item.IsNested && item.NestedItems.Count > 0)
+                item = PickItem(item.NestedItems);
+            return item;
         }
 
         /// <summary>
@@ -106,8 +117,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 
         protected override object GetValue(WeightedListItem item)
         {
-            while (item.IsNested && item.NestedItems.Count > 0)
-                item = PickItem(item.NestedItems);
+            item = PickNestedItem(item);
             return item.IsNested ? DBNull.Value : item.Value;
         }
     }
@@ -130,8 +140,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 
         protected override object GetValue(WeightedListItem item)
         {
-            while (item.IsNested && item.NestedItems.Count > 0)
-                item = PickItem(item.NestedItems);
+            item = PickNestedItem(item);
             string expression = Convert.ToString(item.Value);
             RegexPattern pattern;
             if (!patterns.TryGetValue(expression, out pattern))
@@ -161,8 +170,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 
         protected override object GetValue(WeightedListItem item)
         {
-            while (item.IsNested && item.NestedItems.Count > 0)
-                item = PickItem(item.NestedItems);
+            item = PickNestedItem(item);
             var range = item.Value as WeightedListRangeItem;
             if (range == null)
                 return item.Value;
@@ -201,7 +209,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         {
             int? columnScale = ListOptions.Scale;
             int scale = columnScale.HasValue ? columnScale.Value : Math.Max(GetScale(from), GetScale(to));
-            return Random.Next(from, to, Math.Max(0, Math.Min(28, scale)));
+            return Random.Next(from, to, scale);
         }
 
         private static int GetScale(decimal value)

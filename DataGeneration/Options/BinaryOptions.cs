@@ -64,12 +64,7 @@ namespace Devart.SytaTor.DataGeneration.Options
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (MinLength < 0)
-                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthNegative));
-            if (MinLength > MaxLength)
-                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthMoreThanMax));
-            if (MaxLength > MaxAllowedLength)
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationMaxLengthMoreThanAllowed, MaxAllowedLength)));
+            ValidateLengths(summaries, MinLength, MaxLength, MaxAllowedLength);
             return summaries;
         }
     }

@@ -55,6 +55,20 @@ namespace Devart.SytaTor.DataGeneration.Options
             IIocContainer c = Container;
             return c != null && c.IsRegistered<IDgColumnTypeHelper>() ? c.Resolve<IDgColumnTypeHelper>() : null;
         }
+
+        /// <summary>
+        /// Checks a range of lengths: the shortest neither negative nor above the longest, and the
+        /// longest within what the column holds.
+        /// </summary>
+        protected static void ValidateLengths(List<ValidationSummary> summaries, int minLength, int maxLength, int maxAllowedLength)
+        {
+            if (minLength < 0)
+                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthNegative));
+            if (minLength > maxLength)
+                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthMoreThanMax));
+            if (maxLength > maxAllowedLength)
+                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationMaxLengthMoreThanAllowed, maxAllowedLength)));
+        }
     }
 
     /// <summary>
@@ -138,12 +152,7 @@ namespace Devart.SytaTor.DataGeneration.Options
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> summaries = base.GetValidateSummaries();
-            if (MinStringLenght < 0)
-                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthNegative));
-            if (MinStringLenght > MaxStringLenght)
-                summaries.Add(new ValidationSummary(DataGeneratorSR.ValidationMinLengthMoreThanMax));
-            if (MaxStringLenght > maxStringAllowedLenght)
-                summaries.Add(new ValidationSummary(string.Format(DataGeneratorSR.ValidationMaxLengthMoreThanAllowed, maxStringAllowedLenght)));
+            ValidateLengths(summaries, MinStringLenght, MaxStringLenght, maxStringAllowedLenght);
             return summaries;
         }
     }

@@ -50,14 +50,6 @@ namespace Devart.SytaTor.DataGeneration.Randomizers
         }
 
         /// <summary>
-        /// The number of values not handed out yet.
-        /// </summary>
-        public decimal Remaining
-        {
-            get { return remaining; }
-        }
-
-        /// <summary>
         /// The next value; throws InvalidOperationException when every value has been handed out.
         /// </summary>
         public T Next()

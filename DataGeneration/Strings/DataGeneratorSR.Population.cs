@@ -11,9 +11,6 @@ namespace Devart.SytaTor
         public static string DataGenerationOptionDesc_DropKeys = "Disables the indexes and check constraints of the populated tables during the population and enables them afterwards.";
         public static string DataGenerationOptionDesc_DisableDmlTriggers = "Disables the DML triggers of the populated tables during the population and enables them afterwards.";
         public static string DataGenerationOptionDesc_DisableDdlTriggers = "Disables the DDL triggers of the schema during the population and enables them afterwards.";
-        public static string PopulationGeneratingRows = "Generating {0} row(s) for {1}...";
-        public static string PopulationNoGenerator = "No generator is registered for column {0} of type {1}.";
         public static string PopulationCannotGenerateAll = "The generator of column {0} cannot make {1} value(s) under its options.";
-        public static string PopulationScriptWritten = "The script was written to {0}.";
     }
 }

@@ -14,7 +14,6 @@ namespace Devart.SytaTor
         public static string ValidationMaxCannotBeLessThanMinAllowed = "The maximum value cannot be less than the minimum allowed value.";
         public static string ValidationThePrecisionCannonBeMoreThan = "The precision cannot be more than {0}.";
         public static string ValidationScaleCannotBeMoreThanPrecision = "The scale cannot be more than the precision.";
-        public static string ValidationIncrementCannotBeZero = "The increment cannot be zero.";
         public static string CollisionErrorMessage = "Cannot generate a unique value: every value of the range has already been used. Widen the range or turn off unique values.";
         public static string DgDatabaseNameMultipleSchemas = "Multiple schemas";
     }

@@ -53,8 +53,7 @@ namespace DgRegistrationImpl
                 throw new ArgumentNullException("generatorType");
             if (options == null)
                 throw new ArgumentNullException("options");
-            ConstructorInfo ctor = generatorType.GetConstructors()
-                .FirstOrDefault(c => c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsInstanceOfType(options));
+            ConstructorInfo ctor = Find(generatorType.GetConstructors(), options.GetType());
             if (ctor == null)
                 throw new InvalidOperationException(string.Format("The generator {0} cannot work by options {1}.", generatorType, options.GetType()));
             return (IGenerator)Invoke(ctor, options);

@@ -24,18 +24,6 @@ namespace DgRegistrationImpl
         private readonly Dictionary<string, Regex> patterns = new Dictionary<string, Regex>(StringComparer.Ordinal);
         private readonly object sync = new object();
 
-        /// <summary>
-        /// The registered generators in registration order.
-        /// </summary>
-        public IList<Type> RegisteredGenerators
-        {
-            get
-            {
-                lock (sync)
-                    return generators.ToList();
-            }
-        }
-
         public void Register(Assembly assembly)
         {
             if (assembly == null)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
@@ -56,11 +55,6 @@ namespace Devart.SytaTor.DataGeneration.Generators
         protected string NextDigits(int count)
         {
             return NextChars(DigitChars, count);
-        }
-
-        protected T Pick<T>(IList<T> list)
-        {
-            return list[Random.Next(0, list.Count)];
         }
     }
 

@@ -534,7 +534,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 
         protected override string GenerateCode()
         {
-            char[] vin = (Pick(Manufacturers) + NextChars(VinChars, 5) + "0" + YearCodes[Random.Next(0, YearCodes.Length)] + NextChars(VinChars, 7)).ToCharArray();
+            char[] vin = (Pick(Manufacturers) + NextChars(VinChars, 5) + "0" + NextChars(YearCodes, 1) + NextChars(VinChars, 7)).ToCharArray();
             int sum = 0;
             for (int i = 0; i < vin.Length; i++)
             {

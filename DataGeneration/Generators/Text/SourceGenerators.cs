@@ -80,7 +80,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
                 if (files.Length == 0)
                     throw new DirectoryNotFoundException(string.Format(DataGeneratorSR.ValidationFolderHasNoFiles, folderOptions.FolderPath, folderOptions.SearchPattern));
             }
-            string file = files[Random.Next(0, files.Length)];
+            string file = Pick(files);
             int max = Math.Max(0, Math.Min(folderOptions.MaxStringLenght, folderOptions.MaxStringAllowedLenght));
             if (folderOptions.IsBinaryColumn)
             {
@@ -192,8 +192,8 @@ namespace Devart.SytaTor.DataGeneration.Generators
             var open = new List<Node> { root };
             for (int i = 1; i <= count; i++)
             {
-                Node parent = open[Random.Next(0, open.Count)];
-                var node = new Node(Names[Random.Next(0, Names.Length)], parent.Depth + 1) { Id = i };
+                Node parent = Pick(open);
+                var node = new Node(Pick(Names), parent.Depth + 1) { Id = i };
                 parent.Children.Add(node);
                 if (node.Depth < xmlOptions.MaxDepth)
                     open.Add(node);
@@ -212,7 +212,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
             if (node.Id > 0)
                 writer.WriteAttributeString("id", node.Id.ToString());
             if (node.Children.Count == 0 && node.Depth > 0)
-                writer.WriteString(Random.Next(0, 3) == 0 ? Random.Next(1, 10000).ToString() : Texts[Random.Next(0, Texts.Length)]);
+                writer.WriteString(Random.Next(0, 3) == 0 ? Random.Next(1, 10000).ToString() : Pick(Texts));
             foreach (Node child in node.Children)
                 Write(writer, child);
             writer.WriteEndElement();

@@ -146,14 +146,6 @@ namespace Devart.SytaTor.DataGeneration.Generators
             }
         }
 
-        /// <summary>
-        /// A random element of a list.
-        /// </summary>
-        protected T Pick<T>(IList<T> list)
-        {
-            return list[Random.Next(0, list.Count)];
-        }
-
         private bool IsNextEmpty()
         {
             if (textOptions == null || IsUniqueMode || !textOptions.IsEmptyStringSupported || !textOptions.AllowEmptyStrings)
