@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ColumnTypeImpls;
 using Devart.Data.Oracle;
 using Devart.Shell;
 using Devart.SytaTor;
@@ -15,9 +14,7 @@ using Devart.SytaTor.DataGeneration.Oracle;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.Oracle;
-using DgRegistrationImpl;
 using OracleDataGenHelpers;
-using OracleValueConversion;
 using SynchronizationDecorators;
 using SynchronizationProxies;
 using Xunit;
@@ -38,11 +35,7 @@ namespace Tests
         {
             ShellRunner.NewSettingsFolder();
             ServiceManager.Reset();
-            string folder = Path.Combine(Path.GetTempPath(), "dg-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Execute("Server=" + folder + ";User Id=SYSTEM;Password=x", "CREATE USER POP IDENTIFIED BY x");
-            connectionString = "Server=" + folder + ";User Id=POP;Password=x";
-            Execute(connectionString,
+            connectionString = StandIn.CreateSchema("POP",
                 "CREATE TABLE T (ID NUMBER(10) NOT NULL, AMOUNT NUMBER(7,2), RATE BINARY_DOUBLE, SCORE FLOAT(20), NAME VARCHAR2(12), "
                     + "CREATED DATE, STAMP TIMESTAMP(3) WITH TIME ZONE, SPAN INTERVAL DAY(2) TO SECOND(6), DATA BLOB)",
                 "CREATE UNIQUE INDEX T_ID ON T (ID)",
@@ -52,11 +45,7 @@ namespace Tests
                 "CREATE TABLE C (T_ID NUMBER(10), CONSTRAINT C_T FOREIGN KEY (T_ID) REFERENCES T (ID), CONSTRAINT C_POS CHECK (T_ID > 0))");
 
             // The module's registrations the population rests on, as its IoC module makes them.
-            var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
-            builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
-            builder.RegisterSingletone<DgFactory, IDgFactory>();
-            builder.RegisterSingletone<OracleDatabaseValueConverter, IDgDatabaseValueConverter>();
+            var builder = StandIn.Builder();
             builder.Register<OracleDataGenHelper, IDgHelper>();
             builder.Register<OracleDataSynchronizationOptions, DgDataSynchronizationOptions>();
             builder.Register<SynchronizationStrategyProxy, IDataDirectSynchronizationStrategy>();
@@ -64,16 +53,6 @@ namespace Tests
             builder.Register<OracleRowIndicesCache, Devart.SytaTor.Compare.IRowIndicesCache>();
             container = builder.Build(ServiceManager.GlobalBuilder);
             container.Resolve<IDgRegistrator>().Register(typeof(OracleRowIndicesCache).Assembly);
-        }
-
-        private static void Execute(string cs, params string[] statements)
-        {
-            using (var connection = new OracleConnection(cs))
-            {
-                connection.Open();
-                foreach (string sql in statements)
-                    new OracleCommand(sql, connection).ExecuteNonQuery();
-            }
         }
 
         private List<object[]> Rows(string sql)
@@ -167,7 +146,7 @@ namespace Tests
         [Fact]
         public void Delete_before_population_removes_the_old_rows_first_each_delete_terminated()
         {
-            Execute(connectionString, "INSERT INTO T (ID, NAME) VALUES (100, 'old')", "INSERT INTO T (ID, NAME) VALUES (101, 'old')");
+            StandIn.Execute(connectionString, "INSERT INTO T (ID, NAME) VALUES (100, 'old')", "INSERT INTO T (ID, NAME) VALUES (101, 'old')");
             DgPopulation direct = Population(new OracleDataSynchronizationOptions(), 3, Ids(1, 2, 3));
             direct.DeleteDataBeforePopulation = true;
 

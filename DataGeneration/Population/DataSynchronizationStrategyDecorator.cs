@@ -115,7 +115,8 @@ namespace Devart.SytaTor.DataGeneration
         {
             try
             {
-                return parent.Options != null && parent.Options.GetValue(name) is bool && (bool)parent.Options.GetValue(name);
+                object value = parent.Options == null ? null : parent.Options.GetValue(name);
+                return value is bool && (bool)value;
             }
             catch (ArgumentException)
             {

@@ -24,7 +24,6 @@ namespace Devart.SytaTor.DataGeneration
             ChangeDefaultValue("IncludeUseDatabase", false);
             // The output page's choice, which the options page keeps as it found it.
             ChangeDefaultValue("OpenScriptInEditor", false);
-            SetDefaults();
         }
 
         /// <summary>

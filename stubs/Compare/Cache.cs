@@ -126,14 +126,7 @@ namespace Devart.SytaTor.Compare.Cache
 
         private static bool SerializeOracle(BinaryWriter writer, object value)
         {
-            bool isNull;
-            if (value is OracleNumber) isNull = ((OracleNumber)value).IsNull;
-            else if (value is OracleDate) isNull = ((OracleDate)value).IsNull;
-            else if (value is OracleTimeStamp) isNull = ((OracleTimeStamp)value).IsNull;
-            else if (value is OracleIntervalDS) isNull = ((OracleIntervalDS)value).IsNull;
-            else if (value is OracleIntervalYM) isNull = ((OracleIntervalYM)value).IsNull;
-            else return false;
-            if (isNull)
+            if (TextScriptBuilder.IsProviderNull(value))
             {
                 writer.Write((byte)Tag.OracleNull);
                 writer.Write(value.GetType().FullName);
@@ -149,7 +142,8 @@ namespace Devart.SytaTor.Compare.Cache
                     writer.Write(timeStamp.Offset.Value.Ticks);
             }
             else if (value is OracleIntervalDS) { writer.Write((byte)Tag.OracleIntervalDS); writer.Write(((OracleIntervalDS)value).Value.Ticks); }
-            else { writer.Write((byte)Tag.OracleIntervalYM); writer.Write(((OracleIntervalYM)value).TotalMonths); }
+            else if (value is OracleIntervalYM) { writer.Write((byte)Tag.OracleIntervalYM); writer.Write(((OracleIntervalYM)value).TotalMonths); }
+            else return false;
             return true;
         }
 
@@ -349,8 +343,6 @@ namespace Devart.SytaTor.Compare.Cache
             get { return file == null ? null : file.Header; }
         }
 
-        public int ColumnsCount { get; private set; }
-
         public long Count
         {
             get { return file == null ? 0 : file.Count; }
@@ -361,8 +353,7 @@ namespace Devart.SytaTor.Compare.Cache
         {
             if (file == null)
                 file = new RecordsFile(FilePath, serializer, columnsCount, GenerateSelectExpression(columnsCount));
-            ColumnsCount = file.ColumnsCount;
-            values = new object[ColumnsCount];
+            values = new object[file.ColumnsCount];
         }
 
         public virtual long Read(long recordIndex, int columnIndex)

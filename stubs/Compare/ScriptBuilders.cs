@@ -98,7 +98,8 @@ namespace Devart.SytaTor.Compare
             return "'" + Convert.ToString(value, c).Replace("'", "''") + "'";
         }
 
-        private static bool IsProviderNull(object value)
+        /// <summary>True for a null of the Oracle provider's value types.</summary>
+        internal static bool IsProviderNull(object value)
         {
             return (value is OracleNumber && ((OracleNumber)value).IsNull)
                 || (value is OracleDate && ((OracleDate)value).IsNull)

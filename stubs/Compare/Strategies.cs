@@ -3,7 +3,6 @@
 // The Oracle flavour only: statements in Oracle syntax, sent to the server stand-in or written
 // to a script.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
