@@ -180,12 +180,7 @@ namespace Devart.SytaTor.DataGeneration.Options
         {
             if (string.IsNullOrEmpty(tableName) || string.IsNullOrEmpty(columnName))
                 return null;
-            return "SELECT " + Quote(columnName) + " FROM " + string.Join(".", tableName.Split('.').Select(Quote));
-        }
-
-        private static string Quote(string name)
-        {
-            return "\"" + name.Replace("\"", "\"\"") + "\"";
+            return "SELECT " + DmlGenerator.Quote(columnName) + " FROM " + string.Join(".", tableName.Split('.').Select(DmlGenerator.Quote));
         }
     }
 }
@@ -215,7 +210,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         {
             if (((DatabaseValuesGeneratorOptions)Options).ValueDistributionMode == ValueDistributionMode.SequentialValues)
                 return Values[position++ % Values.Count];
-            return Values[Random.Next(0, Values.Count)];
+            return Pick(Values);
         }
 
         protected override decimal GetDistinctValuesCount()

@@ -57,7 +57,8 @@ namespace Devart.SytaTor.DataGeneration
             return fullName.Substring(0, fullName.Length - table.Name.Length - 1);
         }
 
-        private static string Quote(string name)
+        /// <summary>An Oracle quoted identifier.</summary>
+        internal static string Quote(string name)
         {
             return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
