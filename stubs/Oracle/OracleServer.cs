@@ -5,20 +5,17 @@
 //   are written quoted, which SQLite stores and reports without the quotes. CREATE TABLE t OF XMLTYPE
 //   makes a table whose one column is SYS_NC_ROWINFO$ XMLTYPE, as Oracle shows an XML table.
 // - DDL commits the session's open transaction before and after (the transaction goes on). DUAL is a
-//   view of the session; TRUNCATE TABLE runs as DELETE; ALTER SESSION is accepted and has no effect;
-//   SCHEMA.OBJECT names reach the other schema files (attached under the schema's name).
+//   view of the session; SCHEMA.OBJECT names reach the other schema files (attached under the schema's name).
 // - CREATE USER name IDENTIFIED BY ... makes the schema file <NAME>.db.
 // - CREATE [OR REPLACE] DIRECTORY name AS 'path': kept in the folder's catalog file
 //   _catalog.sqlite, table DIRECTORIES(DIRECTORY_NAME, DIRECTORY_PATH).
-// - Triggers (PL/SQL can't run here, so they never fire): CREATE [OR REPLACE] TRIGGER,
-//   ALTER TRIGGER name ENABLE|DISABLE and ALTER TABLE t ENABLE|DISABLE ALL TRIGGERS are kept in the
-//   schema file's table "ORA$TRIGGERS"(TRIGGER_NAME, TABLE_NAME, TRIGGERING_EVENT, STATUS, DESCRIPTION),
-//   the event as Oracle writes it ("INSERT OR UPDATE").
+// - Triggers (PL/SQL can't run here, so they never fire): CREATE [OR REPLACE] TRIGGER and ALTER TRIGGER
+//   name ENABLE|DISABLE are kept in the schema file's table "ORA$TRIGGERS"(TRIGGER_NAME, TABLE_NAME,
+//   TRIGGERING_EVENT, STATUS, DESCRIPTION), the event as Oracle writes it ("INSERT OR UPDATE").
 // - ALTER TABLE t ENABLE|DISABLE [NO]VALIDATE CONSTRAINT c is kept in the schema file's table
 //   "ORA$CONSTRAINTS"(TABLE_NAME, CONSTRAINT_NAME, STATUS). SQLite can't switch one check off, so an
 //   INSERT or UPDATE of a table with a disabled constraint runs with SQLite's check enforcement off.
 //   Enabling a check with VALIDATE (the default) fails when rows break it. Foreign keys aren't enforced.
-//   DROP TABLE drops the table's rows of both catalog tables.
 // - Collations BINARY_CI and BINARY_AI. Unnamed check constraints and foreign keys are named
 //   SYS_C_<TABLE>_<n>; NOT NULL columns give no check constraint here (the column says it is not nullable).
 // Values are stored as SQLite integers, reals, texts (dates as yyyy-MM-dd HH:mm:ss.fffffff[zzz],
@@ -53,19 +50,15 @@ namespace Devart.Data.Oracle
         };
         private static readonly Regex XmlTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?<t>" + QId + @")\s+OF\s+XMLTYPE\b.*$", Options);
         private static readonly Regex CreateIndex = new Regex(@"^(?<c>\s*CREATE\s+(UNIQUE\s+)?INDEX\s+)(?:" + Id + @"\s*\.\s*)?(?<i>" + Id + @")\s+ON\s+(?<s>" + Id + @")\s*\.\s*(?<t>" + Id + ")", Options);
-        private static readonly Regex Truncate = new Regex(@"^\s*TRUNCATE\s+TABLE\s+", Options);
         private static readonly Regex SchemaPrefix = new Regex(@"(?<![\w$#"".])(?<s>" + Id + @")(?=\s*\.\s*[""A-Za-z])", Options);
         private static readonly Regex Dml = new Regex(@"^\s*(INSERT\s+INTO|UPDATE)\s+(?<t>" + QId + ")", Options);
-        private static readonly Regex DropTable = new Regex(@"^\s*DROP\s+TABLE\s+(?<t>" + QId + ")", Options);
 
         private static readonly Regex CreateDirectory = new Regex(@"^CREATE\s+(?<r>OR\s+REPLACE\s+)?DIRECTORY\s+(?<n>" + Id + @")\s+AS\s+'(?<p>(?:[^']|'')*)'$", Options);
         private static readonly Regex CreateUser = new Regex(@"^CREATE\s+USER\s+(?<n>" + Id + @")\s+IDENTIFIED\s+BY\s+.+$", Options);
         private static readonly Regex CreateTrigger = new Regex(@"^CREATE\s+(?<r>OR\s+REPLACE\s+)?TRIGGER\s+(?<n>" + QId + @")\s+(BEFORE|AFTER|INSTEAD\s+OF)\s+(?<e>.+?)\s+ON\s+(?<t>" + QId + @")\s.*$", Options);
         private static readonly Regex AlterTrigger = new Regex(@"^ALTER\s+TRIGGER\s+(?<n>" + QId + @")\s+(?<s>ENABLE|DISABLE)$", Options);
-        private static readonly Regex AlterAllTriggers = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+ALL\s+TRIGGERS$", Options);
         private static readonly Regex AlterConstraint = new Regex(@"^ALTER\s+TABLE\s+(?<t>" + QId + @")\s+(?<s>ENABLE|DISABLE)\s+(?<v>(NO)?VALIDATE\s+)?CONSTRAINT\s+(?<n>" + Id + ")$", Options);
-        private static readonly Regex Ddl = new Regex(@"^\s*(CREATE|DROP|TRUNCATE|ALTER\s+(?!SESSION\b))", Options);
-        private static readonly Regex AlterSession = new Regex(@"^ALTER\s+SESSION\s+SET\s+.+$", Options);
+        private static readonly Regex Ddl = new Regex(@"^\s*(CREATE|ALTER\s)", Options);
 
         // Mono.Data.Sqlite converts a value by its declared type (a LONG text reads as 0), so the storage class is read from its internals.
         private static readonly MethodInfo GetSqliteType = typeof(SqliteDataReader).GetMethod("GetSQLiteType", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -142,23 +135,18 @@ namespace Devart.Data.Oracle
         }
 
         /// <summary>
-        /// Runs a SQLite call, giving its errors as OracleException. For a DML or DROP TABLE text
-        /// (ExecuteNonQuery), also honours disabled constraints and drops the catalog rows of a dropped table.
+        /// Runs a SQLite call, giving its errors as OracleException. For a DML text (ExecuteNonQuery),
+        /// also honours disabled constraints.
         /// </summary>
         internal static T Run<T>(OracleConnection connection, string sql, Func<T> action)
         {
-            string masked = sql == null ? string.Empty : Mask(sql);
-            Match dml = Dml.Match(masked);
+            Match dml = Dml.Match(sql == null ? string.Empty : Mask(sql));
             bool ignoreChecks = dml.Success && HasDisabledConstraint(connection, Text(sql, dml.Groups["t"]));
             try
             {
                 if (ignoreChecks)
                     Execute(connection, "PRAGMA ignore_check_constraints = 1");
-                T result = action();
-                Match drop = DropTable.Match(masked);
-                if (drop.Success)
-                    ForgetTable(connection, Text(sql, drop.Groups["t"]));
-                return result;
+                return action();
             }
             catch (SqliteException e)
             {
@@ -181,7 +169,6 @@ namespace Devart.Data.Oracle
             Match index = CreateIndex.Match(Mask(sql));
             if (index.Success)
                 sql = index.Groups["c"].Value + Text(sql, index.Groups["s"]) + "." + Text(sql, index.Groups["i"]) + " ON " + Text(sql, index.Groups["t"]) + sql.Substring(index.Length);
-            sql = Replace(sql, Truncate, text => "DELETE FROM ");
             foreach (Regex pattern in TypePatterns)
                 sql = Replace(sql, pattern, Quote);
             var schemas = new Lazy<string[]>(() => SchemaNames(connection.Folder));
@@ -217,16 +204,9 @@ namespace Devart.Data.Oracle
                 ServeCreateTrigger(connection, m, sql.Trim());
             else if ((m = AlterTrigger.Match(text)).Success)
                 TriggerStatement(connection, m.Groups["n"].Value, "UPDATE {0}.\"ORA$TRIGGERS\" SET STATUS = @s WHERE TRIGGER_NAME = @n", Status(m));
-            else if ((m = AlterAllTriggers.Match(text)).Success)
-            {
-                string alias, table = ExistingTable(connection, m.Groups["t"].Value, out alias);
-                EnsureCatalogTables(connection, alias);
-                Execute(connection, "UPDATE " + alias + ".\"ORA$TRIGGERS\" SET STATUS = @s WHERE TABLE_NAME = @t COLLATE NOCASE",
-                    new SqliteParameter("@s", Status(m)), new SqliteParameter("@t", table));
-            }
             else if ((m = AlterConstraint.Match(text)).Success)
                 ServeAlterConstraint(connection, m);
-            else if (!AlterSession.IsMatch(text))
+            else
                 return false;
             return true;
         }
@@ -318,15 +298,6 @@ namespace Devart.Data.Oracle
             string name, alias = CatalogAlias(connection, qualified, out name);
             return alias != null
                 && Convert.ToInt64(Scalar(connection, "SELECT COUNT(*) FROM " + alias + ".\"ORA$CONSTRAINTS\" WHERE TABLE_NAME = @t COLLATE NOCASE AND STATUS = 'DISABLED'", new SqliteParameter("@t", name))) > 0;
-        }
-
-        private static void ForgetTable(OracleConnection connection, string qualified)
-        {
-            string name, alias = CatalogAlias(connection, qualified, out name);
-            if (alias == null)
-                return;
-            foreach (string catalog in new[] { "ORA$TRIGGERS", "ORA$CONSTRAINTS" })
-                Execute(connection, "DELETE FROM " + alias + "." + Quote(catalog) + " WHERE TABLE_NAME = @t COLLATE NOCASE", new SqliteParameter("@t", name));
         }
 
         #endregion
