@@ -218,7 +218,6 @@ namespace Tests
                 cache.Open(2);
                 cache.Write(new[] { 5L, 70000000000L });
                 cache.Write(new[] { 0L, 1L });
-                Assert.Equal("SELECT CAST(1 AS NUMBER(26,0)) AS a,CAST(1 AS NUMBER(26,0)) AS b from DUAL", cache.SelectExpression);
                 Assert.Equal(2, cache.Count);
                 Assert.Equal(70000000000L, cache.Read(0, 1));
                 Assert.Equal(5L, cache.Read(0, 0));

@@ -27,28 +27,9 @@ namespace Devart.SytaTor.Compare.Cache
         object Deserialize(BinaryReader reader);
     }
 
-    /// <summary>A large binary value read from a stream when it is written.</summary>
+    /// <summary>A large binary value given as a stream.</summary>
     public interface IBlobStream
     {
-        Stream OpenRead();
-    }
-
-    /// <summary>Reads blob streams out.</summary>
-    internal static class BlobStreams
-    {
-        /// <summary>The bytes of a blob stream; any other value as it is.</summary>
-        public static object ToBytes(object value)
-        {
-            IBlobStream blob = value as IBlobStream;
-            if (blob == null)
-                return value;
-            using (Stream stream = blob.OpenRead())
-            using (MemoryStream copy = new MemoryStream())
-            {
-                stream.CopyTo(copy);
-                return copy.ToArray();
-            }
-        }
     }
 
     /// <summary>A cache of records whose values are row indices of a records storage.</summary>
@@ -67,8 +48,7 @@ namespace Devart.SytaTor.Compare.Cache
 
     /// <summary>
     /// Keeps the .NET value types, byte arrays, DBNull, null and the Oracle provider's value types
-    /// under a type tag; other serializable values are written by the binary formatter. A blob
-    /// stream is read out and comes back as a byte array.
+    /// under a type tag; other serializable values are written by the binary formatter.
     /// </summary>
     public class DataSerializer : IDataSerializer
     {
@@ -81,7 +61,6 @@ namespace Devart.SytaTor.Compare.Cache
 
         public void Serialize(BinaryWriter writer, object value)
         {
-            value = BlobStreams.ToBytes(value);
             if (value == null) writer.Write((byte)Tag.Null);
             else if (value is DBNull) writer.Write((byte)Tag.DbNull);
             else if (value is bool) { writer.Write((byte)Tag.Boolean); writer.Write((bool)value); }
@@ -190,8 +169,8 @@ namespace Devart.SytaTor.Compare.Cache
     }
 
     /// <summary>
-    /// A file of records: a header, then each record as its values count and its values. Records
-    /// are appended and read back by index.
+    /// A file of records: each record as its values count and its values. Records are appended and
+    /// read back by index.
     /// </summary>
     internal sealed class RecordsFile : IDisposable
     {
@@ -201,41 +180,18 @@ namespace Devart.SytaTor.Compare.Cache
         private readonly IDataSerializer serializer;
         private readonly List<long> offsets = new List<long>();
 
-        /// <summary>Creates the file with the header, or opens it and reads the header and the records' places.</summary>
-        public RecordsFile(string path, IDataSerializer serializer, int columnsCount, string header)
+        /// <summary>Creates the file.</summary>
+        public RecordsFile(string path, IDataSerializer serializer)
         {
             this.serializer = serializer;
-            bool exists = File.Exists(path);
-            if (!exists)
-                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
             writer = new BinaryWriter(stream);
             reader = new BinaryReader(stream);
             Path = path;
-            if (!exists)
-            {
-                writer.Write(columnsCount);
-                writer.Write(header ?? string.Empty);
-                ColumnsCount = columnsCount;
-                Header = header;
-                return;
-            }
-            ColumnsCount = reader.ReadInt32();
-            Header = reader.ReadString();
-            while (stream.Position < stream.Length)
-            {
-                offsets.Add(stream.Position);
-                int count = reader.ReadInt32();
-                for (int i = 0; i < count; i++)
-                    serializer.Deserialize(reader);
-            }
         }
 
         public string Path { get; }
-
-        public int ColumnsCount { get; }
-
-        public string Header { get; }
 
         public long Count
         {
@@ -279,7 +235,7 @@ namespace Devart.SytaTor.Compare.Cache
 
         public SyncRecordsStorage(string cacheDirectory, IDataSerializer serializer)
         {
-            file = new RecordsFile(System.IO.Path.Combine(cacheDirectory, Guid.NewGuid().ToString("N") + ".rec"), serializer, 0, null);
+            file = new RecordsFile(System.IO.Path.Combine(cacheDirectory, Guid.NewGuid().ToString("N") + ".rec"), serializer);
         }
 
         public void AddRecord(object[] values)
@@ -300,14 +256,12 @@ namespace Devart.SytaTor.Compare.Cache
     }
 
     /// <summary>
-    /// Records of row indices (one per column) in a file of the cache folder named by the cache's
-    /// id. The file's header is the select expression whose columns type the values, so a provider
-    /// stores the indices in its own number type by overriding it together with Read and Write.
+    /// Records of row indices (one per column) in a file of the cache folder. A provider stores the
+    /// indices in its own number type by overriding Read and Write.
     /// </summary>
     public class RowIndicesCache : IRowIndicesCache, IRecordsCache
     {
         private readonly string cacheDirectory;
-        private readonly IDataSerializer serializer;
         private RecordsFile file;
         private object[] lastRecord;
         private long lastIndex = -1;
@@ -316,31 +270,8 @@ namespace Devart.SytaTor.Compare.Cache
         protected object values;
 
         public RowIndicesCache(string cacheDirectory)
-            : this(cacheDirectory, Guid.NewGuid(), new DataSerializer())
-        {
-        }
-
-        /// <summary>Opens the cache of this id in the folder, when its file is there.</summary>
-        protected internal RowIndicesCache(string cacheDirectory, Guid id, IDataSerializer serializer)
         {
             this.cacheDirectory = cacheDirectory;
-            this.serializer = serializer ?? new DataSerializer();
-            Id = id;
-            if (File.Exists(FilePath))
-                Open(0);
-        }
-
-        public Guid Id { get; }
-
-        private string FilePath
-        {
-            get { return Path.Combine(cacheDirectory, Id.ToString("N") + ".idx"); }
-        }
-
-        /// <summary>The select expression the file was made with.</summary>
-        public string SelectExpression
-        {
-            get { return file == null ? null : file.Header; }
         }
 
         public long Count
@@ -348,12 +279,12 @@ namespace Devart.SytaTor.Compare.Cache
             get { return file == null ? 0 : file.Count; }
         }
 
-        /// <summary>Creates the cache file for records of this many columns (or opens the one there).</summary>
+        /// <summary>Creates the cache file for records of this many columns.</summary>
         public void Open(int columnsCount)
         {
             if (file == null)
-                file = new RecordsFile(FilePath, serializer, columnsCount, GenerateSelectExpression(columnsCount));
-            values = new object[file.ColumnsCount];
+                file = new RecordsFile(Path.Combine(cacheDirectory, Guid.NewGuid().ToString("N") + ".idx"), new DataSerializer());
+            values = new object[columnsCount];
         }
 
         public virtual long Read(long recordIndex, int columnIndex)
@@ -387,12 +318,10 @@ namespace Devart.SytaTor.Compare.Cache
             file.Append((object[])values);
         }
 
+        /// <summary>The select expression whose columns type the values; a provider overrides it, nothing here asks for it.</summary>
         protected virtual string GenerateSelectExpression(int columnsCount)
         {
-            string[] columns = new string[columnsCount];
-            for (int i = 0; i < columnsCount; i++)
-                columns[i] = "CAST(1 AS BIGINT) AS " + (char)('a' + i);
-            return "SELECT " + string.Join(",", columns);
+            throw new NotSupportedException();
         }
 
         /// <summary>Closes the file; it stays in the folder until the folder is cleared.</summary>

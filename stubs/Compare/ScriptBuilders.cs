@@ -63,7 +63,6 @@ namespace Devart.SytaTor.Compare
         public static string FormatLiteral(object value)
         {
             CultureInfo c = CultureInfo.InvariantCulture;
-            value = BlobStreams.ToBytes(value);
             if (value == null || value is DBNull || IsProviderNull(value))
                 return "NULL";
             if (value is string || value is char)
@@ -136,14 +135,10 @@ namespace Devart.SytaTor.Compare
         public DirectScriptBuilder(DbConnection connection)
         {
             this.connection = connection;
-            CommandTimeout = 30;
         }
 
         /// <summary>The transaction the statements run in, or null for each to commit on its own.</summary>
         public DbTransaction Transaction { get; set; }
-
-        /// <summary>Seconds a statement may run.</summary>
-        public int CommandTimeout { get; set; }
 
         public override void AppendComment(string comment)
         {
@@ -164,24 +159,18 @@ namespace Devart.SytaTor.Compare
             {
                 command.CommandText = statement.TrimEnd().TrimEnd(';');
                 command.Transaction = Transaction;
-                command.CommandTimeout = CommandTimeout;
                 if (parameters != null)
                 {
                     foreach (KeyValuePair<string, object> parameter in parameters)
                     {
                         DbParameter p = command.CreateParameter();
                         p.ParameterName = parameter.Key;
-                        p.Value = ParameterValue(parameter.Value);
+                        p.Value = parameter.Value ?? DBNull.Value;
                         command.Parameters.Add(p);
                     }
                 }
                 command.ExecuteNonQuery();
             }
-        }
-
-        private static object ParameterValue(object value)
-        {
-            return BlobStreams.ToBytes(value) ?? DBNull.Value;
         }
     }
 }

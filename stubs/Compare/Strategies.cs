@@ -163,8 +163,6 @@ namespace Devart.SytaTor.Compare
 
         public string OperationStatus { get; set; }
 
-        protected IDataSerializer DataSerializer { get; private set; }
-
         /// <summary>Where statements go.</summary>
         protected abstract IScriptBuilder Statements { get; }
 
@@ -174,10 +172,9 @@ namespace Devart.SytaTor.Compare
             get { return GetOption("RollbackOnError", false); }
         }
 
-        /// <summary>Makes the strategy ready for a run: the serializer of its caches, cleared state.</summary>
+        /// <summary>Makes the strategy ready for a run: cleared state.</summary>
         public virtual void Initialize(IDataSerializer dataSerializer)
         {
-            DataSerializer = dataSerializer ?? new DataSerializer();
             CancelRequested = false;
             IgnoreAllErrors = false;
             failed = false;
@@ -274,13 +271,9 @@ namespace Devart.SytaTor.Compare
             }
         }
 
-        /// <summary>Opens a cache the engine wrote: the cache of this id in the folder named.</summary>
         public IRecordsCache OpenCacheForReading(string cacheName, Guid cacheId)
         {
-            RowIndicesCache cache = new RowIndicesCache(cacheName, cacheId, DataSerializer);
-            if (cache.SelectExpression == null)
-                throw new System.IO.FileNotFoundException("There is no cache " + cacheId + " in " + cacheName + ".");
-            return cache;
+            throw new NotSupportedException();
         }
 
         public void OutputFinishMessage(bool success, int count, int total)
@@ -513,23 +506,6 @@ namespace Devart.SytaTor.Compare
             transaction.Dispose();
             transaction = null;
             ((DirectScriptBuilder)ScriptBuilder).Transaction = null;
-        }
-
-        public override void ProcessDdlTriggers(string schema, bool enable, IList<string> targetEnabledDdlTriggers, int timeout)
-        {
-            DirectScriptBuilder direct = ScriptBuilder as DirectScriptBuilder;
-            int previous = direct == null ? 0 : direct.CommandTimeout;
-            if (direct != null)
-                direct.CommandTimeout = timeout;
-            try
-            {
-                base.ProcessDdlTriggers(schema, enable, targetEnabledDdlTriggers, timeout);
-            }
-            finally
-            {
-                if (direct != null)
-                    direct.CommandTimeout = previous;
-            }
         }
 
         /// <summary>Rolls back what was not committed and closes the connection.</summary>
