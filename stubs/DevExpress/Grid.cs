@@ -453,9 +453,8 @@ namespace DevExpress.XtraGrid.Columns
 namespace DevExpress.XtraGrid
 {
     /// <summary>
-    /// Evaluates the DevExpress criteria strings the grid is filtered with: [Field] compared by
-    /// == = != &lt;&gt; to 'text', numbers, true/false or null; Contains/StartsWith([Field], 'text')
-    /// (case-insensitive); NOT, AND, OR and parentheses.
+    /// Evaluates the DevExpress criteria strings the grid is filtered with: [Field] == true/false;
+    /// Contains([Field], 'text') (case-insensitive); AND, OR and parentheses.
     /// </summary>
     internal sealed class FilterCriteria
     {
@@ -492,62 +491,37 @@ namespace DevExpress.XtraGrid
 
         private Func<object, bool> ParseAnd()
         {
-            Func<object, bool> left = ParseUnary();
+            Func<object, bool> left = ParseOperand();
             while (TakeWord("AND"))
             {
-                Func<object, bool> first = left, second = ParseUnary();
+                Func<object, bool> first = left, second = ParseOperand();
                 left = record => first(record) && second(record);
             }
             return left;
         }
 
-        private Func<object, bool> ParseUnary()
+        private Func<object, bool> ParseOperand()
         {
-            if (TakeWord("NOT"))
-            {
-                Func<object, bool> operand = ParseUnary();
-                return record => !operand(record);
-            }
             if (Take("("))
             {
                 Func<object, bool> inner = ParseOr();
                 Expect(")");
                 return inner;
             }
-            foreach (string function in new[] { "Contains", "StartsWith" })
+            if (TakeWord("Contains"))
             {
-                if (!TakeWord(function)) continue;
                 Expect("(");
                 string field = ParseField();
                 Expect(",");
-                string part = Convert.ToString(ParseLiteral(), CultureInfo.InvariantCulture) ?? string.Empty;
+                string part = Convert.ToString(ParseLiteral(), CultureInfo.InvariantCulture);
                 Expect(")");
-                bool contains = function == "Contains";
-                return record =>
-                {
-                    string value = Convert.ToString(GridView.GetValue(record, field), CultureInfo.InvariantCulture) ?? string.Empty;
-                    return contains ? value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0
-                        : value.StartsWith(part, StringComparison.OrdinalIgnoreCase);
-                };
+                return record => (Convert.ToString(GridView.GetValue(record, field), CultureInfo.InvariantCulture) ?? string.Empty)
+                    .IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
             }
             string name = ParseField();
-            bool equal;
-            if (Take("==") || Take("=")) equal = true;
-            else if (Take("!=") || Take("<>")) equal = false;
-            else throw Error();
-            object literal = ParseLiteral();
-            return record => AreEqual(GridView.GetValue(record, name), literal) == equal;
-        }
-
-        private static bool AreEqual(object value, object literal)
-        {
-            if (value == null || literal == null) return value == null && literal == null;
-            if (literal is decimal)
-            {
-                try { return Convert.ToDecimal(value, CultureInfo.InvariantCulture) == (decimal)literal; }
-                catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { return false; }
-            }
-            return string.Equals(Convert.ToString(value, CultureInfo.InvariantCulture), Convert.ToString(literal, CultureInfo.InvariantCulture), StringComparison.Ordinal);
+            Expect("==");
+            string literal = Convert.ToString(ParseLiteral(), CultureInfo.InvariantCulture);
+            return record => Convert.ToString(GridView.GetValue(record, name), CultureInfo.InvariantCulture) == literal;
         }
 
         private string ParseField()
@@ -577,14 +551,7 @@ namespace DevExpress.XtraGrid
             }
             if (TakeWord("true")) return true;
             if (TakeWord("false")) return false;
-            if (TakeWord("null") || Take("?")) return null;
-            int start = pos;
-            while (pos < text.Length && (char.IsDigit(text[pos]) || text[pos] == '.' || (pos == start && text[pos] == '-')))
-                pos++;
-            decimal number;
-            if (!decimal.TryParse(text.Substring(start, pos - start), NumberStyles.Number, CultureInfo.InvariantCulture, out number))
-                throw Error();
-            return number;
+            throw Error();
         }
 
         private void SkipSpaces()
