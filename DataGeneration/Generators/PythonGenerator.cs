@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Numerics;
@@ -162,22 +161,6 @@ namespace Devart.SytaTor.DataGeneration.Generators
         public double random()
         {
             return randomizer.NextDouble();
-        }
-
-        /// <summary>A number between <paramref name="a"/> and <paramref name="b"/>.</summary>
-        public double uniform(double a, double b)
-        {
-            return a + (b - a) * randomizer.NextDouble();
-        }
-
-        /// <summary>A random element of a sequence (a character of a string).</summary>
-        public object choice(object sequence)
-        {
-            var text = sequence as string;
-            if (text != null)
-                return text.Length == 0 ? null : text[randomizer.Next(0, text.Length)].ToString();
-            List<object> items = ((IEnumerable)sequence).Cast<object>().ToList();
-            return items.Count == 0 ? null : items[randomizer.Next(0, items.Count)];
         }
     }
 

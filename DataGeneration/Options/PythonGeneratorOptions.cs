@@ -10,7 +10,7 @@ namespace Devart.SytaTor.DataGeneration.Options
     /// Options of values computed by a Python script, run once for each value. A script of one
     /// expression gives its value; a longer script gives what it assigns to <c>result</c>. The
     /// script sees <c>index</c>, the number of values made before (from 0), and <c>random</c>,
-    /// a random source seeded like the other generators (randint, random, uniform, choice).
+    /// a random source seeded like the other generators (randint, random).
     /// </summary>
     [Serializable]
     public class PythonGeneratorOptions : CommonGeneratorOptions
