@@ -1,8 +1,4 @@
-// Namespaces the first-commit date and interval files import that hold no type of their own here.
-namespace Devart.SytaTor.DataGeneration.GeneralGenerator
-{
-}
-
+// A namespace the interval and weighted-list options import that holds no type of its own here.
 namespace Devart.SytaTor.Oracle.Data
 {
 }

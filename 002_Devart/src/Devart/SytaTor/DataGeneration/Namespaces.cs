@@ -1,4 +1,4 @@
-// Namespaces the first-commit files import that hold no type of their own.
+// Namespaces the module's files import that hold no type of their own.
 namespace Devart.SytaTor.DataGeneration.DbObjects
 {
 }
