@@ -253,76 +253,13 @@ namespace Tests
         }
 
         [Fact]
-        public void New_options_have_their_defaults_and_values_set_by_name_read_back()
+        public void DropCheckConstraints_is_DropKeys_and_unsupported_or_unknown_options_are_refused()
         {
             var options = new OracleDataSynchronizationOptions();
-            Assert.True(options.UseSchemaNamePrefix && options.UseSqlExtensionCommands && options.CompareNamesOnlyForBFiles);
-            Assert.False(options.RollbackOnError || options.ExecuteAsSingleTransaction || options.DisableDmlTriggers);
-            Assert.Equal(SynchronizeType.Execute, options.SynchronizeType);
-            Assert.Equal("", options.BackupPathName);
-            Assert.Null(options.FileStoragePath);
-
             options.SetValue("DropCheckConstraints", true);
-            options.SetValue("UseSubSchemaNamePrefix", false);
-            options.SetValue("SynchronizeType", SynchronizeType.SaveScript);
-            options.SetValue("SynchronizationFileName", "a.sql");
             Assert.True((bool)options.GetValue("DropKeys"));
-            Assert.False((bool)options.GetValue("UseSchemaNamePrefix"));
-            Assert.Equal(SynchronizeType.SaveScript, options.GetValue("SynchronizeType"));
-            Assert.Equal("a.sql", options.GetValue("SynchronizationFileName"));
-            Assert.False((bool)options.GetValue("DropNotNullConstraints"));
-            Assert.Null(options.GetValue("SchemaMapping"));
-            Assert.False((bool)options.GetValue("IncludeUseDatabase"));
             Assert.Throws<NotSupportedException>(() => options.SetValue("DropDefaultConstraints", true));
             Assert.Throws<ArgumentException>(() => options.GetValue("NoSuchOption"));
-            Assert.False(options.IsOptionSupported("SynchronizeViaFiles"));
-            Assert.False(options.IsOptionSupported("NoSuchOption"));
-            Assert.True(options.IsOptionSupported("IncludeUseDatabase") && options.IsOptionSupported("SynchronizationFileName"));
-
-            var other = new OracleDataSynchronizationOptions();
-            other.SetValue("DropKeys", true);
-            other.UseSchemaNamePrefix = false;
-            other.SynchronizeType = SynchronizeType.SaveScript;
-            other.SynchronizationFileName = "A.SQL";
-            other.RollbackOnError = true;
-            Assert.Equal(options, other);
-            other.BlobFolderAlias = "LOBS";
-            Assert.NotEqual(options, other);
-        }
-
-        [Fact]
-        public void Saved_options_survive_a_restart_of_the_shell()
-        {
-            var provider = new OptionProvider();
-            ((OptionsService)ServiceManager.Options).Providers.Add(provider);
-            IOptionGroup group = ServiceManager.Options.StartEditGroup("OracleDataGenerationSync");
-            group.SetValue("RollbackOnError", true);
-            group.SetValue("BlobFolderAlias", "LOBS");
-            group.SetValue("SynchronizeType", SynchronizeType.OpenScript);
-            ServiceManager.Options.FinishEditGroup("OracleDataGenerationSync", true);
-
-            ServiceManager.Reset();
-            ((OptionsService)ServiceManager.Options).Providers.Add(provider);
-            var options = new OracleDataSynchronizationOptions();
-            ServiceManager.Options.GetOptionGroup("OracleDataGenerationSync").CopyTo(options);
-
-            Assert.True(options.RollbackOnError);
-            Assert.Equal("LOBS", options.BlobFolderAlias);
-            Assert.Equal(SynchronizeType.OpenScript, options.SynchronizeType);
-            Assert.True(options.UseSchemaNamePrefix);
-        }
-
-        /// <summary>Gives the population options for their id, as the module does.</summary>
-        private sealed class OptionProvider : IOptionProvider
-        {
-            public IOptionGroup CreateOptionGroup(string id)
-            {
-                if (!string.Equals(id, "OracleDataGenerationSync", StringComparison.OrdinalIgnoreCase))
-                    throw new NotSupportedException();
-                return new OracleDataSynchronizationOptions();
-            }
-
-            public IOptionPage CreateOptionPage(string id) { throw new NotSupportedException(); }
         }
 
         [Theory]

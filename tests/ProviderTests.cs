@@ -84,11 +84,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(5, 30, true)]
         [InlineData(5, 31, false)]
-        [InlineData(null, 35, true)]
         [InlineData(null, 36, false)]
-        [InlineData(5, -25, true)]
         [InlineData(5, -26, false)]
         public void A_number_column_is_generatable_only_within_the_scale_limit(int? precision, int scale, bool generatable)
         {

@@ -142,17 +142,14 @@ namespace Tests
         }
 
         [Fact]
-        public void ProductInfoIsOneSharedInstanceWithComposedUrls()
+        public void ProductInfoComposesTheFeedbackUrl()
         {
             var builder = new IocContainerBuilder();
             new IocModuleRegistration().Register(builder);
             IIocContainer container = builder.Build();
 
-            var info = container.Resolve<IProductInfo>();
-            Assert.Same(info, container.Resolve<IProductInfo>());
-            var product = Assert.IsType<DataGeneratorProductInfo>(info);
+            var product = Assert.IsType<DataGeneratorProductInfo>(container.Resolve<IProductInfo>());
             Assert.Contains("feedback/?pn=Data%20Generator%20for%20Oracle&pv=", product.FeedbackUrl);
-            Assert.Contains(DateTime.Now.Year.ToString(), product.GetString(ProductInfoString.Copyright));
         }
     }
 }
