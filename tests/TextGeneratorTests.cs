@@ -194,6 +194,17 @@ namespace Tests
             Assert.All(values, v => Assert.InRange(v.Length, 1, 50));
         }
 
+        [Theory]
+        [InlineData("DATE")]
+        [InlineData("INTERVAL DAY TO SECOND")]
+        [InlineData("NUMBER")]
+        public void A_default_pattern_reads_D_as_a_digit_1_to_9_and_a_point_as_the_decimal_point(string type)
+        {
+            var converter = StandIn.Builder().Build().Resolve<IDgDatabaseValueConverter>();
+            var values = Gen.Make(typeof(OracleRegularExpressionGenerator), type).Take<string>(100);
+            Assert.All(values, v => Assert.True(converter.Convert(StandIn.Type(type), v, out _), v));
+        }
+
         [Fact]
         public void An_invalid_pattern_gives_the_validation_message()
         {

@@ -11,7 +11,9 @@ namespace Devart.SytaTor.DataGeneration.Generators
     /// first: <c>{,n}</c> becomes <c>{0,n}</c>, anchors and <c>\b</c> are dropped (they match no
     /// character), <c>(?:</c> groups become plain groups, <c>\t \n \r</c> are those characters,
     /// <c>\h</c> is a hexadecimal digit, and the characters Fare reserves for its own operators
-    /// (<c>&lt; &gt; &amp; ~ # @ "</c>) stand for themselves.
+    /// (<c>&lt; &gt; &amp; ~ # @ "</c>) stand for themselves. As in the default patterns of the
+    /// column types, <c>\D</c> is a digit 1-9 (not a non-digit) and <c>.</c> is the decimal point
+    /// (not any character), like <c>\.</c>.
     /// </summary>
     public sealed class RegexPattern
     {
@@ -124,6 +126,9 @@ namespace Devart.SytaTor.DataGeneration.Generators
                         case 'h':
                             sb.Append(inClass ? "0-9a-fA-F" : "[0-9a-fA-F]");
                             break;
+                        case 'D':
+                            sb.Append(inClass ? "1-9" : "[1-9]");
+                            break;
                         case 't':
                             sb.Append('\t');
                             break;
@@ -166,7 +171,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
                     sb.Append('(');
                     i += 2;
                 }
-                else if (FareOperators.IndexOf(c) >= 0)
+                else if (FareOperators.IndexOf(c) >= 0 || c == '.')
                     sb.Append('\\').Append(c);
                 else
                     sb.Append(c);
