@@ -464,7 +464,7 @@ namespace Devart.Data.Oracle
             ParseType(declaredType, out name, out precision, out scale, out length);
             switch (name)
             {
-                case "NUMBER": case "FLOAT": case "INTEGER": case "INT": case "SMALLINT": case "DECIMAL": case "NUMERIC": case "DEC": case "REAL": case "DOUBLE PRECISION":
+                case "NUMBER": case "FLOAT": case "DECIMAL": case "NUMERIC": case "DEC": case "REAL": case "DOUBLE PRECISION":
                     return Kind.Number;
                 case "BINARY_FLOAT": return Kind.Float;
                 case "BINARY_DOUBLE": return Kind.Double;
@@ -496,7 +496,8 @@ namespace Devart.Data.Oracle
             {
                 case "NUMBER": precision = a; scale = a == null ? null : b ?? 0; break;
                 case "FLOAT": precision = a ?? 126; break;
-                case "INTEGER": case "INT": case "SMALLINT": precision = 38; scale = 0; break;
+                // Oracle reports these as NUMBER with scale 0 and no precision.
+                case "INTEGER": case "INT": case "SMALLINT": name = "NUMBER"; scale = 0; break;
                 case "DECIMAL": case "NUMERIC": case "DEC": precision = a ?? 38; scale = b ?? 0; break;
                 case "VARCHAR2": case "NVARCHAR2": case "VARCHAR": case "RAW": length = a ?? 0; break;
                 case "CHAR": case "NCHAR": length = a ?? 1; break;
