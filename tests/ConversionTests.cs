@@ -80,7 +80,7 @@ namespace Tests
             {
                 new { Type = StandIn.Type("NUMBER", 5, 2), Value = (object)"12.5", Provider = (object)new OracleNumber(12.5m), Plain = (object)12.5m },
                 new { Type = StandIn.Type("DATE"), Value = (object)at, Provider = (object)new OracleDate(at), Plain = (object)at },
-                new { Type = StandIn.Type("TIMESTAMP WITH TIME ZONE", null, 6), Value = (object)new DateTimeOffset(at, TimeSpan.FromHours(2)), Provider = (object)new OracleTimeStamp(at), Plain = (object)at },
+                new { Type = StandIn.Type("TIMESTAMP WITH TIME ZONE", null, 6), Value = (object)new DateTimeOffset(at, TimeSpan.FromHours(2)), Provider = (object)new OracleTimeStamp(new DateTimeOffset(at, TimeSpan.FromHours(2))), Plain = (object)at },
                 new { Type = StandIn.Type("INTERVAL DAY TO SECOND", 2, 6), Value = (object)TimeSpan.FromHours(-25), Provider = (object)new OracleIntervalDS(TimeSpan.FromHours(-25)), Plain = (object)TimeSpan.FromHours(-25) },
                 new { Type = StandIn.Type("INTERVAL YEAR TO MONTH", 2), Value = (object)"+2-5", Provider = (object)new OracleIntervalYM(2, 5), Plain = (object)new YMInterval(2, 5) },
                 new { Type = StandIn.Type("VARCHAR2", length: 3), Value = (object)"abcdef", Provider = (object)"abc", Plain = (object)"abc" },
@@ -144,7 +144,7 @@ namespace Tests
         }
 
         [Fact]
-        public void The_interval_preview_shows_days_to_milliseconds_with_a_leading_minus()
+        public void The_interval_preview_shows_days_to_milliseconds_with_a_leading_minus_and_year_to_month_as_stored()
         {
             var preview = new IntervalPreviewValueConverter();
             var interval = new TimeSpan(1, 2, 3, 4, 5);
@@ -153,6 +153,8 @@ namespace Tests
             Assert.Equal("0x0AFF", preview.Convert("BLOB", new byte[] { 0x0a, 0xff }));
             Assert.Equal(interval, preview.Convert("VARCHAR2", interval));
             Assert.Same(DBNull.Value, preview.Convert("INTERVAL DAY TO SECOND", DBNull.Value));
+            Assert.Equal("1.02:03", preview.Convert("INTERVAL DAY TO SECOND", "1.02:03"));
+            Assert.Equal("-21-02", preview.Convert("INTERVAL YEAR TO MONTH", new YMInterval(-21, -2)));
         }
 
         private static DgColumn Target(string type, int? precision, int? scale)

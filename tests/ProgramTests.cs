@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using App.Shell;
 using Devart.Data.Oracle;
 using Devart.Shell;
 using Devart.Shell.Controls;
@@ -15,7 +17,9 @@ using Devart.SytaTor.DataGeneration.Oracle;
 using Devart.SytaTor.DataGeneration.Oracle.Generators;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
 using Devart.SytaTor.DataGeneration.Oracle.Views;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Views;
+using DevExpress.XtraEditors;
 using OracleConnectionWizards;
 using OracleDataGenHelpers;
 using Xunit;
@@ -29,21 +33,6 @@ namespace Tests
     {
         private const string Target = "Server=db;User Id=HR;Password=x";
 
-        /// <summary>Answers the modal windows that open, in order, each by its step.</summary>
-        private static Timer Answer(params Func<Form, bool>[] steps)
-        {
-            int next = 0;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
-                if (form != null && next < steps.Length && steps[next](form))
-                    next++;
-            };
-            timer.Start();
-            return timer;
-        }
-
         private static bool ConnectToHrAndScott(Form form)
         {
             var wizard = (PropertiesWizard)form;
@@ -56,15 +45,29 @@ namespace Tests
             return true;
         }
 
+        private static string target, output;
+        private static bool closable;
+
         private static bool FinishPopulation(Form form)
         {
-            ((DataPopulationWizard)form).Finish();
+            target = Field<LabelControl>(form, "target").Text;
+            Field<Button>(form, "finish").PerformClick();
             return true;
         }
 
+        /// <summary>Once the run has ended, reads the output and clicks Close (a greyed-out
+        /// window, which the user could not close, is closed in code and noted).</summary>
         private static bool CloseOutput(Form form)
         {
-            form.DialogResult = DialogResult.OK;
+            output = form.Controls["Output"].Text;
+            if (!output.Contains("row(s) processed") && !output.Contains("not valid"))
+                return false;
+            Button close = form.Controls.OfType<Button>().Single();
+            closable = close.CanSelect;
+            if (closable)
+                close.PerformClick();
+            else
+                form.DialogResult = DialogResult.OK;
             return true;
         }
 
@@ -77,10 +80,31 @@ namespace Tests
             }
         }
 
-        private static void Populate(DgDocumentView view)
+        /// <summary>Selects the column's node in the editor's tree, as a click on it does.</summary>
+        private static void Select(DgDocumentView view, DgColumn column)
         {
-            using (Answer(FinishPopulation, CloseOutput))
+            var tree = Field<TreeView>(view, "tree");
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Tag == column);
+        }
+
+        private static string[] Preview(DgDocumentView view)
+        {
+            return Field<ListBox>(view, "preview").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        private static void Populate(DgDocumentView view, Func<Form, bool> finish = null)
+        {
+            using (Answer(finish ?? FinishPopulation, CloseOutput))
                 view.Controls.OfType<ToolStrip>().Single().Items["Populate"].PerformClick();
+            Assert.True(closable);
+        }
+
+        private static DgDocumentView NewProject(DataGeneratorShell shell)
+        {
+            var menu = (ToolStripMenuItem)shell.MainForm.MainMenuStrip.Items["CRFileMenu"];
+            using (Answer(ConnectToHrAndScott))
+                menu.DropDownItems["DataGenerator"].PerformClick();
+            return (DgDocumentView)ServiceManager.Documents.FindDocument("DataGeneration1.dgen").Window.ActiveView;
         }
 
         [Fact]
@@ -113,34 +137,50 @@ namespace Tests
 
             ShellRunner.Run(shell =>
             {
-                var menu = (ToolStripMenuItem)shell.MainForm.MainMenuStrip.Items["CRFileMenu"];
-                using (Answer(ConnectToHrAndScott))
-                    menu.DropDownItems["DataGenerator"].PerformClick();
-                var view = (DgDocumentView)ServiceManager.Documents.FindDocument("DataGeneration1.dgen").Window.ActiveView;
+                DgDocumentView view = NewProject(shell);
                 DgDocument document = view.Document;
                 Assert.Equal(new[] { "HR", "SCOTT" }, (string[])document.DatabaseName);
                 DgTable items = document.Tables.Single(t => t.FullName == "HR.ITEMS");
 
                 DgColumn price = items.Columns.Single(c => c.Name == "PRICE");
-                view.SelectColumn(price);
+                Select(view, price);
                 Assert.IsType<OracleNumericGeneratorView>(view.OptionsView);
+                Assert.Contains("Query Values", Field<ComboBox>(view, "generators").Items.Cast<object>().Select(i => i.ToString()));
                 var options = (OracleDecimalGeneratorOptions)document.GetPlan(price).Options;
                 options.MinValue = 10;
                 options.MaxValue = 20;
                 view.RefreshPreview();
-                Assert.All(view.PreviewValues, v => Assert.InRange(decimal.Parse(v), 10m, 20m));
+                Assert.All(Preview(view), v => Assert.InRange(decimal.Parse(v), 10m, 20m));
 
-                view.SelectColumn(items.Columns.Single(c => c.Name == "SPAN"));
+                DgColumn span = items.Columns.Single(c => c.Name == "SPAN");
+                Select(view, span);
                 Assert.IsType<DSIntervalGeneratorView>(view.OptionsView);
-                Assert.All(view.PreviewValues, v => Assert.Matches(@"^-?\d\d\.\d\d:\d\d:\d\d\.\d{3}$", v));
+                Assert.All(Preview(view), v => Assert.Matches(@"^-?\d\d\.\d\d:\d\d:\d\d\.\d{3}$", v));
+                // The view fills the options area, its fraction editors shown, the step below it.
+                var fraction = Field<Control>(view.OptionsView, "seMaxFraction");
+                Assert.InRange(view.OptionsView.PointToClient(fraction.PointToScreen(Point.Empty)).Y + fraction.Height, 1, view.OptionsView.Height);
+                Assert.Single(view.OptionsView.Parent.Controls.OfType<DateTimeValueDistributionView>());
 
+                // Options that are not valid show why in the preview, and stop the population.
+                var ds = (DSIntervalGeneratorOptions)document.GetPlan(span).Options;
+                ds.MinDay = 9;
+                ds.MaxDay = 3;
+                Field<ListBox>(view, "preview").Parent.Controls.OfType<Button>().Single().PerformClick();
+                Assert.Equal(new[] { DataGeneratorSR.ValidationMinLessOrEqualToMax }, Preview(view));
                 document.RowsCount = 50;
+                Populate(view);
+                Assert.Equal(string.Format(DataGeneratorSR.PopulationInvalidOptions, "ITEMS.SPAN", DataGeneratorSR.ValidationMinLessOrEqualToMax), output.Trim());
+                Assert.Equal(0, Rows("HR.ITEMS"));
+
+                ds.MinDay = 0;
                 Populate(view);
                 Assert.Equal(50, Rows("HR.ITEMS"));
 
+                // Saved, the editor goes by its file, which the start page then only activates.
                 document.FilePath = path;
                 document.DeleteDataBeforePopulation = true;
                 view.Controls.OfType<ToolStrip>().Single().Items["Save"].PerformClick();
+                Assert.Same(view, ServiceManager.Documents.FindDocument(path).Window.ActiveView);
             });
 
             Assert.Equal(path, File.ReadAllLines(Path.Combine(folder, "recent.txt")).First());
@@ -155,6 +195,50 @@ namespace Tests
 
                 Populate(view);
                 Assert.Equal(50, Rows("HR.ITEMS"));
+            });
+        }
+
+        [Fact]
+        public void AGeneratorFailingMidRunIsReportedOnceAndRolledBackUnderTheSavedDefaults()
+        {
+            string folder = ShellRunner.NewSettingsFolder();
+            ShellRunner.CreateServer("db", "HR", "SCOTT");
+            foreach (string sql in new[] { "CREATE TABLE ITEMS (ID NUMBER(10))", "CREATE TABLE LOGS (MSG VARCHAR2(30))" })
+                QueryHelper.ExecuteNonQuery(new Devart.SytaTor.DbObjects.Oracle.OracleConnectionSupport(Target), sql);
+            DataConnectionRegistry.Add("HR", Target);
+            File.WriteAllText(Path.Combine(folder, "options.xml"),
+                "<Options><Group Id=\"OracleDataGenerationSync\"><Option Name=\"RollbackOnError\">True</Option></Group></Options>");
+            string script = Path.Combine(folder, "items.sql");
+
+            ShellRunner.Run(shell =>
+            {
+                DgDocumentView view = NewProject(shell);
+                view.Document.RowsCount = 10;
+                DgTable logs = view.Document.Tables.Single(t => t.Name == "LOGS");
+                DgColumn message = logs.Columns.Single();
+                Select(view, message);
+                var generators = Field<ComboBox>(view, "generators");
+                generators.SelectedIndex = generators.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Python");
+                ((PythonGeneratorOptions)view.Document.GetPlan(message).Options).Script = "str(10 / (5 - index))";
+
+                Populate(view);
+                Assert.Equal("Connection: HR   Schemas: Multiple schemas", target);
+                Assert.Single(output.Split('\n'), l => l.StartsWith("Error: "));
+                Assert.Contains("Error: The Python script failed: Attempted to divide by zero.", output);
+                Assert.Contains("The transaction was rolled back.", output);
+                Assert.Contains("Synchronization failed: 0 of 20 row(s) processed.", output);
+                Assert.Equal(0, Rows("HR.ITEMS"));
+
+                // The script names the product that made it.
+                Field<TreeView>(view, "tree").Nodes.Cast<TreeNode>().Single(n => n.Tag == logs).Checked = false;
+                Populate(view, form =>
+                {
+                    var page = (DataPopulationOutputPage)((DataPopulationWizard)form).CurrentPage.View;
+                    Field<RadioButton[]>(page, "types")[2].Checked = true;
+                    Field<TextBox>(page, "fileName").Text = script;
+                    return FinishPopulation(form);
+                });
+                Assert.StartsWith("-- Script generated by Data Generator for Oracle ", File.ReadAllText(script));
             });
         }
     }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -60,6 +62,32 @@ namespace Tests
                 FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
                 if (field != null) return (T)field.GetValue(owner);
             }
+        }
+
+        /// <summary>Answers the modal windows that open, in order, each by its step.</summary>
+        internal static System.Windows.Forms.Timer Answer(params Func<Form, bool>[] steps)
+        {
+            int next = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
+                if (form != null && next < steps.Length && steps[next](form))
+                    next++;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>A step that reads the error box that shows and closes it with OK, as a user does.</summary>
+        internal static Func<Form, bool> ReadError(List<string> errors)
+        {
+            return form =>
+            {
+                errors.Add(Field<string>(form, "msgbox_text"));
+                form.AcceptButton.PerformClick();
+                return true;
+            };
         }
 
         /// <summary>Pumps the message loop until the condition holds (10 s at most).</summary>

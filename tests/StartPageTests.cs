@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,6 +69,16 @@ namespace Tests
             Click(list, x, list.GetItemRectangle(index).Y + 5);
         }
 
+        /// <summary>The errors shown (and closed) while clicking the item.</summary>
+        private static List<string> ErrorsOfClick(ListBox list, int index, int x)
+        {
+            var errors = new List<string>();
+            ServiceManager.ShowMessageBoxes = true;
+            using (ShellRunner.Answer(ShellRunner.ReadError(errors)))
+                ClickName(list, index, x);
+            return errors;
+        }
+
         [Fact]
         public void StartPageListsRecentProjectsAndOpensOrDropsTheClickedOne()
         {
@@ -100,8 +111,7 @@ namespace Tests
                 // A project that vanished since the list was filled is reported and removed.
                 File.Delete(first);
                 ((Document)ServiceManager.Documents.FindDocument(first)).Modified = true;
-                ClickName(list, 1, 5);
-                Assert.Equal(string.Format(SR.InvalidRecentFile, first), ServiceManager.Services.Errors.Single());
+                Assert.Equal(string.Format(SR.InvalidRecentFile, first), ErrorsOfClick(list, 1, 5).Single());
                 Assert.Equal(new[] { "billing.dgen" }, Entries(list).Select(e => e.GetFileName()));
 
                 // With no project left, the placeholder shows and is not clickable.
@@ -109,8 +119,7 @@ namespace Tests
                 list.Fill();
                 Assert.Equal(StorageKind.Empty, Entries(list).Single().GetTargetKind());
                 Assert.Equal(StudioSR.RecentFilesControl_NoRecentProjects, Entries(list).Single().GetFileName());
-                ClickName(list, 0, 5);
-                Assert.Single(ServiceManager.Services.Errors);
+                Assert.Empty(ErrorsOfClick(list, 0, 5));
             });
         }
 
@@ -211,8 +220,7 @@ namespace Tests
                 Assert.Equal(new[] { second, first }, box.Items.Cast<Model.RecentFileItem>().Select(i => i.Path));
                 ((Document)ServiceManager.Documents.FindDocument(first)).Modified = true;
                 File.Delete(first);
-                ClickName(box, 1, 60);
-                Assert.Equal(string.Format(SR.InvalidRecentFile, first), ServiceManager.Services.Errors.Single());
+                Assert.Equal(string.Format(SR.InvalidRecentFile, first), ErrorsOfClick(box, 1, 60).Single());
                 Assert.Equal(new[] { second }, box.Items.Cast<Model.RecentFileItem>().Select(i => i.Path));
 
                 File.Delete(second);

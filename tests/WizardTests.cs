@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -103,15 +104,16 @@ namespace Tests
             var page = (ConnectionPage)wizard.CurrentPage.View;
 
             Assert.Equal(new[] { "HR", "SCOTT" }, ShownSchemas(page));
-            Assert.True(wizard.IsButtonEnabled(WizardButtons.Finish));
+            var finish = Field<Button>(wizard, "finish");
+            Assert.True(finish.Enabled);
             // Clicks on the boxes: with none checked the wizard stops.
             MethodInfo toggle = typeof(CheckColumnGridView).GetMethod("ToggleCheck", BindingFlags.NonPublic | BindingFlags.Instance);
             var view = Field<CheckColumnGridView>(page, "gridView");
             toggle.Invoke(view, new object[] { 0 });
-            Assert.False(wizard.IsButtonEnabled(WizardButtons.Finish));
+            Assert.False(finish.Enabled);
             toggle.Invoke(view, new object[] { 1 });
-            Assert.True(wizard.IsButtonEnabled(WizardButtons.Finish));
-            wizard.Finish();
+            Assert.True(finish.Enabled);
+            finish.PerformClick();
 
             Assert.Equal(DialogResult.OK, wizard.DialogResult);
             Assert.Equal("HR", wizard.ViewModel.DataConnection.Name);
@@ -162,7 +164,7 @@ namespace Tests
             exclude.Checked = true;
             Assert.True(options.ExcludeComments);
             Field<SimpleButton>(page, "btSaveMyDefaults").PerformClick();
-            Assert.True(ServiceManager.Options.GetOptionGroup(options.OptionsId).GetValue<bool>("ExcludeComments"));
+            Assert.True((bool)new DataPopulationWizardPresenter(container).SynchronizationOptions.GetValue("ExcludeComments"));
 
             exclude.Checked = false;
             Field<SimpleButton>(page, "btMyDefaults").PerformClick();
@@ -187,21 +189,23 @@ namespace Tests
             Pump(() => Field<ComboBoxEdit>(page, "cbLobDir").Properties.Items.Count > 1);
             Field<CheckEdit>(page, "chkSyncLobsViaFiles").Checked = true;
 
-            // Fills in and accepts the dialog once it shows.
-            EventHandler fill = null;
-            Application.Idle += fill = (sender, e) =>
+            // Fills in and accepts the dialog once it shows; an error box is read and closed.
+            var errors = new List<string>();
+            ServiceManager.ShowMessageBoxes = true;
+            using (Answer(dialog =>
             {
-                var dialog = Application.OpenForms.OfType<DirectoryCreationDialog>().FirstOrDefault();
-                if (dialog == null) return;
-                Application.Idle -= fill;
-                dialog.SetValues(name, "/data/lobs");
-                dialog.DialogResult = DialogResult.OK;
-            };
-            Field<SimpleButton>(page, "btNewLobDir").PerformClick();
-            Pump(() => Field<DatabaseRefreshOperation>(page, "localDatabasesOperation") == null);
+                Field<TextBox>(dialog, "name").Text = name;
+                Field<TextBox>(dialog, "path").Text = "/data/lobs";
+                dialog.AcceptButton.PerformClick();
+                return true;
+            }, ReadError(errors)))
+            {
+                Field<SimpleButton>(page, "btNewLobDir").PerformClick();
+                Pump(() => Field<DatabaseRefreshOperation>(page, "localDatabasesOperation") == null && errors.Count == (error == null ? 0 : 1));
+            }
 
             Assert.Equal(directories, string.Join(",", new OracleConnectionSupport(hr).GetDirectoryNames()));
-            Assert.Equal(error, ServiceManager.Services.Errors.SingleOrDefault());
+            Assert.Equal(error, errors.SingleOrDefault());
             wizard.Finish();
             Assert.Equal(error == null ? name : string.Empty, options.BlobFolderAlias);
         }
@@ -219,6 +223,13 @@ namespace Tests
 
             Assert.Equal(12m, Convert.ToDecimal(((IMinMaxValueOptions)options).MinValue));
             Assert.Equal("11.99", Field<LabelControl>(view, "lbMinResult").Text);
+
+            // Typed past its bound 99999.99, the whole-number editor stops at 99999.
+            var max = (NumericUpDown)Field<SpinEdit>(view, "seMaxValue").Controls[0];
+            max.Controls.OfType<TextBox>().Single().Text = "123456789";
+            Assert.Equal(99999m, max.Value);
+            Assert.Equal(99999m, Convert.ToDecimal(((IMinMaxValueOptions)options).MaxValue));
+            Assert.Equal("99998.99", Field<LabelControl>(view, "lbMaxResult").Text);
         }
     }
 }

@@ -55,11 +55,11 @@ namespace Devart.SytaTor.DataGeneration
         public IIocContainer Container { get { return container; } }
 
         /// <summary>
-        /// The target, named by its connection string.
+        /// The target: the user's connection of this connection string, else one named by it.
         /// </summary>
         public DataConnection Connection
         {
-            get { return new DataConnection(ConnectionString, ConnectionString); }
+            get { return DataConnectionRegistry.GetConnections().FirstOrDefault(c => c.ConnectionString == ConnectionString) ?? new DataConnection(ConnectionString, ConnectionString); }
         }
 
         /// <summary>

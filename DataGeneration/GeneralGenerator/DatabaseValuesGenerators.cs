@@ -219,6 +219,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         }
     }
 
+    [DgInfo(Name = "Query Values", Description = "Values that an SQL query returns.")]
     public class QueryValuesGenerator : DatabaseValuesGenerator
     {
         public QueryValuesGenerator(QueryValuesGeneratorOptions options)
@@ -227,6 +228,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
         }
     }
 
+    [DgInfo(Name = "Table Values", Description = "Values of a column of a table.")]
     public class TableValuesGenerator : DatabaseValuesGenerator
     {
         public TableValuesGenerator(DatabaseTableValuesGeneratorOptions options)

@@ -71,7 +71,13 @@ namespace Devart.SytaTor.DataGeneration
             else
                 document = DgDocument.Load(ServiceManager.GetContainer(provider), shellDocument.Moniker);
             var view = new DgDocumentView(document);
-            view.Save += (sender, e) => Save(document);
+            view.Save += (sender, e) =>
+            {
+                Save(document);
+                // The saved document goes by its file from then on.
+                if (document.FilePath != null)
+                    ServiceManager.Documents.RenameDocument(shellDocument, document.FilePath);
+            };
             view.Populate += (sender, e) => Populate(document);
             return view;
         }
@@ -117,19 +123,21 @@ namespace Devart.SytaTor.DataGeneration
             population.Settings = document.Settings;
             population.DeleteDataBeforePopulation = document.DeleteDataBeforePopulation;
             population.GeneratorSelector = document.CreateGenerator;
-            population.ProductInfo = ServiceManager.GetService<IProductInfo>();
+            population.ProductInfo = document.Container.Resolve<IProductInfo>();
             using (var output = new PopulationOutputForm(population))
             {
-                output.Show();
-                try
+                // The population runs once the dialog shows; Close ends the dialog after it.
+                output.Shown += (sender, e) =>
                 {
-                    population.Run(presenter.GetDataGenerationTables());
-                }
-                catch (Exception e)
-                {
-                    output.Write(e.Message);
-                }
-                output.Visible = false;
+                    try
+                    {
+                        population.Run(presenter.GetDataGenerationTables());
+                    }
+                    catch (Exception ex)
+                    {
+                        output.Write(ex.Message);
+                    }
+                };
                 output.ShowDialog();
             }
             return population;
@@ -151,7 +159,7 @@ namespace Devart.SytaTor.DataGeneration
                 var close = new Button { Text = "Close", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
                 Controls.AddRange(new Control[] { text, progress, close });
                 population.Strategy.Output += (sender, e) => Write(e.Message);
-                population.Strategy.Error += (sender, e) => Write(e.Exception != null ? e.Exception.Message : e.ToString());
+                population.Output += (sender, e) => Write(e.Message);
                 population.Strategy.Progress += (sender, e) =>
                 {
                     progress.Maximum = (int)Math.Max(1, Math.Min(int.MaxValue, e.Total));

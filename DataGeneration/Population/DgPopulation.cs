@@ -7,6 +7,8 @@ using Devart.Shell;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Options;
+using Devart.SytaTor.DataGeneration.Validate;
 
 namespace Devart.SytaTor.DataGeneration
 {
@@ -90,8 +92,16 @@ namespace Devart.SytaTor.DataGeneration
         public int InsertedCount { get; private set; }
 
         /// <summary>
-        /// Populates the tables; true when every row went in. Throws when a generator can't make
-        /// the rows asked for, before anything is written.
+        /// The population's own lines of output (a generator's error and how the run ends on it);
+        /// the strategy's Output has the rest.
+        /// </summary>
+        public event EventHandler<OutputMessageEventArgs> Output;
+
+        /// <summary>
+        /// Populates the tables; true when every row went in. Throws, before anything is written,
+        /// when a column's options are not valid or its generator can't make the rows asked for. A
+        /// generator that fails during the run ends it as a failing statement does: the error in
+        /// the output, and the run rolled back when RollbackOnError is set.
         /// </summary>
         public bool Run(IEnumerable<DgTable> tables)
         {
@@ -123,14 +133,23 @@ namespace Devart.SytaTor.DataGeneration
                 try
                 {
                     strategy.PreProcessObjects();
+                    bool generated = true;
                     foreach (TablePlan plan in plans)
                     {
-                        if (strategy.CancelRequested)
+                        if (strategy.CancelRequested || !generated)
                             break;
-                        Populate(strategy, plan, cacheDirectory, serializer);
+                        generated = Populate(strategy, plan, cacheDirectory, serializer);
                     }
                     success = !strategy.CancelRequested && errors == 0;
-                    strategy.PostProcessObjects();
+                    if (generated || !GetOption("RollbackOnError", false))
+                    {
+                        strategy.PostProcessObjects();
+                    }
+                    else
+                    {
+                        strategy.ProcessCustomAction(StatementType.Rollback);
+                        OnOutput(CompareSR.Synchronization_RolledBack);
+                    }
                 }
                 finally
                 {
@@ -174,7 +193,11 @@ namespace Devart.SytaTor.DataGeneration
             return new DataSynchronizationStrategyDecorator(Strategy, list, generator);
         }
 
-        private void Populate(IDataSynchronizationStrategy strategy, TablePlan plan, string cacheDirectory, IDataSerializer serializer)
+        /// <summary>
+        /// Makes the rows of a table and inserts them; false, with nothing inserted, when a
+        /// generator fails.
+        /// </summary>
+        private bool Populate(IDataSynchronizationStrategy strategy, TablePlan plan, string cacheDirectory, IDataSerializer serializer)
         {
             IDgDatabaseValueConverter converter = container.IsRegistered<IDgDatabaseValueConverter>() ? container.Resolve<IDgDatabaseValueConverter>() : null;
             TableObject comparisonObject = new TableObject(plan.Table.Name, plan.Generators.Select(g => g.Key.Name).ToList());
@@ -189,7 +212,17 @@ namespace Devart.SytaTor.DataGeneration
                     for (int i = 0; i < values.Length; i++)
                     {
                         KeyValuePair<DgColumn, IGenerator> column = plan.Generators[i];
-                        object value = column.Value.Generate(null);
+                        object value;
+                        try
+                        {
+                            value = column.Value.Generate(null);
+                        }
+                        catch (Exception e)
+                        {
+                            errors++;
+                            OnOutput(string.Format(CompareSR.Synchronization_Error, e.Message));
+                            return false;
+                        }
                         object converted;
                         if (converter != null && value != null && !(value is DBNull) && converter.ConvertToProdiderType(column.Key.DataType, value, out converted))
                             value = converted;
@@ -204,6 +237,12 @@ namespace Devart.SytaTor.DataGeneration
                 InsertedCount += (int)Math.Min(int.MaxValue, position - (errors - before));
             }
             strategy.PostProcessObject(comparisonObject);
+            return true;
+        }
+
+        private void OnOutput(string message)
+        {
+            Output?.Invoke(this, new OutputMessageEventArgs(message));
         }
 
         private RowIndicesCache CreateIndicesCache(string cacheDirectory)
@@ -221,6 +260,9 @@ namespace Devart.SytaTor.DataGeneration
                 IGenerator generator = GeneratorSelector(column);
                 if (generator == null)
                     continue;
+                ValidationSummary problem = (generator.Options as GeneratorOptions)?.Validate().FirstOrDefault();
+                if (problem != null)
+                    throw new InvalidOperationException(string.Format(DataGeneratorSR.PopulationInvalidOptions, table.Name + "." + column.Name, problem.Message));
                 if (!generator.CanGenerateAll(RowsCount))
                     throw new InvalidOperationException(string.Format(DataGeneratorSR.PopulationCannotGenerateAll, column.Name, RowsCount));
                 generators.Add(new KeyValuePair<DgColumn, IGenerator>(column, generator));

@@ -12,5 +12,6 @@ namespace Devart.SytaTor
         public static string DataGenerationOptionDesc_DisableDmlTriggers = "Disables the DML triggers of the populated tables during the population and enables them afterwards.";
         public static string DataGenerationOptionDesc_DisableDdlTriggers = "Disables the DDL triggers of the schema during the population and enables them afterwards.";
         public static string PopulationCannotGenerateAll = "The generator of column {0} cannot make {1} value(s) under its options.";
+        public static string PopulationInvalidOptions = "The options of column {0} are not valid: {1}";
     }
 }

@@ -14,11 +14,16 @@ namespace Devart.SytaTor.DataGeneration.Views
     public class DataPopulationWizardPresenter
     {
         private DgPopulation generationPlan;
+        private IDataConnection dataConnection;
 
+        /// <summary>
+        /// Starts from the options the user saved as defaults.
+        /// </summary>
         public DataPopulationWizardPresenter(IIocContainer container)
         {
             Container = container;
             SynchronizationOptions = container.Resolve<DgDataSynchronizationOptions>();
+            SavedOptions.CopyTo(SynchronizationOptions);
             Tables = new List<DgTable>();
         }
 
@@ -26,7 +31,23 @@ namespace Devart.SytaTor.DataGeneration.Views
 
         public DgDataSynchronizationOptions SynchronizationOptions { get; set; }
 
-        public IDataConnection DataConnection { get; set; }
+        private OptionGroup SavedOptions
+        {
+            get { return ServiceManager.Options.GetOptionGroup(SynchronizationOptions.OptionsId); }
+        }
+
+        /// <summary>
+        /// The target; the provider's helper fits the options to it.
+        /// </summary>
+        public IDataConnection DataConnection
+        {
+            get { return dataConnection; }
+            set
+            {
+                dataConnection = value;
+                Container.Resolve<IDgHelper>().InitializeSynchronizationOptions(DataConnectionSupport, SynchronizationOptions, SavedOptions);
+            }
+        }
 
         public DgDatabaseName DatabaseName { get; set; }
 

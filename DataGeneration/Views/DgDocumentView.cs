@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Options;
 
 namespace Devart.SytaTor.DataGeneration.Views
 {
@@ -86,12 +87,6 @@ namespace Devart.SytaTor.DataGeneration.Views
                 document.GetPlan(column).Include = e.Node.Checked;
         }
 
-        /// <summary>Selects a column, as a click on its node does.</summary>
-        public void SelectColumn(DgColumn column)
-        {
-            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Tag == column);
-        }
-
         private void ShowColumn()
         {
             var column = SelectedColumn;
@@ -105,12 +100,6 @@ namespace Devart.SytaTor.DataGeneration.Views
             }
             loading = false;
             ShowOptions();
-        }
-
-        /// <summary>Gives the selected column another offered generator.</summary>
-        public void SelectGenerator(Type generatorType)
-        {
-            generators.SelectedIndex = IndexOfGenerator(generatorType);
         }
 
         private int IndexOfGenerator(Type generatorType)
@@ -127,8 +116,9 @@ namespace Devart.SytaTor.DataGeneration.Views
         }
 
         /// <summary>
-        /// The generator's option view (its DgOptionView with its view model), or the options'
-        /// plain property grid where it names none.
+        /// The generator's option view (its DgOptionView with its view model, and the view model's
+        /// value distribution view below it), or the options' plain property grid where it names
+        /// none.
         /// </summary>
         public Control OptionsView { get { return optionsHost.Controls.Count > 0 ? optionsHost.Controls[0] : null; } }
 
@@ -149,19 +139,29 @@ namespace Devart.SytaTor.DataGeneration.Views
                     object viewModel = resolve.Invoke(document.Container, new object[] { new object[] { plan.Options, SelectedColumn, document.Settings } });
                     view.GetType().GetProperty("ViewModel")?.SetValue(view, viewModel);
                     (view as IGeneratorOptionsView)?.OnReady();
+                    view.Dock = DockStyle.Fill;
+                    var distribution = (viewModel as GeneratorOptionsViewModel)?.GetValueDistributionView() as Control;
+                    if (distribution != null)
+                    {
+                        distribution.GetType().GetProperty("ViewModel")?.SetValue(distribution, viewModel);
+                        distribution.Dock = DockStyle.Bottom;
+                        optionsHost.Controls.Add(distribution);
+                    }
                 }
                 else
                 {
                     view = new PropertyGrid { SelectedObject = plan.Options, Dock = DockStyle.Fill };
                 }
                 optionsHost.Controls.Add(view);
+                view.BringToFront();
             }
             RefreshPreview();
         }
 
         /// <summary>
         /// Ten values of the selected column's generator, through its DgPreviewGenerator or the
-        /// preview value converter where given.
+        /// preview value converter where given; the problems of its options while they are not
+        /// valid.
         /// </summary>
         public void RefreshPreview()
         {
@@ -170,6 +170,12 @@ namespace Devart.SytaTor.DataGeneration.Views
             var plan = column == null ? null : document.GetPlan(column);
             if (plan == null)
                 return;
+            var problems = (plan.Options as GeneratorOptions)?.Validate();
+            if (problems != null && problems.Count > 0)
+            {
+                preview.Items.AddRange(problems.Select(p => (object)p.Message).ToArray());
+                return;
+            }
             try
             {
                 // A column left out of the population still previews its generator.
@@ -192,8 +198,6 @@ namespace Devart.SytaTor.DataGeneration.Views
                 preview.Items.Add(ex.Message);
             }
         }
-
-        public string[] PreviewValues { get { return preview.Items.Cast<object>().Select(o => o.ToString()).ToArray(); } }
 
         private sealed class GeneratorItem
         {

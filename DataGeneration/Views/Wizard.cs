@@ -148,11 +148,6 @@ namespace Devart.SytaTor.DataGeneration.Views
             if ((buttons & WizardButtons.Cancel) != 0) cancel.Enabled = enabled;
         }
 
-        internal bool IsButtonEnabled(WizardButtons button)
-        {
-            return (button == WizardButtons.Back ? back : button == WizardButtons.Next ? next : button == WizardButtons.Finish ? finish : cancel).Enabled;
-        }
-
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);

@@ -116,6 +116,9 @@ namespace DevExpress.XtraEditors
             }
             ChangingText = true;
             Text = text ?? Value.ToString(CultureInfo.CurrentCulture);
+            // Text the same as before raises no TextChanged to clear the flag, which would take
+            // the user's next typing for the editor's own.
+            ChangingText = false;
         }
 
         private void ParseText()
@@ -172,8 +175,9 @@ namespace DevExpress.XtraEditors
             box.Maximum = decimal.MaxValue;
             if (p.MinValue != 0 || p.MaxValue != 0)
             {
-                box.Maximum = Math.Max(p.MinValue, p.MaxValue);
-                box.Minimum = p.MinValue;
+                // A whole-number editor keeps to the whole numbers within the bounds.
+                box.Maximum = p.IsFloatValue ? Math.Max(p.MinValue, p.MaxValue) : Math.Floor(Math.Max(p.MinValue, p.MaxValue));
+                box.Minimum = p.IsFloatValue ? p.MinValue : Math.Min(box.Maximum, Math.Ceiling(p.MinValue));
             }
             box.Increment = p.Increment;
             box.WholeNumbers = !p.IsFloatValue;

@@ -45,6 +45,9 @@ namespace Devart.Shell
     public interface IDocumentService
     {
         IDocument FindDocument(string moniker);
+
+        /// <summary>The open document goes by another moniker (its file after Save As).</summary>
+        void RenameDocument(IDocument document, string moniker);
     }
 
     public interface IUIShell
@@ -111,6 +114,14 @@ namespace Devart.Shell
             return Opened.FirstOrDefault(d => string.Equals(d.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
         }
 
+        public void RenameDocument(IDocument document, string moniker)
+        {
+            var opened = (Document)document;
+            opened.Moniker = moniker;
+            if (opened.Page != null)
+                opened.Page.Text = Path.GetFileName(moniker);
+        }
+
         public IWindow OpenEditor(string path, object hierarchy, Guid editorId, object data, object caption, object view, bool activate)
         {
             var document = (Document)FindDocument(path);
@@ -143,13 +154,9 @@ namespace Devart.Shell
         public void ShowError(IWin32Window owner, string format, params object[] args)
         {
             string text = args == null || args.Length == 0 ? format : string.Format(format, args);
-            Errors.Add(text);
             if (ServiceManager.ShowMessageBoxes)
                 MessageBox.Show(owner, text, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
-
-        /// <summary>Every error shown, in order.</summary>
-        internal readonly List<string> Errors = new List<string>();
 
         public void Start() { Cursor.Current = Cursors.WaitCursor; }
         public void Stop() { Cursor.Current = Cursors.Default; }
@@ -163,7 +170,7 @@ namespace Devart.Shell
         public Document(string moniker) { Moniker = moniker; }
 
         public bool Modified { get; set; }
-        public string Moniker { get; }
+        public string Moniker { get; internal set; }
         public IWindow Window { get { return this; } }
         IDocument IDocumentWindow.Document { get { return this; } }
         public Control View { get; internal set; }
@@ -201,7 +208,7 @@ namespace Devart.Shell
             set { settingsFolder = value; }
         }
 
-        /// <summary>False while no one sits at the screen (tests): errors are only recorded.</summary>
+        /// <summary>False while no one sits at the screen (tests): errors are not shown.</summary>
         public static bool ShowMessageBoxes = true;
 
         public static Dictionary<string, object> Globals { get; } = new Dictionary<string, object>();

@@ -156,12 +156,6 @@ namespace Devart.SytaTor.Utils
         public string GetDirectoryName() { return name.Text.Trim(); }
 
         public string GetDirectoryPath() { return path.Text.Trim(); }
-
-        internal void SetValues(string directoryName, string directoryPath)
-        {
-            name.Text = directoryName;
-            path.Text = directoryPath;
-        }
     }
 }
 

@@ -29,9 +29,17 @@ namespace OracleValueConversion
 			return ConvertAndWrap<OracleDate>(columnType, value, ConvertToDate, date => new OracleDate((DateTime)date), out result);
 		}
 
+		/// <summary>
+		/// A TIMESTAMP WITH TIME ZONE keeps the offset the generator made.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderTimestamp(DgColumnType columnType, object value, out object result)
 		{
+			if (value is DateTimeOffset && columnType.Name == "TIMESTAMP WITH TIME ZONE")
+			{
+				result = new OracleTimeStamp((DateTimeOffset)value);
+				return true;
+			}
 			return ConvertAndWrap<OracleTimeStamp>(columnType, value, ConvertToTimestamp, timestamp => new OracleTimeStamp((DateTime)timestamp), out result);
 		}
 
