@@ -210,7 +210,7 @@ namespace Tests
         {
             string folder = ShellRunner.NewSettingsFolder();
             ShellRunner.CreateServer("db", "HR", "SCOTT");
-            foreach (string sql in new[] { "CREATE TABLE ITEMS (ID NUMBER(10))", "CREATE TABLE LOGS (MSG VARCHAR2(30))" })
+            foreach (string sql in new[] { "CREATE TABLE ITEMS (ID NUMBER(10), CODE NUMBER(3) NOT NULL)", "CREATE TABLE LOGS (MSG VARCHAR2(30))" })
                 QueryHelper.ExecuteNonQuery(new Devart.SytaTor.DbObjects.Oracle.OracleConnectionSupport(Target), sql);
             DataConnectionRegistry.Add("HR", Target);
             File.WriteAllText(Path.Combine(folder, "options.xml"),
@@ -228,8 +228,16 @@ namespace Tests
                 generators.SelectedIndex = generators.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Python");
                 ((PythonGeneratorOptions)view.Document.GetPlan(message).Options).Script = "str(10 / (5 - index))";
 
+                // A failing insert (CODE left out) and a failing generator each end the run: the
+                // error once, the rollback and the count in the output.
+                TreeNode code = Field<TreeView>(view, "tree").Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith("CODE"));
+                code.Checked = false;
                 Populate(view);
                 Assert.Equal("Connection: HR   Schemas: Multiple schemas", target);
+                Assert.Single(output.Split('\n'), l => l.StartsWith("Error: "));
+                Assert.Contains("Error: ORA-01400", output);
+                code.Checked = true;
+                Populate(view);
                 Assert.Single(output.Split('\n'), l => l.StartsWith("Error: "));
                 Assert.Contains("Error: The Python script failed: Attempted to divide by zero.", output);
                 Assert.Contains("The transaction was rolled back.", output);
