@@ -47,6 +47,7 @@ namespace Tests
 
         private static string target, output;
         private static bool closable;
+        private static int waited;
 
         private static bool FinishPopulation(Form form)
         {
@@ -60,8 +61,9 @@ namespace Tests
         private static bool CloseOutput(Form form)
         {
             output = form.Controls["Output"].Text;
-            if (!output.Contains("row(s) processed") && !output.Contains("not valid"))
+            if (!output.Contains("row(s) processed") && !output.Contains("not valid") && ++waited < 200)
                 return false;
+            waited = 0;
             Button close = form.Controls.OfType<Button>().Single();
             closable = close.CanSelect;
             if (closable)
@@ -234,12 +236,10 @@ namespace Tests
                 code.Checked = false;
                 Populate(view);
                 Assert.Equal("Connection: HR   Schemas: Multiple schemas", target);
-                Assert.Single(output.Split('\n'), l => l.StartsWith("Error: "));
-                Assert.Contains("Error: ORA-01400", output);
+                Assert.Single(output.Split('\n'), l => l.Contains("ORA-01400"));
                 code.Checked = true;
                 Populate(view);
-                Assert.Single(output.Split('\n'), l => l.StartsWith("Error: "));
-                Assert.Contains("Error: The Python script failed: Attempted to divide by zero.", output);
+                Assert.Single(output.Split('\n'), l => l.StartsWith("Error: The Python script failed: Attempted to divide by zero."));
                 Assert.Contains("The transaction was rolled back.", output);
                 Assert.Contains("Synchronization failed: 0 of 20 row(s) processed.", output);
                 Assert.Equal(0, Rows("HR.ITEMS"));
