@@ -89,14 +89,6 @@ namespace Tests
             tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Tag == column);
         }
 
-        /// <summary>Types the text into a spin editor of the view and leaves it.</summary>
-        private static void Type(Control view, string editor, string text)
-        {
-            var box = (NumericUpDown)Field<SpinEdit>(view, editor).Controls[0];
-            box.Controls.OfType<TextBox>().Single().Text = text;
-            Assert.Equal(decimal.Parse(text), box.Value);
-        }
-
         private static string[] Preview(DgDocumentView view)
         {
             return Field<ListBox>(view, "preview").Items.Cast<object>().Select(o => o.ToString()).ToArray();
@@ -172,8 +164,8 @@ namespace Tests
                 Assert.Single(view.OptionsView.Parent.Controls.OfType<DateTimeValueDistributionView>());
 
                 // Options that are not valid show why in the preview, and stop the population.
-                Type(view.OptionsView, "seMinDay", "9");
-                Type(view.OptionsView, "seMaxDay", "3");
+                Assert.Equal(9m, Type(view.OptionsView, "seMinDay", "9"));
+                Assert.Equal(3m, Type(view.OptionsView, "seMaxDay", "3"));
                 Field<ListBox>(view, "preview").Parent.Controls.OfType<Button>().Single().PerformClick();
                 Assert.Equal(new[] { DataGeneratorSR.ValidationMinLessOrEqualToMax }, Preview(view));
                 document.RowsCount = 50;
@@ -181,7 +173,7 @@ namespace Tests
                 Assert.Equal(string.Format(DataGeneratorSR.PopulationInvalidOptions, "ITEMS.SPAN", DataGeneratorSR.ValidationMinLessOrEqualToMax), output.Trim());
                 Assert.Equal(0, Rows("HR.ITEMS"));
 
-                Type(view.OptionsView, "seMinDay", "0");
+                Assert.Equal(0m, Type(view.OptionsView, "seMinDay", "0"));
                 Populate(view);
                 Assert.Equal(50, Rows("HR.ITEMS"));
 

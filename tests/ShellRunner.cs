@@ -90,6 +90,14 @@ namespace Tests
             };
         }
 
+        /// <summary>Types the text into a spin editor of the view, as keys do; the value it takes.</summary>
+        internal static decimal Type(Control view, string editor, string text)
+        {
+            var box = (NumericUpDown)Field<DevExpress.XtraEditors.SpinEdit>(view, editor).Controls[0];
+            box.Controls.OfType<TextBox>().Single().Text = text;
+            return box.Value;
+        }
+
         /// <summary>Pumps the message loop until the condition holds (10 s at most).</summary>
         internal static void Pump(Func<bool> until)
         {

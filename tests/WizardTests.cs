@@ -225,9 +225,7 @@ namespace Tests
             Assert.Equal("11.99", Field<LabelControl>(view, "lbMinResult").Text);
 
             // Typed past its bound 99999.99, the whole-number editor stops at 99999.
-            var max = (NumericUpDown)Field<SpinEdit>(view, "seMaxValue").Controls[0];
-            max.Controls.OfType<TextBox>().Single().Text = "123456789";
-            Assert.Equal(99999m, max.Value);
+            Assert.Equal(99999m, Type(view, "seMaxValue", "123456789"));
             Assert.Equal(99999m, Convert.ToDecimal(((IMinMaxValueOptions)options).MaxValue));
             Assert.Equal("99998.99", Field<LabelControl>(view, "lbMaxResult").Text);
         }
