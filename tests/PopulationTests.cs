@@ -36,7 +36,7 @@ namespace Tests
             ShellRunner.NewSettingsFolder();
             ServiceManager.Reset();
             connectionString = StandIn.CreateSchema("POP",
-                "CREATE TABLE T (ID NUMBER(10) NOT NULL, AMOUNT NUMBER(7,2), RATE BINARY_DOUBLE, SCORE FLOAT(20), NAME VARCHAR2(12), "
+                "CREATE TABLE T (ID NUMBER(10) NOT NULL, AMOUNT DECIMAL(7,2), RATE BINARY_DOUBLE, SCORE FLOAT(20), NAME VARCHAR2(12), "
                     + "CREATED DATE, STAMP TIMESTAMP(3) WITH TIME ZONE, SPAN INTERVAL DAY(2) TO SECOND(6), DATA BLOB, QTY INTEGER)",
                 "CREATE UNIQUE INDEX T_ID ON T (ID)",
                 "CREATE TRIGGER T_BI BEFORE INSERT ON T FOR EACH ROW BEGIN NULL; END;",
@@ -140,7 +140,7 @@ namespace Tests
             Assert.All(rows, r => Assert.True((r[5] is DateTime || r[5] is DBNull) && (r[6] is DateTimeOffset || r[6] is DBNull)
                 && (r[7] is DBNull || ((TimeSpan)r[7]).Duration().Days < 100) && (r[8] is byte[] || r[8] is DBNull)));
             Assert.Contains(rows, r => r[7] is TimeSpan && r[8] is byte[]);
-            // An INTEGER column reads as NUMBER with scale 0 and gets the number generator.
+            // DECIMAL and INTEGER columns read as NUMBER and get the number generator, INTEGER with scale 0.
             Assert.All(rows.Where(r => !(r[9] is DBNull)), r => Assert.Equal(decimal.Truncate((decimal)r[9]), r[9]));
             Assert.Contains(output, m => m.Contains("100 of 100"));
         }

@@ -467,9 +467,9 @@ namespace Devart.Data.Oracle
             {
                 case "NUMBER": precision = a; scale = a == null ? null : b ?? 0; break;
                 case "FLOAT": precision = a ?? 126; break;
-                // Oracle reports these as NUMBER with scale 0 and no precision.
+                // Oracle reports these as NUMBER: the integer types with scale 0 and no precision.
                 case "INTEGER": case "INT": case "SMALLINT": name = "NUMBER"; scale = 0; break;
-                case "DECIMAL": case "NUMERIC": case "DEC": precision = a ?? 38; scale = b ?? 0; break;
+                case "DECIMAL": case "NUMERIC": case "DEC": name = "NUMBER"; precision = a ?? 38; scale = b ?? 0; break;
                 case "VARCHAR2": case "NVARCHAR2": case "VARCHAR": case "RAW": length = a ?? 0; break;
                 case "CHAR": case "NCHAR": length = a ?? 1; break;
                 // LONG RAW holds up to 2 GB.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using Devart.Data.Oracle;
 using Devart.SytaTor.DataGeneration;
@@ -30,11 +31,16 @@ namespace OracleValueConversion
 		}
 
 		/// <summary>
-		/// A TIMESTAMP WITH TIME ZONE keeps the offset the generator made.
+		/// A TIMESTAMP WITH TIME ZONE keeps the offset the generator made, or that its text names.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderTimestamp(DgColumnType columnType, object value, out object result)
 		{
+			DateTime local;
+			DateTimeOffset text;
+			if (value is string && DateTime.TryParse((string)value, CultureInfo.CurrentCulture, DateTimeStyles.RoundtripKind, out local)
+				&& local.Kind != DateTimeKind.Unspecified && DateTimeOffset.TryParse((string)value, out text))
+				value = text;
 			if (value is DateTimeOffset && columnType.Name == "TIMESTAMP WITH TIME ZONE")
 			{
 				result = new OracleTimeStamp((DateTimeOffset)value);
@@ -51,15 +57,17 @@ namespace OracleValueConversion
 
 		/// <summary>
 		/// A YMInterval counts Year * 12 + Month months (its arithmetic keeps the month between 0
-		/// and 11), and so does the Oracle interval made from it.
+		/// and 11), and so does the Oracle interval made from it. Text reads as Oracle reads it:
+		/// "-56-10" is minus 56 years 10 months.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderYearToMonth(DgColumnType columnType, object value, out object result)
 		{
+			bool negativeText = value is string && ((string)value).TrimStart().StartsWith("-");
 			return ConvertAndWrap<OracleIntervalYM>(columnType, value, ConvertToYearToMonthInterval, interval =>
 			{
 				YMInterval y = (YMInterval)interval;
-				return new OracleIntervalYM(y.Year, y.Month);
+				return new OracleIntervalYM(y.Year, negativeText ? -y.Month : y.Month);
 			}, out result);
 		}
 
