@@ -36,12 +36,13 @@ namespace OracleValueConversion
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderTimestamp(DgColumnType columnType, object value, out object result)
 		{
+			bool zoned = columnType.Name == "TIMESTAMP WITH TIME ZONE";
 			DateTime local;
 			DateTimeOffset text;
-			if (value is string && DateTime.TryParse((string)value, CultureInfo.CurrentCulture, DateTimeStyles.RoundtripKind, out local)
+			if (zoned && value is string && DateTime.TryParse((string)value, CultureInfo.CurrentCulture, DateTimeStyles.RoundtripKind, out local)
 				&& local.Kind != DateTimeKind.Unspecified && DateTimeOffset.TryParse((string)value, out text))
 				value = text;
-			if (value is DateTimeOffset && columnType.Name == "TIMESTAMP WITH TIME ZONE")
+			if (zoned && value is DateTimeOffset)
 			{
 				result = new OracleTimeStamp((DateTimeOffset)value);
 				return true;
