@@ -82,6 +82,19 @@ namespace Tests
             }
         }
 
+        private static string[] Values(string column, string table)
+        {
+            using (var connection = new OracleConnection(Target))
+            {
+                connection.Open();
+                var values = new System.Collections.Generic.List<string>();
+                using (var reader = new OracleCommand("SELECT " + column + " FROM " + table, connection).ExecuteReader())
+                    while (reader.Read())
+                        values.Add(reader.GetValue(0).ToString());
+                return values.ToArray();
+            }
+        }
+
         /// <summary>Selects the column's node in the editor's tree, as a click on it does.</summary>
         private static void Select(DgDocumentView view, DgColumn column)
         {
@@ -133,7 +146,7 @@ namespace Tests
             string folder = ShellRunner.NewSettingsFolder();
             ShellRunner.CreateServer("db", "HR", "SCOTT");
             QueryHelper.ExecuteNonQuery(new Devart.SytaTor.DbObjects.Oracle.OracleConnectionSupport(Target),
-                "CREATE TABLE ITEMS (PRICE NUMBER(5,2), SPAN INTERVAL DAY TO SECOND, NAME VARCHAR2(20))");
+                "CREATE TABLE ITEMS (PRICE NUMBER(5,2), SPAN INTERVAL DAY TO SECOND, NAME VARCHAR2(20), YM INTERVAL YEAR TO MONTH)");
             DataConnectionRegistry.Add("HR", Target);
             string path = Path.Combine(folder, "items.dgen");
 
@@ -174,8 +187,13 @@ namespace Tests
                 Assert.Equal(0, Rows("HR.ITEMS"));
 
                 Assert.Equal(0m, Type(view.OptionsView, "seMinDay", "0"));
+                // A YEAR TO MONTH column whose view shows at Populate stores what its preview shows.
+                Select(view, items.Columns.Single(c => c.Name == "YM"));
+                Assert.IsType<YMIntervalGeneratorView>(view.OptionsView);
+                string[] shown = Preview(view);
                 Populate(view);
                 Assert.Equal(50, Rows("HR.ITEMS"));
+                Assert.Equal(shown, Values("YM", "HR.ITEMS").Take(shown.Length));
 
                 // Saved, the editor goes by its file, which the start page then only activates.
                 document.FilePath = path;

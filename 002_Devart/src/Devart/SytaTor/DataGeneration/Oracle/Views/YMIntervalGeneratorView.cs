@@ -86,13 +86,24 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         public bool IsRandomizeYear
         {
             get { return options.IsRandomizeYear; }
-            set { options.IsRandomizeYear = value; OnPropertyChanged("IsRandomizeYear"); }
+            set { options.IsRandomizeYear = value; OnPropertyChanged("IsRandomizeYear"); OnPropertyChanged("MaxYearEnabled"); }
         }
 
         public bool IsRandomizeMonth
         {
             get { return options.IsRandomizeMonth; }
-            set { options.IsRandomizeMonth = value; OnPropertyChanged("IsRandomizeMonth"); }
+            set { options.IsRandomizeMonth = value; OnPropertyChanged("IsRandomizeMonth"); OnPropertyChanged("MaxMonthEnabled"); }
+        }
+
+        /// <summary>A part that is not randomized keeps its minimum, so its maximum is not edited.</summary>
+        public bool MaxYearEnabled
+        {
+            get { return options.IsRandomizeYear; }
+        }
+
+        public bool MaxMonthEnabled
+        {
+            get { return options.IsRandomizeMonth; }
         }
     }
 
@@ -159,9 +170,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             Bind(seMaxMonth, "EditValue", "MaxMonth");
             Bind(chkYearRandom, "Checked", "IsRandomizeYear");
             Bind(chkMonthRandom, "Checked", "IsRandomizeMonth");
-            // A part that is not randomized keeps its minimum, so its maximum is not edited.
-            Bind(seMaxYear, "Enabled", "IsRandomizeYear");
-            Bind(seMaxMonth, "Enabled", "IsRandomizeMonth");
+            Bind(seMaxYear, "Enabled", "MaxYearEnabled");
+            Bind(seMaxMonth, "Enabled", "MaxMonthEnabled");
         }
 
         private void Bind(Control control, string property, string member)
