@@ -75,11 +75,7 @@ namespace Tests
 
         private static long Rows(string table)
         {
-            using (var connection = new OracleConnection(Target))
-            {
-                connection.Open();
-                return Convert.ToInt64(new OracleCommand("SELECT COUNT(*) FROM " + table, connection).ExecuteScalar());
-            }
+            return Convert.ToInt64(Values("COUNT(*)", table).Single());
         }
 
         private static string[] Values(string column, string table)
