@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,7 @@ using App.ProductInfo;
 using App.Shell;
 using Devart.Shell;
 using Devart.SytaTor.Studio;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace Tests
@@ -66,6 +68,16 @@ namespace Tests
             var library = Launch(LauncherFolder("Stubs.dll"));
             Assert.Equal(101, library.code);
             Assert.EndsWith("has no entry point.", library.output);
+        }
+
+        [Fact]
+        public void LauncherRunsAMainWithoutArgumentsAndPassesOnItsExitCode()
+        {
+            string folder = LauncherFolder(null);
+            var parameters = new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(folder, "DataGenerator.exe") };
+            Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(parameters, "static class P { static int Main() { return 3; } }").Errors.HasErrors);
+
+            Assert.Equal(3, Launch(folder).code);
         }
 
         [Fact]

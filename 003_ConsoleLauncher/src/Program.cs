@@ -8,10 +8,9 @@ namespace ConsoleLauncher
     {
         public static void Main(string[] args)
         {
-            // Argument zero is the path this process was started with, so the target is the
-            // same-named file with its extension changed to .exe, resolved against the current
-            // directory if relative.
-            string impAssemblyfilePath = Path.GetFullPath(Path.ChangeExtension(Environment.GetCommandLineArgs()[0], "exe"));
+            // Argument zero is the name this process was started with, so the target is the
+            // same-named file with its extension changed to .exe, in this launcher's folder.
+            string impAssemblyfilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.ChangeExtension(Path.GetFileName(Environment.GetCommandLineArgs()[0]), "exe"));
             if (File.Exists(impAssemblyfilePath))
             {
                 AssemblyName assemblyName = AssemblyName.GetAssemblyName(impAssemblyfilePath);
@@ -25,9 +24,12 @@ namespace ConsoleLauncher
                 }
                 else
                 {
-                    // The entry point gets one empty string array, so the target's Main never sees
-                    // this launcher's arguments.
-                    assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+                    // An entry point that takes arguments gets one empty string array, so the
+                    // target's Main never sees this launcher's arguments; the code it returns, if
+                    // any, is this process's exit code.
+                    object exitCode = assembly.EntryPoint.Invoke(null, assembly.EntryPoint.GetParameters().Length == 0 ? null : new object[] { new string[0] });
+                    if (exitCode is int)
+                        Environment.ExitCode = (int)exitCode;
                 }
             }
             else
