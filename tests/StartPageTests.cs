@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -126,6 +127,7 @@ namespace Tests
         [Theory]
         [InlineData("<Provider>Oracle</Provider><ConnectionString>Data Source=db01;User Id=hr</ConnectionString><DatabaseName><Name>HR</Name></DatabaseName>", "db01", "HR")]
         [InlineData("<Provider>Oracle</Provider><ConnectionString>Host=db03;Port=1521;User Id=hr</ConnectionString><DatabaseName><Name /><Name>HR</Name></DatabaseName>", "db03:1521", "HR")]
+        [InlineData("<Provider>Oracle</Provider><ConnectionString>Port=1521;User Id=hr</ConnectionString><DatabaseName><Name>HR</Name></DatabaseName>", null, "HR")]
         [InlineData("<ConnectionString>Data Source=db01</ConnectionString><Provider>Oracle</Provider>", "db01", null)]
         [InlineData("<Provider>Oracle</Provider><ConnectionString>Data Source=db01</ConnectionString><Provider>Oracle</Provider>", "db01", null)]
         public void ServerIsHostWithPortAndSchemaIsTheFirstName(string settings, string server, string schema)
@@ -136,6 +138,31 @@ namespace Tests
                 FileInfoItem entry = Entries(Find<DataGeneratorFileInfoProvider>(shell.MainForm)).Single();
                 Assert.Equal(server, entry.GetTargetName());
                 Assert.Equal(schema, entry.GetTargetSchema());
+            });
+        }
+
+        [Theory]
+        [InlineData("<Source><ConnectionString>Port=1521;User Id=hr</ConnectionString><Schema>HR</Schema></Source>", null, "HR")]
+        [InlineData("<Source Type=\"Snapshot\"><Path>hr.snap</Path></Source>", "hr", null)]
+        [InlineData("<Source Type=\"Project\"><Path>hr.dproj</Path></Source>", "hr", null)]
+        public void ComparisonDocumentWithoutHostOrSnapshotReaderIsListedAndPainted(string source, string name, string schema)
+        {
+            string path = Path.Combine(RecentFiles(), "a.scomp");
+            File.WriteAllText("hr.snap", "");
+            File.WriteAllText(path, "<CompareDocument><Properties><DatabaseProvider>Oracle</DatabaseProvider></Properties>" + source
+                + "<Target><ConnectionString>Data Source=db01</ConnectionString><Schema>HR</Schema></Target></CompareDocument>");
+            ShellRunner.Run(shell =>
+            {
+                FileInfoItem entry = FileInfoItem.Load(null, path);
+                Assert.Equal(new[] { name, schema, "db01" }, new[] { entry.GetSourceName(), entry.GetSourceSchema(), entry.GetTargetName() });
+                using (var list = new RecentFilesList(ServiceManager.GetContainer(Guid.Empty), null))
+                using (var bitmap = new Bitmap(400, 200))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    list.Items.Add(entry);
+                    typeof(RecentFilesList).GetMethod("PaintItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list,
+                        new object[] { new DevExpress.XtraEditors.ListBoxDrawItemEventArgs(g, new Rectangle(0, 0, 400, 200), entry, 0, DrawItemState.None) });
+                }
             });
         }
 

@@ -447,13 +447,13 @@ namespace RecentFilesUi
 			private static void InitFromFile(ISnapshotInfoReader snReader, string path, RecentFileItem args, bool source)
 			{
 				// The name is set from the path even when the file no longer exists, so a missing
-				// snapshot still shows its name.
+				// snapshot still shows its name; without a snapshot reader the file is not read.
 				if (source)
 					args.SetSourceName(Path.GetFileNameWithoutExtension(path));
 				else
 					args.SetTargetName(Path.GetFileNameWithoutExtension(path));
 
-				if (!File.Exists(path))
+				if (!File.Exists(path) || snReader == null)
 					return;
 
 				if (source)
@@ -483,11 +483,12 @@ namespace RecentFilesUi
 
 					object server;
 					// The server key differs between providers, so Data Source, Server and Host
-					// are tried in that order.
+					// are tried in that order; without any of them the side has no server name.
 					if (!connectionStringBuilder.TryGetValue("Data Source", out server))
 					{
-						if (!connectionStringBuilder.TryGetValue("Server", out server))
-							connectionStringBuilder.TryGetValue("Host", out server);
+						if (!connectionStringBuilder.TryGetValue("Server", out server) &&
+						    !connectionStringBuilder.TryGetValue("Host", out server))
+							return;
 					}
 
 					// fetch port too
@@ -1015,9 +1016,13 @@ namespace RecentFilesUi
 				case StorageKind.Database:
 					title = StudioSR.Server;
 					break;
+				case StorageKind.Project:
+					// A project side has no title, so its label takes no room.
+					title = string.Empty;
+					break;
 				default:
-					// Empty and Project kinds have no title; painting a non-placeholder item with
-					// them throws.
+					// Other kinds have no title (the Empty placeholder is painted without one);
+					// painting a non-placeholder item with them throws.
 					throw new NotSupportedException(string.Format("{0} storage type is not supported yet", kind));
 			}
 
@@ -1033,6 +1038,8 @@ namespace RecentFilesUi
 					image = databaseImage;
 					break;
 				case StorageKind.Snapshot:
+				case StorageKind.Project:
+					// A project is named by its file path as a snapshot is, and shows the same icon.
 					image = snapshotImage;
 					break;
 				case StorageKind.VersionControl:

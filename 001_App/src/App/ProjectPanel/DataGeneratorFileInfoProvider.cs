@@ -127,11 +127,13 @@ namespace App.ProjectPanel
                 csb.ConnectionString = ConnectionString;
                 object host, port;
 
-                // Keys are tried in order: "Data Source", then "Server", then "Host".
+                // Keys are tried in order: "Data Source", then "Server", then "Host"; without any
+                // of them the entry is listed with no server name.
                 if (!csb.TryGetValue("Data Source", out host) && 
-                    !csb.TryGetValue("Server", out host))
+                    !csb.TryGetValue("Server", out host) &&
+                    !csb.TryGetValue("Host", out host))
                 {
-                    csb.TryGetValue("Host", out host);
+                    return;
                 }
 
                 string strHost = host.ToString();
