@@ -373,10 +373,14 @@ namespace RecentFilesUi
 							break;
 
 						case "Category":
+							// An id that is not a valid identifier leaves the category unset.
+							Guid categoryId;
+							if (!Guid.TryParse(reader.ReadString(), out categoryId))
+								break;
 							if (source)
-								args.SetSourceCategoryId(new Guid(reader.ReadString()));
+								args.SetSourceCategoryId(categoryId);
 							else
-								args.SetTargetCategoryId(new Guid(reader.ReadString()));
+								args.SetTargetCategoryId(categoryId);
 
 							break;
 
@@ -633,6 +637,10 @@ namespace RecentFilesUi
 				pathBrush.Dispose();
 				labelBrush.Dispose();
 				valueBrush.Dispose();
+				focusPen.Dispose();
+				selectionTopBrush.Dispose();
+
+				ServiceManager.Options.OptionsChanged -= OnOptionsChanged;
 
 				// The service is checked first so disposal does not create the document service
 				// only to unsubscribe.
@@ -753,10 +761,12 @@ namespace RecentFilesUi
 			if (renderBorder)
 			{
 				int y = (int)captionRect.Y + 10;
-				using (Pen penLeft =
-					new Pen(new LinearGradientBrush(new Point((int)captionRect.X, y), new Point((int)((captionRect.X + captionRect.Width) * .5) + 1, y), separatorStartColor,
-					   theme.SeparatorColor)))
-				using (Pen penRight = new Pen(new LinearGradientBrush(new Point((int)((captionRect.X + captionRect.Width) * .5) - 1, y), new Point((int)captionRect.Right, y), theme.SeparatorColor, separatorEndColor)))
+				using (LinearGradientBrush brushLeft =
+					new LinearGradientBrush(new Point((int)captionRect.X, y), new Point((int)((captionRect.X + captionRect.Width) * .5) + 1, y), separatorStartColor,
+					   theme.SeparatorColor))
+				using (LinearGradientBrush brushRight = new LinearGradientBrush(new Point((int)((captionRect.X + captionRect.Width) * .5) - 1, y), new Point((int)captionRect.Right, y), theme.SeparatorColor, separatorEndColor))
+				using (Pen penLeft = new Pen(brushLeft))
+				using (Pen penRight = new Pen(brushRight))
 				{
 					int yh = (int)(item.Y + nameSize.Height + capSize.Height + iconHeight + 10f + 15f);
 					int center = (int)((captionRect.X + captionRect.Width) * .5);
@@ -1092,6 +1102,17 @@ namespace RecentFilesUi
 
 		private void CreateBrushes(ListTheme colorScheme)
 		{
+			// The brushes and pen of an earlier theme are released before they are replaced.
+			if (titleBrush != null)
+			{
+				titleBrush.Dispose();
+				pathBrush.Dispose();
+				labelBrush.Dispose();
+				valueBrush.Dispose();
+				focusPen.Dispose();
+				selectionTopBrush.Dispose();
+			}
+
 			titleBrush = new SolidBrush(colorScheme.TitleColor);
 			pathBrush = new SolidBrush(colorScheme.PathColor);
 			labelBrush = new SolidBrush(colorScheme.LabelColor);
@@ -1112,8 +1133,9 @@ namespace RecentFilesUi
 			if (item == null) return;
 
 			graphics.DrawImage(item.GetIcon(), imagePoint);
-			graphics.DrawString(item.GetLabel(), theme.ValueFont,
-				new SolidBrush(theme.ValueColor), labelPoint);
+			using (SolidBrush brush = new SolidBrush(theme.ValueColor))
+				graphics.DrawString(item.GetLabel(), theme.ValueFont,
+					brush, labelPoint);
 		}
 
 		private CategoryIcon GetCategoryIcon(Guid categoryId)
@@ -1212,6 +1234,7 @@ namespace RecentFilesUi
 
 				if (maxwidth < minimalSize.Width) maxwidth = minimalSize.Width;
 			}
+			g.Dispose();
 
 			minimalSize = new Size(maxwidth, MinimumSize.Height);
 			return minimalSize.Width;

@@ -252,13 +252,15 @@ namespace RecentFilesUi2
 				// top colour to the theme colour and back out to the bottom colour; it is skipped
 				// only when the focus rectangle was drawn.
 				int offsetY = (int)rectPath.Y + 10;
-				Pen p1 = new Pen(new LinearGradientBrush(new Point((int)rectPath.X, offsetY), new Point((int)((rectPath.X + rectPath.Width) * 0.5) + 1, offsetY), this.topBackColor, this.settings.C0xhsVYX9O));
-				Pen p2 = new Pen(new LinearGradientBrush(new Point((int)((rectPath.X + rectPath.Width) * 0.5) - 1, offsetY), new Point((int)rectPath.Right, offsetY), this.settings.C0xhsVYX9O, this.bottomBackColor));
-				int y1 = (int)(rc.Y + szText.Height + szPath.Height + 10f);
-				int middle = (int)((rectPath.X + rectPath.Width) * 0.5);
-				g.DrawLine(p1, rectPath.X + 1f, y1, middle, y1);
-				g.DrawLine(p2, middle, y1, ((int)rectPath.X + rectPath.Width), y1);
-
+				using (LinearGradientBrush b1 = new LinearGradientBrush(new Point((int)rectPath.X, offsetY), new Point((int)((rectPath.X + rectPath.Width) * 0.5) + 1, offsetY), this.topBackColor, this.settings.C0xhsVYX9O))
+				using (LinearGradientBrush b2 = new LinearGradientBrush(new Point((int)((rectPath.X + rectPath.Width) * 0.5) - 1, offsetY), new Point((int)rectPath.Right, offsetY), this.settings.C0xhsVYX9O, this.bottomBackColor))
+				using (Pen p1 = new Pen(b1), p2 = new Pen(b2))
+				{
+					int y1 = (int)(rc.Y + szText.Height + szPath.Height + 10f);
+					int middle = (int)((rectPath.X + rectPath.Width) * 0.5);
+					g.DrawLine(p1, rectPath.X + 1f, y1, middle, y1);
+					g.DrawLine(p2, middle, y1, ((int)rectPath.X + rectPath.Width), y1);
+				}
 			}
 			g.DrawImage(img, rc.X, rc.Y, img.Width, img.Height);
 			g.DrawString(rn.Name, this.settings.zk1hr43N49, this.nameBrush, rect, this.nameFormat);
@@ -383,6 +385,13 @@ namespace RecentFilesUi2
 		#region Private methods
 		private void ApplySettings(ListBoxTheme e)
 		{
+			// The brushes and pen of earlier settings are released before they are replaced.
+			if (this.nameBrush != null)
+			{
+				this.nameBrush.Dispose();
+				this.pathBrush.Dispose();
+				this.focusPen.Dispose();
+			}
 			this.nameBrush = new SolidBrush(e.IYmhGJWxwP);
 			this.pathBrush = new SolidBrush(e.r9OhhEvO2q);
 			this.focusPen = new Pen(this.GetSettings().Mmxh2aCUIj);
@@ -471,6 +480,8 @@ namespace RecentFilesUi2
 					nameBrush.Dispose();
 				if (pathBrush != null)
 					pathBrush.Dispose();
+				if (focusPen != null)
+					focusPen.Dispose();
 
 				// The provider is looked up only if the document service is loaded, so disposing
 				// before it started does not create it.
@@ -532,6 +543,7 @@ namespace RecentFilesUi2
 				if (width < this.minimalSize.Width)
 					width = this.minimalSize.Width;
 			}
+			gr.Dispose();
 			minimalSize = new System.Drawing.Size(width, this.MinimumSize.Height);
 			return minimalSize.Width;
 		}
@@ -556,6 +568,9 @@ namespace RecentFilesUi2
 
 		private void RefreshItems()
 		{
+			// The dropped items own their icons, which are released here.
+			foreach (RecentFileItem rn in Items)
+				rn.Dispose();
 			Items.Clear();
 			AddItems();
 		}

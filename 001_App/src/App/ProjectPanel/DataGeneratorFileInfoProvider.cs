@@ -108,7 +108,10 @@ namespace App.ProjectPanel
                     else
                         if (reader.Name == "CategoryId")
                         {
-                            fid.SetTargetCategoryId(new Guid(reader.ReadString()));
+                            // An id that is not a valid identifier leaves the default category.
+                            Guid categoryId;
+                            if (Guid.TryParse(reader.ReadString(), out categoryId))
+                                fid.SetTargetCategoryId(categoryId);
                         }
                         else
                             if (reader.Name == "DatabaseName")
