@@ -373,10 +373,14 @@ namespace RecentFilesUi
 							break;
 
 						case "Category":
+							// An id that is not a valid identifier leaves the category unset.
+							Guid categoryId;
+							if (!Guid.TryParse(reader.ReadString(), out categoryId))
+								break;
 							if (source)
-								args.SetSourceCategoryId(new Guid(reader.ReadString()));
+								args.SetSourceCategoryId(categoryId);
 							else
-								args.SetTargetCategoryId(new Guid(reader.ReadString()));
+								args.SetTargetCategoryId(categoryId);
 
 							break;
 
@@ -447,13 +451,13 @@ namespace RecentFilesUi
 			private static void InitFromFile(ISnapshotInfoReader snReader, string path, RecentFileItem args, bool source)
 			{
 				// The name is set from the path even when the file no longer exists, so a missing
-				// snapshot still shows its name.
+				// snapshot still shows its name; without a snapshot reader the file is not read.
 				if (source)
 					args.SetSourceName(Path.GetFileNameWithoutExtension(path));
 				else
 					args.SetTargetName(Path.GetFileNameWithoutExtension(path));
 
-				if (!File.Exists(path))
+				if (!File.Exists(path) || snReader == null)
 					return;
 
 				if (source)
@@ -483,11 +487,12 @@ namespace RecentFilesUi
 
 					object server;
 					// The server key differs between providers, so Data Source, Server and Host
-					// are tried in that order.
+					// are tried in that order; without any of them the side has no server name.
 					if (!connectionStringBuilder.TryGetValue("Data Source", out server))
 					{
-						if (!connectionStringBuilder.TryGetValue("Server", out server))
-							connectionStringBuilder.TryGetValue("Host", out server);
+						if (!connectionStringBuilder.TryGetValue("Server", out server) &&
+						    !connectionStringBuilder.TryGetValue("Host", out server))
+							return;
 					}
 
 					// fetch port too
@@ -632,6 +637,10 @@ namespace RecentFilesUi
 				pathBrush.Dispose();
 				labelBrush.Dispose();
 				valueBrush.Dispose();
+				focusPen.Dispose();
+				selectionTopBrush.Dispose();
+
+				ServiceManager.Options.OptionsChanged -= OnOptionsChanged;
 
 				// The service is checked first so disposal does not create the document service
 				// only to unsubscribe.
@@ -752,10 +761,12 @@ namespace RecentFilesUi
 			if (renderBorder)
 			{
 				int y = (int)captionRect.Y + 10;
-				using (Pen penLeft =
-					new Pen(new LinearGradientBrush(new Point((int)captionRect.X, y), new Point((int)((captionRect.X + captionRect.Width) * .5) + 1, y), separatorStartColor,
-					   theme.SeparatorColor)))
-				using (Pen penRight = new Pen(new LinearGradientBrush(new Point((int)((captionRect.X + captionRect.Width) * .5) - 1, y), new Point((int)captionRect.Right, y), theme.SeparatorColor, separatorEndColor)))
+				using (LinearGradientBrush brushLeft =
+					new LinearGradientBrush(new Point((int)captionRect.X, y), new Point((int)((captionRect.X + captionRect.Width) * .5) + 1, y), separatorStartColor,
+					   theme.SeparatorColor))
+				using (LinearGradientBrush brushRight = new LinearGradientBrush(new Point((int)((captionRect.X + captionRect.Width) * .5) - 1, y), new Point((int)captionRect.Right, y), theme.SeparatorColor, separatorEndColor))
+				using (Pen penLeft = new Pen(brushLeft))
+				using (Pen penRight = new Pen(brushRight))
 				{
 					int yh = (int)(item.Y + nameSize.Height + capSize.Height + iconHeight + 10f + 15f);
 					int center = (int)((captionRect.X + captionRect.Width) * .5);
@@ -1015,9 +1026,13 @@ namespace RecentFilesUi
 				case StorageKind.Database:
 					title = StudioSR.Server;
 					break;
+				case StorageKind.Project:
+					// A project side has no title, so its label takes no room.
+					title = string.Empty;
+					break;
 				default:
-					// Empty and Project kinds have no title; painting a non-placeholder item with
-					// them throws.
+					// Other kinds have no title (the Empty placeholder is painted without one);
+					// painting a non-placeholder item with them throws.
 					throw new NotSupportedException(string.Format("{0} storage type is not supported yet", kind));
 			}
 
@@ -1033,6 +1048,8 @@ namespace RecentFilesUi
 					image = databaseImage;
 					break;
 				case StorageKind.Snapshot:
+				case StorageKind.Project:
+					// A project is named by its file path as a snapshot is, and shows the same icon.
 					image = snapshotImage;
 					break;
 				case StorageKind.VersionControl:
@@ -1085,6 +1102,17 @@ namespace RecentFilesUi
 
 		private void CreateBrushes(ListTheme colorScheme)
 		{
+			// The brushes and pen of an earlier theme are released before they are replaced.
+			if (titleBrush != null)
+			{
+				titleBrush.Dispose();
+				pathBrush.Dispose();
+				labelBrush.Dispose();
+				valueBrush.Dispose();
+				focusPen.Dispose();
+				selectionTopBrush.Dispose();
+			}
+
 			titleBrush = new SolidBrush(colorScheme.TitleColor);
 			pathBrush = new SolidBrush(colorScheme.PathColor);
 			labelBrush = new SolidBrush(colorScheme.LabelColor);
@@ -1105,8 +1133,9 @@ namespace RecentFilesUi
 			if (item == null) return;
 
 			graphics.DrawImage(item.GetIcon(), imagePoint);
-			graphics.DrawString(item.GetLabel(), theme.ValueFont,
-				new SolidBrush(theme.ValueColor), labelPoint);
+			using (SolidBrush brush = new SolidBrush(theme.ValueColor))
+				graphics.DrawString(item.GetLabel(), theme.ValueFont,
+					brush, labelPoint);
 		}
 
 		private CategoryIcon GetCategoryIcon(Guid categoryId)
@@ -1205,6 +1234,7 @@ namespace RecentFilesUi
 
 				if (maxwidth < minimalSize.Width) maxwidth = minimalSize.Width;
 			}
+			g.Dispose();
 
 			minimalSize = new Size(maxwidth, MinimumSize.Height);
 			return minimalSize.Width;

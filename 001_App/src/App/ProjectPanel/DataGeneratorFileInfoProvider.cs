@@ -108,7 +108,10 @@ namespace App.ProjectPanel
                     else
                         if (reader.Name == "CategoryId")
                         {
-                            fid.SetTargetCategoryId(new Guid(reader.ReadString()));
+                            // An id that is not a valid identifier leaves the default category.
+                            Guid categoryId;
+                            if (Guid.TryParse(reader.ReadString(), out categoryId))
+                                fid.SetTargetCategoryId(categoryId);
                         }
                         else
                             if (reader.Name == "DatabaseName")
@@ -127,11 +130,13 @@ namespace App.ProjectPanel
                 csb.ConnectionString = ConnectionString;
                 object host, port;
 
-                // Keys are tried in order: "Data Source", then "Server", then "Host".
+                // Keys are tried in order: "Data Source", then "Server", then "Host"; without any
+                // of them the entry is listed with no server name.
                 if (!csb.TryGetValue("Data Source", out host) && 
-                    !csb.TryGetValue("Server", out host))
+                    !csb.TryGetValue("Server", out host) &&
+                    !csb.TryGetValue("Host", out host))
                 {
-                    csb.TryGetValue("Host", out host);
+                    return;
                 }
 
                 string strHost = host.ToString();
