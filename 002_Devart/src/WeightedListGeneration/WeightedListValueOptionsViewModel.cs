@@ -33,16 +33,14 @@ namespace WeightedListGeneration {
                     return DateTimeOffset.Now;
                 case "INTERVAL DAY TO SECOND":
                     var now = DateTime.Now;
-                    // Takes only the current time of day, so the interval has zero days. The
-                    // minute and second are read from separate clock calls.
-                    return new TimeSpan(now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                    // Takes only the current time of day, so the interval has zero days.
+                    return new TimeSpan(now.Hour, now.Minute, now.Second);
                 case "INTERVAL YEAR TO MONTH":
                     return new YMInterval(0, 0);
                 case "RAW":
                 case "LONG RAW":
                 case "BLOB":
-                    // Converting the character '0' yields its code value, not zero.
-                    return Convert.ToByte('0');
+                    return (byte)0;
                 default:
                     return base.GetNewWeightedListValue(columnType);
             }
