@@ -168,6 +168,24 @@ namespace Tests
             Assert.Equal(new[] { "xa", "xb", "xc" }, values.OfType<string>().Distinct().OrderBy(v => v));
         }
 
+        [Theory]
+        [InlineData(3, 2)]
+        [InlineData(1, 0)]
+        public void Default_regex_values_of_a_number_with_one_integer_digit_stay_below_ten(int precision, int scale)
+        {
+            var values = Gen.Make(typeof(OracleWeightedListGeneratorRegexValues), Gen.Column("NUMBER", 0, precision, scale)).Take<object>(300);
+            Assert.All(values, v => Assert.InRange((decimal)v, 0m, 9.99m));
+        }
+
+        [Fact]
+        public void The_constant_editor_is_built_for_a_number_of_scale_30_without_precision()
+        {
+            // Oracle's NUMBER(*,30): the catalog gives a scale and no precision.
+            var options = Gen.Make(typeof(OracleConstantGenerator), Gen.Column("NUMBER", 0, null, 30)).Options;
+            var editor = (DevExpress.XtraEditors.SpinEdit)new ConstantGeneration.ConstantGeneratorEditViewModel(options).GetUserDefinedConstantControl();
+            Assert.Equal("0", editor.Properties.EditMask);
+        }
+
         [Fact]
         public void A_python_script_result_becomes_the_value_and_a_script_error_gives_an_error()
         {

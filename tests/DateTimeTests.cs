@@ -188,6 +188,25 @@ namespace Tests
             Assert.Same(DBNull.Value, nulls.Generate(null));
         }
 
+        [Fact]
+        public void A_time_zone_range_set_as_values_reads_back_and_bounds_the_values_in_its_zone()
+        {
+            var from = new DateTimeOffset(2020, 1, 1, 10, 0, 0, 250, TimeSpan.FromHours(3));
+            var to = new DateTimeOffset(2020, 1, 1, 12, 30, 0, 750, TimeSpan.FromHours(3));
+            Action<IGeneratorOptions> range = o => { ((IMinMaxValueOptions)o).MinValue = from; ((IMinMaxValueOptions)o).MaxValue = to; };
+            var options = (IMinMaxValueOptions)Make("TIMESTAMP WITH TIME ZONE", null, 3, range).Options;
+            Assert.Equal(new object[] { from, to }, new[] { options.MinValue, options.MaxValue });
+            var values = Gen.Take<DateTimeOffset>(Make("TIMESTAMP WITH TIME ZONE", null, 3, range), 200);
+            Assert.All(values, v => { Assert.Equal(TimeSpan.FromHours(3), v.Offset); Assert.InRange(v, from, to); });
+            Assert.True(values.Distinct().Count() > 100);
+            var first = Make("TIMESTAMP WITH TIME ZONE", null, 3, o =>
+            {
+                range(o);
+                ((OracleTimestampTZGeneratorOptions)o).ValueDistributionMode = ValueDistributionMode.SequentialValues;
+            }).Generate(null);
+            Assert.Equal(from.ToString("o"), ((DateTimeOffset)first).ToString("o"));
+        }
+
         private static IGenerator Preview(IGenerator generator)
         {
             var attribute = (DgPreviewGeneratorAttribute)generator.GetType().GetCustomAttributes(typeof(DgPreviewGeneratorAttribute), true).Single();
@@ -281,6 +300,21 @@ namespace Tests
         }
 
         [Fact]
+        public void Randomizing_the_time_of_a_negative_interval_puts_its_fraction_bounds_in_order()
+        {
+            var options = Make("INTERVAL DAY TO SECOND", 2, 3, o =>
+            {
+                var d = (DSIntervalGeneratorOptions)o;
+                d.MinDay = -5;
+                d.IsRandomizeDay = d.IsRandomizeTime = false;
+                d.MinFraction = 800;
+                d.MaxFraction = 200;
+            }).Options;
+            var model = new DateTimeDistribution.DateTimeDistributionOptionsViewModel(options) { IsRandomizeTime = true };
+            Assert.Equal(new[] { 200m, 800m }, new[] { model.MinFraction, model.MaxFraction });
+        }
+
+        [Fact]
         public void Interval_sequences_stop_at_the_maximum()
         {
             Action<IGeneratorOptions> ds = o =>
@@ -325,6 +359,12 @@ namespace Tests
             });
             Assert.Equal(Enumerable.Range(42, 12), Gen.Take<YMInterval>(unique, 12).Select(v => v.Year * 12 + v.Month).OrderBy(v => v));
             Assert.Equal(DataGeneratorSR.CollisionErrorMessage, Assert.ThrowsAny<InvalidOperationException>(() => unique.Generate(null)).Message);
+        }
+
+        [Fact]
+        public void Year_to_month_options_made_without_a_column_allow_steps_up_to_99_years_11_months()
+        {
+            Assert.Equal(new YMInterval(99, 11), new YMIntervalGeneratorOptions().MaxIncrement);
         }
 
         [Theory]

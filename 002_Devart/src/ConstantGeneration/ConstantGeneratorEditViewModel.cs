@@ -122,7 +122,7 @@ namespace ConstantGeneration {
                         k -= 3;
                     } while (k > 3);
                     sb.Insert(0, "#", k);
-                } else if (k == 0) sb.Append('0');
+                } else if (k <= 0) sb.Append('0');
                 else sb.Append('#', k);
 
                 // The last integer digit is forced to 0 so a zero integer part is still shown;

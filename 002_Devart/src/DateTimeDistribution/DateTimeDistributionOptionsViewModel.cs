@@ -124,9 +124,6 @@ namespace DateTimeDistribution {
                     intervalOptions.IsRandomizeTime = value;
                     randomizedParts |= DateTimeType.Time;
                     OnPropertyChanged("IsRandomizeTime");
-                    // Enabling returns before the fraction-bound check, so the swap below runs
-                    // only on a disable request.
-                    return;
                 } else {
                     // Refuses to clear time when it is the only randomized part. The stored option
                     // and the notification are then left unchanged.

@@ -38,8 +38,8 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             // other range types minValue and maxValue stay at their default.
             if (timeZoneOptions != null && dateTimeRangeOptions.DateTimeRange == DateTimeRangeType.GeneratorRange)
             {
-                // The stored bound is read as UTC and shifted by the zone hours, so a minimum of
-                // 10:00 with zone +3 becomes 13:00.
+                // The stored bound is a time in its zone, so a minimum of 10:00 with zone +3 is
+                // 07:00 UTC, kept with its +03:00 offset.
                 minValue = ConvertUtcDateTime(minDateTime, timeZoneOptions.MinTimeZone);
                 maxValue = ConvertUtcDateTime(maxDateTime, timeZoneOptions.MaxTimeZone);
             }
@@ -134,8 +134,8 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             if (!timeZoneOptions.IsRandomizeZone)
                 return timeZoneOptions.MinTimeZone;
 
-            // Random.Next excludes its upper bound, so MaxTimeZone itself is never chosen.
-            return Random.Next(timeZoneOptions.MinTimeZone, timeZoneOptions.MaxTimeZone);
+            // Random.Next excludes its upper bound, so one more lets MaxTimeZone itself be chosen.
+            return Random.Next(timeZoneOptions.MinTimeZone, timeZoneOptions.MaxTimeZone + 1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -145,8 +145,8 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             var timeSpan = new TimeSpan(zoneOffset,0,0);
 
             var newDateTime = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Millisecond, DateTimeKind.Utc);
-            newDateTime += timeSpan;
-            return new DateTimeOffset(newDateTime);
+            newDateTime -= timeSpan;
+            return new DateTimeOffset(newDateTime).ToOffset(timeSpan);
         }
         #endregion
 

@@ -74,7 +74,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 // MinFraction is passed as the millisecond argument, so it must stay within 0 to
                 // 999 or the constructor throws.
                 return new DateTimeOffset(mvd.Year, MinDate.Month, MinDate.Day,
-                    MinDate.Hour, MinDate.Minute, MinDate.Second, (int)MinFraction,
+                    MinTime.Hours, MinTime.Minutes, MinTime.Seconds, (int)MinFraction,
                     new TimeSpan(MinTimeZone, 0, 0));
             }
             set
@@ -98,7 +98,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             {
                 DateTime mad = MaxDate;
                 return new DateTimeOffset(mad.Year, MaxDate.Month, MaxDate.Day,
-                    MaxDate.Hour, MaxDate.Minute, MaxDate.Second, (int)MaxFraction,
+                    MaxTime.Hours, MaxTime.Minutes, MaxTime.Seconds, (int)MaxFraction,
                     new TimeSpan(MaxTimeZone, 0, 0));
             }
             set

@@ -60,20 +60,22 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                                 result.Add(new WeightedListItem("0.[5-7]", 15));
                                 result.Add(new WeightedListItem("0.[8-9]", 10));
                             }
-                            else if (dbColumnType.Precision.Value > scale && scale > 0)
+                            else if (dbColumnType.Precision.Value > scale && scale >= 0)
                             {
-                                //  Value < 10
+                                //  Value < 10: one integer digit, so the two-digit patterns below
+                                //  are left out.
                                 if (dbColumnType.Precision.Value - scale == 1)
                                 {
                                     result.Add(new WeightedListItem("[0-4]", 25));
                                     result.Add(new WeightedListItem("[5-7]", 15));
                                     result.Add(new WeightedListItem("[8-9]", 10));
+                                    break;
                                 }
                             }
                         }
 
-                        // These are added in every numeric case, so when a precision branch
-                        // matched the list holds six patterns.
+                        // These are added in the other numeric cases, so when precision equals
+                        // scale the list holds six patterns.
                         result.Add(new WeightedListItem("1[0-4]", 25));
                         result.Add(new WeightedListItem("2[5-7]", 15));
                         result.Add(new WeightedListItem("3[8-9]", 10));

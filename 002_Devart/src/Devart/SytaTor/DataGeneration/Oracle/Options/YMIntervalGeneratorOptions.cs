@@ -33,8 +33,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
 
 		public YMIntervalGeneratorOptions(IIocContainer container, DgColumn column): base(container, column) {
 			Increment = this.minIncement;
-			// MaxAllowedYear comes from Precision; with the field default of 2 this gives 99 years
-			// and 11 months.
+			// MaxAllowedYear comes from Precision; without a column the setter has not run yet, so
+			// it runs here with the field default of 2, which gives 99 years and 11 months.
+			Precision = precision;
 			maxIncement = new YMInterval(MaxAllowedYear, MaxAllowedMonth);
 		}
 
