@@ -38,7 +38,7 @@ namespace Tests
     [Collection("Shell")]
     public class WizardTests : IDisposable
     {
-        private readonly string hr;
+        private readonly string hr, server;
         private readonly IIocContainer container;
         private readonly SynchronizationContext context = SynchronizationContext.Current;
 
@@ -47,7 +47,7 @@ namespace Tests
             ShellRunner.NewSettingsFolder();
             ServiceManager.Reset();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            string server = Path.Combine(Path.GetTempPath(), "dg-tests", Guid.NewGuid().ToString("N"));
+            server = Path.Combine(Path.GetTempPath(), "dg-tests", Guid.NewGuid().ToString("N"));
             ShellRunner.CreateServer(server, "HR", "SCOTT");
             hr = "Server=" + server + ";User Id=HR;Password=x";
             foreach (string sql in new[] { "CREATE TABLE DOCS (ID NUMBER(10), BODY CLOB)", "CREATE DIRECTORY LOB_DIR AS '/tmp'" })
@@ -120,6 +120,21 @@ namespace Tests
             Assert.Equal(new[] { "SCOTT" }, (string[])wizard.ViewModel.DatabaseName);
         }
 
+        // A new connection whose own schema is a system one checks nothing, so Finish goes off.
+        [Fact]
+        public void SwitchingToAConnectionOfASystemSchemaLeavesNoWayOn()
+        {
+            DataConnectionRegistry.Add("System", hr.Replace("User Id=HR", "User Id=SYSTEM"));
+            PropertiesWizard wizard = ConnectionWizard("HR");
+            var page = (ConnectionPage)wizard.CurrentPage.View;
+            Assert.True(Field<Button>(wizard, "finish").Enabled);
+
+            Field<DestinationControl>(page, "destinationControl").SetProperty(DestinationProperty.Provider, DataConnectionRegistry.Find("System"));
+            Pump(() => Field<Array>(page, "schemas") != null);
+
+            Assert.False(Field<Button>(wizard, "finish").Enabled);
+        }
+
         // A connection that fails to open gives an empty list and no way on.
         [Theory]
         [InlineData("HR", "", true, new[] { "HR", "SCOTT" })]
@@ -138,9 +153,9 @@ namespace Tests
             Assert.Equal(connection == "HR", page.CanContinue);
         }
 
-        private DataPopulationWizard PopulationWizard(DgDataSynchronizationOptions options, params string[] schemas)
+        private DataPopulationWizard PopulationWizard(DgDataSynchronizationOptions options, string[] schemas, string connection = "HR")
         {
-            var presenter = new DataPopulationWizardPresenter(container) { DataConnection = DataConnectionRegistry.Find("HR"), DatabaseName = (DgDatabaseName)schemas };
+            var presenter = new DataPopulationWizardPresenter(container) { DataConnection = DataConnectionRegistry.Find(connection), DatabaseName = (DgDatabaseName)schemas };
             presenter.SynchronizationOptions = options;
             var items = new ArrayList();
             new OracleConnectionSupport(hr).CreateChildren(items, "HR", false, SchemaType.Data, null);
@@ -155,7 +170,7 @@ namespace Tests
         public void OptionsPageWritesChangesBackAndRestoresTheDefaults()
         {
             var options = new OracleDataSynchronizationOptions();
-            DataPopulationWizard wizard = PopulationWizard(options, "HR");
+            DataPopulationWizard wizard = PopulationWizard(options, new[] { "HR" });
             Control page = wizard.CurrentPage.View;
             Assert.Equal("Connection: HR   Schemas: HR", Field<LabelControl>(wizard, "target").Text);
             var exclude = Field<CheckEdit>(page, "chkExcludeComments");
@@ -177,16 +192,18 @@ namespace Tests
             Assert.Equal(SynchronizeType.Execute, options.SynchronizeType);
         }
 
+        // A connection that can't open gives an error box, not an exception ({0}: the server folder).
         [Theory]
-        [InlineData("NEW_DIR", "LOB_DIR,NEW_DIR", null, "Multiple schemas")]
-        [InlineData("1bad", "LOB_DIR", "The directory name is not valid.", "N/A")]
-        public void NewLobDirectoryIsCreatedOnTheTarget(string name, string directories, string error, string schemas)
+        [InlineData("NEW_DIR", "LOB_DIR,NEW_DIR", null, "Multiple schemas", "HR")]
+        [InlineData("1bad", "LOB_DIR", "The directory name is not valid.", "N/A", "HR")]
+        [InlineData("NEW_DIR", "LOB_DIR", "ORA-12541: TNS:no listener (no server folder '/none{0}')", "Multiple schemas", "Broken")]
+        public void NewLobDirectoryIsCreatedOnTheTarget(string name, string directories, string error, string schemas, string connection)
         {
             var options = new LobOptions();
-            DataPopulationWizard wizard = PopulationWizard(options, schemas == "N/A" ? null : new[] { "HR", "SCOTT" });
-            Assert.Equal("Connection: HR   Schemas: " + schemas, Field<LabelControl>(wizard, "target").Text);
+            DataPopulationWizard wizard = PopulationWizard(options, schemas == "N/A" ? null : new[] { "HR", "SCOTT" }, connection);
+            Assert.Equal("Connection: " + connection + "   Schemas: " + schemas, Field<LabelControl>(wizard, "target").Text);
             Control page = wizard.CurrentPage.View;
-            Pump(() => Field<ComboBoxEdit>(page, "cbLobDir").Properties.Items.Count > 1);
+            Pump(() => Field<DatabaseRefreshOperation>(page, "localDatabasesOperation") == null);
             Field<CheckEdit>(page, "chkSyncLobsViaFiles").Checked = true;
 
             // Fills in and accepts the dialog once it shows; an error box is read and closed.
@@ -205,9 +222,25 @@ namespace Tests
             }
 
             Assert.Equal(directories, string.Join(",", new OracleConnectionSupport(hr).GetDirectoryNames()));
-            Assert.Equal(error, errors.SingleOrDefault());
+            Assert.Equal(error == null ? null : string.Format(error, server), errors.SingleOrDefault());
             wizard.Finish();
             Assert.Equal(error == null ? name : string.Empty, options.BlobFolderAlias);
+        }
+
+        // Entered with file transfer on, the directory controls wait for the list; the one picked is stored.
+        [Fact]
+        public void LobDirectoryControlsWaitForTheListAndThePickedOneIsStored()
+        {
+            var options = new LobOptions { SynchronizeViaFiles = true };
+            DataPopulationWizard wizard = PopulationWizard(options, new[] { "HR" });
+            Control page = wizard.CurrentPage.View;
+            var list = Field<ComboBoxEdit>(page, "cbLobDir");
+            Assert.False(list.Enabled || Field<SimpleButton>(page, "btNewLobDir").Enabled);
+            Pump(() => list.Enabled);
+
+            list.SelectedIndex = 1;
+            wizard.Finish();
+            Assert.Equal("LOB_DIR", options.BlobFolderAlias);
         }
 
         [Fact]

@@ -198,8 +198,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 					gridView.FocusedRowHandle = gridView.GetRowHandle(firstCheckedIndex);
 				}
 
-				// The Next button state is recomputed only when something was meant to be checked.
-				if (selectedNames != null && selectedNames.Count() > 0)
+				// The Next button state is recomputed for every loaded list, also when nothing in it
+				// is checked (such as for a new connection whose own schema is a system one).
+				if (schemas != null)
 				{
 					SetWizardButtons();
 				}

@@ -100,18 +100,23 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                 optionsToRestore[key] = Presenter.SynchronizationOptions.GetValue(key);
             }
 
-            // A new polling timer is created on every entry and runs every 100 ms to update the
-            // description pane from the mouse position. The previous timer is not stopped here, so
-            // each entry adds another running timer.
-            _findFormTimer = new Timer();
-            _findFormTimer.Interval = 100;
-            _findFormTimer.Tick += FindFormTimer_Tick;
+            // The polling timer is created on the first entry and runs every 100 ms to update the
+            // description pane from the mouse position; OnLeave stops it and each entry starts it
+            // again.
+            if (_findFormTimer == null)
+            {
+                _findFormTimer = new Timer();
+                _findFormTimer.Interval = 100;
+                _findFormTimer.Tick += FindFormTimer_Tick;
+            }
             _findFormTimer.Start();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnLeave()
         {
+            _findFormTimer.Stop();
+
             // The LOB directory alias and shared path are written only when file transfer is
             // checked; otherwise both are cleared to null so that stale values from an earlier
             // visit are not used.
@@ -219,11 +224,15 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             return false;
         }
 
+        /// <summary>
+        /// The directory list and New button stay disabled while a directory refresh is pending;
+        /// OnRefreshOracleDirsDone enables them when it ends.
+        /// </summary>
         private void SetAlignFileControlStates(bool enabled)
         {
             lbDirectoryLob.Enabled = enabled;
-            cbLobDir.Enabled = enabled;
-            btNewLobDir.Enabled = enabled;
+            cbLobDir.Enabled = enabled && localDatabasesOperation == null;
+            btNewLobDir.Enabled = enabled && localDatabasesOperation == null;
             lbSharedPathLob.Enabled = enabled;
             edLobPath.Enabled = enabled;
             btBrowseLobPath.Enabled = enabled;
@@ -248,13 +257,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             string escapedPath = dirPath == null ? string.Empty : dirPath.Replace("'", "''");
 
             IDataConnectionSupport dataConnectionSupport = Presenter.DataConnectionSupport;
-            // The connection is opened if needed and is left open afterwards.
-            if (!dataConnectionSupport.IsOpen)
-            {
-                dataConnectionSupport.Open();
-            }
             try
             {
+                // The connection is opened if needed and is left open afterwards; a failure to
+                // open it is reported like a failed statement.
+                if (!dataConnectionSupport.IsOpen)
+                {
+                    dataConnectionSupport.Open();
+                }
                 QueryHelper.ExecuteNonQuery(dataConnectionSupport, string.Format("CREATE DIRECTORY {0} as '{1}'", dirName, escapedPath));
             }
             catch (Exception e)
@@ -407,7 +417,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         /// <summary>
         /// Choosing the refresh entry, which is the only item that is not a DatabaseInfo, reloads
-        /// the list from the server. Choosing a directory does not update the stored alias here.
+        /// the list from the server. Choosing a directory makes it the alias OnLeave stores.
         /// </summary>
         private void cbLobSelectSharedPath_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -423,6 +433,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             if (currentItem == null)
             {
                 RefreshLobDirectories();
+            }
+            else
+            {
+                _lobDir = currentItem.GetName();
             }
         }
 
@@ -590,12 +604,13 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            // The timer is stopped but its Tick handler stays attached.
+            // The timer is stopped and disposed.
             if (disposing)
             {
                 if (_findFormTimer != null)
                 {
                     _findFormTimer.Stop();
+                    _findFormTimer.Dispose();
                     _findFormTimer = null;
                 }
                 if (components != null)
