@@ -274,6 +274,7 @@ namespace SynchronizationProxies
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void Deinitialize()
 		{
+			_output = null;
 			_progress = null;
 			_error = null;
 			((DataSynchronizationStrategy)_concrete).Deinitialize();

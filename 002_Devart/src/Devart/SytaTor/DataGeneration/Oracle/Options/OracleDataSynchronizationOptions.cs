@@ -576,16 +576,15 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
     /// <summary>
     /// Folder paths and aliases compare with current-culture, case-insensitive rules, so "C:\Data"
-    /// and "c:\data" count as equal; all other members compare exactly. ExecuteAsSingleTransaction,
-    /// RollbackOnError and CopyBFiles are not part of the comparison, so two instances differing
-    /// only in those still compare equal.
+    /// and "c:\data" count as equal; all other members, ExecuteAsSingleTransaction, RollbackOnError
+    /// and CopyBFiles among them, compare exactly.
     /// </summary>
     public override bool Equals(object obj)
     {
       OracleDataSynchronizationOptions other = obj as OracleDataSynchronizationOptions;
       if (other == null)
         return false;
-      if (base.Equals(obj) && this.SynchronizeType == other.SynchronizeType && this.BackupDatabase == other.BackupDatabase && (this.BackupPathName == other.BackupPathName && this.UseSchemaNamePrefix == other.UseSchemaNamePrefix) && (this.ExcludeComments == other.ExcludeComments && this.IncludePrintComments == other.IncludePrintComments && (this.DisableForeignKeys == other.DisableForeignKeys && this.DisableDmlTriggers == other.DisableDmlTriggers) && (this.SynchronizeViaFiles == other.SynchronizeViaFiles && this.DropKeys == other.DropKeys && this.CheckConcurrencyUpdates == other.CheckConcurrencyUpdates)) && (this.CompareNamesOnlyForBFiles == other.CompareNamesOnlyForBFiles && this.RestoreSessionParameters == other.RestoreSessionParameters && (this.UseSqlExtensionCommands == other.UseSqlExtensionCommands && string.Equals(this.BFileFolderPath, other.BFileFolderPath, StringComparison.CurrentCultureIgnoreCase))) && (string.Equals(this.BFileFolderAlias, other.BFileFolderAlias, StringComparison.CurrentCultureIgnoreCase) && string.Equals(this.BlobFolderAlias, other.BlobFolderAlias, StringComparison.CurrentCultureIgnoreCase) && string.Equals(this.FileStoragePath, other.FileStoragePath, StringComparison.CurrentCultureIgnoreCase)))
+      if (base.Equals(obj) && this.ExecuteAsSingleTransaction == other.ExecuteAsSingleTransaction && this.RollbackOnError == other.RollbackOnError && this.CopyBFiles == other.CopyBFiles && this.SynchronizeType == other.SynchronizeType && this.BackupDatabase == other.BackupDatabase && (this.BackupPathName == other.BackupPathName && this.UseSchemaNamePrefix == other.UseSchemaNamePrefix) && (this.ExcludeComments == other.ExcludeComments && this.IncludePrintComments == other.IncludePrintComments && (this.DisableForeignKeys == other.DisableForeignKeys && this.DisableDmlTriggers == other.DisableDmlTriggers) && (this.SynchronizeViaFiles == other.SynchronizeViaFiles && this.DropKeys == other.DropKeys && this.CheckConcurrencyUpdates == other.CheckConcurrencyUpdates)) && (this.CompareNamesOnlyForBFiles == other.CompareNamesOnlyForBFiles && this.RestoreSessionParameters == other.RestoreSessionParameters && (this.UseSqlExtensionCommands == other.UseSqlExtensionCommands && string.Equals(this.BFileFolderPath, other.BFileFolderPath, StringComparison.CurrentCultureIgnoreCase))) && (string.Equals(this.BFileFolderAlias, other.BFileFolderAlias, StringComparison.CurrentCultureIgnoreCase) && string.Equals(this.BlobFolderAlias, other.BlobFolderAlias, StringComparison.CurrentCultureIgnoreCase) && string.Equals(this.FileStoragePath, other.FileStoragePath, StringComparison.CurrentCultureIgnoreCase)))
         return true;
       return false;
     }
@@ -677,13 +676,15 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
       if (name == "BackupDatabase")
       {
         string path = (string) group.GetValue("BackupPathName");
-        FolderBrowserForm form = new FolderBrowserForm(ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<IFileSystemBrowserProvider>(GetConnectionSupport(context)), path);
-        // The selected path can only be changed by browsing, not by typing it into the dialog.
-        form.IsReadOnlySelectedPath = true;
-        if (form.ShowDialog() == DialogResult.OK)
+        using (FolderBrowserForm form = new FolderBrowserForm(ServiceManager.GetContainer(Constants.OracleProviderId).Resolve<IFileSystemBrowserProvider>(GetConnectionSupport(context)), path))
         {
-          group.SetValue("BackupPathName", form.SelectedPath);
-          return true;
+          // The selected path can only be changed by browsing, not by typing it into the dialog.
+          form.IsReadOnlySelectedPath = true;
+          if (form.ShowDialog() == DialogResult.OK)
+          {
+            group.SetValue("BackupPathName", form.SelectedPath);
+            return true;
+          }
         }
       }
       return false;
