@@ -280,6 +280,50 @@ namespace Tests
             Assert.Throws<GeneratorCollisionException>(() => generator.Generate(null));
         }
 
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(2, true)]
+        [InlineData(3, true)]
+        [InlineData(1, false)]
+        [InlineData(2, false)]
+        public void Unique_intervals_give_every_fraction_of_the_scale_once(int scale, bool days)
+        {
+            // Days 0..2 (or day 0 alone) at 01:00:00, fractions 0..10^scale-1 read as tenths, hundredths...
+            var generator = Make("INTERVAL DAY TO SECOND", 2, scale, o =>
+            {
+                var d = (DSIntervalGeneratorOptions)o;
+                d.MinTime = d.MaxTime = new TimeSpan(1, 0, 0);
+                d.MaxDay = 2;
+                d.IsRandomizeTime = false;
+                d.IsRandomizeDay = days;
+                d.Unique = true;
+            });
+            int units = (int)Math.Pow(10, scale), count = (days ? 3 : 1) * units;
+            Assert.Equal(Enumerable.Range(0, count).Select(i => new TimeSpan(i / units, 1, 0, 0, i % units * 1000 / units)),
+                Gen.Take<TimeSpan>(generator, count).OrderBy(v => v));
+        }
+
+        [Theory]
+        [InlineData(1, -3)]
+        [InlineData(3, -3)]
+        [InlineData(2, 0)]
+        [InlineData(3, 0)]
+        public void Negative_interval_bounds_with_a_fraction_read_back_as_set(int scale, int days)
+        {
+            TimeSpan min = new TimeSpan(days, -4, -5, -6, -200), max = new TimeSpan(days, -1, 0, 0, -200);
+            var generator = Make("INTERVAL DAY TO SECOND", 2, scale, o =>
+            {
+                var d = (DSIntervalGeneratorOptions)o;
+                d.MinValue = min;
+                d.MaxValue = max;
+                d.IsRandomizeFraction = false;
+            });
+            var options = (DSIntervalGeneratorOptions)generator.Options;
+            Assert.Equal(new object[] { min, max }, new[] { options.MinValue, options.MaxValue });
+            Assert.Empty(options.Validate());
+            Assert.All(Gen.Take<TimeSpan>(generator, 200), v => Assert.True(v >= min && v <= max && v.Hours < 0 && v.Milliseconds == -200, v.ToString()));
+        }
+
         [Fact]
         public void Interval_sequences_stop_at_the_maximum()
         {

@@ -77,12 +77,12 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                         if (dsIntervalOptions.IsRandomizeFraction)
                         {
                             // Encodes day and fraction as day*10^scale+fraction. For a negative
-                            // day the fraction is subtracted, so both parts keep the same sign.
-                            minValue = dsIntervalOptions.MinDay >= 0 ?
+                            // bound the fraction is subtracted, so both parts keep the same sign.
+                            minValue = min >= TimeSpan.Zero ?
                                 dsIntervalOptions.MinDay * curFracMul + (int)dsIntervalOptions.MinFraction :
                                 dsIntervalOptions.MinDay * curFracMul - (int)dsIntervalOptions.MinFraction;
 
-                            maxValue = dsIntervalOptions.MaxDay >= 0 ?
+                            maxValue = max >= TimeSpan.Zero ?
                                 dsIntervalOptions.MaxDay * curFracMul + (int)dsIntervalOptions.MaxFraction :
                                 dsIntervalOptions.MaxDay * curFracMul - (int)dsIntervalOptions.MaxFraction;
                         }
@@ -96,13 +96,13 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                     {
                         if (dsIntervalOptions.IsRandomizeFraction)
                         {
-                            // Only the fraction varies. Its sign follows MinDay, so the encoded
+                            // Only the fraction varies. Its sign follows min, so the encoded
                             // range matches the fixed day part.
-                            minValue = dsIntervalOptions.MinDay >= 0 ?
+                            minValue = min >= TimeSpan.Zero ?
                                 (long)dsIntervalOptions.MinFraction :
                                 -(long)dsIntervalOptions.MinFraction;
 
-                            maxValue = dsIntervalOptions.MinDay >= 0 ?
+                            maxValue = min >= TimeSpan.Zero ?
                                 (long)dsIntervalOptions.MaxFraction :
                                 -(long)dsIntervalOptions.MaxFraction;
                         }
@@ -169,19 +169,20 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                     if (dsIntervalOptions.IsRandomizeFraction)
                     {
                         // Splits the encoded value back into day and fraction. For example, 1234
-                        // at scale 3 gives day 1 and fraction 234.
+                        // at scale 3 gives day 1 and fraction 234, and 123 at scale 2 gives day 1
+                        // and fraction 23, that is 230 milliseconds.
                         var val5 = (double)next / curFracMul;
                         var trunc = Math.Truncate(val5);
                         var rest = Math.Round((val5 - trunc) * curFracMul);
-                        if (next < 0 || min.Days >= 0)
+                        if (next < 0 || min >= TimeSpan.Zero)
                         {
-                            result = new TimeSpan((int)trunc, min.Hours, min.Minutes, min.Seconds, (int)rest);
+                            result = new TimeSpan((int)trunc, min.Hours, min.Minutes, min.Seconds, (int)(rest * 1000 / curFracMul));
                         }
                         else
                         {
                             // When min is negative and the value is not, the time parts are
                             // negated so every TimeSpan component has one sign.
-                            result = new TimeSpan((int)trunc, -min.Hours, -min.Minutes, -min.Seconds, (int)rest);
+                            result = new TimeSpan((int)trunc, -min.Hours, -min.Minutes, -min.Seconds, (int)(rest * 1000 / curFracMul));
                         }
                     }
                     else
@@ -193,7 +194,8 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 {
                     if (dsIntervalOptions.IsRandomizeFraction)
                     {
-                        result = new TimeSpan(min.Days, min.Hours, min.Minutes, min.Seconds, (int)next);
+                        // The fraction is in units of the scale; 1000 / 10^scale milliseconds each.
+                        result = new TimeSpan(min.Days, min.Hours, min.Minutes, min.Seconds, (int)(next * 1000 / curFracMul));
                     }
                 }
             }
@@ -212,13 +214,13 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 seconds = dsIntervalOptions.IsRandomizeTime ? valTimeSpan.Seconds : min.Seconds;
                 if (dsIntervalOptions.IsRandomizeFraction)
                 {
-                    // The fraction takes the sign of the day so the components of the TimeSpan
-                    // agree.
-                    val = days >= 0 ? GetRandomizedFraction() : -GetRandomizedFraction();
+                    // The fraction takes the sign of the drawn value (a day part of zero has no
+                    // sign) so the components of the TimeSpan agree.
+                    val = valTimeSpan >= TimeSpan.Zero ? GetRandomizedFraction() : -GetRandomizedFraction();
                 }
                 else
                 {
-                    val = days >= 0 ? Math.Abs(min.Milliseconds) : -Math.Abs(min.Milliseconds);
+                    val = valTimeSpan >= TimeSpan.Zero ? Math.Abs(min.Milliseconds) : -Math.Abs(min.Milliseconds);
                 }
                 result = new TimeSpan(days, hours, minutes, seconds, (int)val);
             }
@@ -240,17 +242,17 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             {
                 frac = 0;
             }
-            if (scale == 1)
+            else if (scale == 1)
             {
-                frac = Random.Next(0, 9) * 100;
+                frac = Random.Next(0, 10) * 100;
             }
             else if (scale == 2)
             {
-                frac = Random.Next(0, 99) * 10;
+                frac = Random.Next(0, 100) * 10;
             }
             else
             {
-                frac = (int)Random.Next(new decimal(0), dsIntervalOptions.MaxAllowedFraction);
+                frac = (int)Random.Next(new decimal(0), dsIntervalOptions.MaxAllowedFraction + 1);
             }
             return frac;
         }

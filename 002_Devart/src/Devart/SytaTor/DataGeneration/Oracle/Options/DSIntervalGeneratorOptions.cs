@@ -23,6 +23,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         private int fractionLengthMaxAllowed = 3;
         private TimeSpan minTime;
         private TimeSpan maxTime;
+        // The sign of a zero day part, which MinDay and MaxDay cannot carry.
+        private bool isMinDayNegative;
+        private bool isMaxDayNegative;
 
         // Public options for Datageneration engine
         private bool allowNulls;
@@ -117,7 +120,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             get { return minTime; }
             // Days and milliseconds are dropped and each component is made non-negative. For
             // example, −1.02:03:04.500 is stored as 02:03:04, because the sign is carried by the
-            // day value.
+            // day value (or, for a zero day, by isMinDayNegative and isMaxDayNegative).
             set { minTime = new TimeSpan(0, Math.Abs(value.Hours), Math.Abs(value.Minutes), Math.Abs(value.Seconds), 0); }
         }
 
@@ -251,21 +254,24 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             get
             {
-                // For a negative day, every time component is negated so that all parts share one
-                // sign. With MinDay −2 and MinTime 03:00:00 the result is −2.03:00:00, not
-                // −1.21:00:00. MinFraction is passed as milliseconds.
-                return MinDay >= 0
-                    ? new TimeSpan(MinDay, MinTime.Hours, MinTime.Minutes, MinTime.Seconds, (int)MinFraction)
-                    : new TimeSpan(MinDay, -MinTime.Hours, -MinTime.Minutes, -MinTime.Seconds, -(int)MinFraction);
+                // For a negative day (or a zero day set negative), every time component is negated
+                // so that all parts share one sign. With MinDay −2 and MinTime 03:00:00 the result
+                // is −2.03:00:00, not −1.21:00:00. MinFraction, in units of the scale, becomes
+                // milliseconds.
+                return MinDay > 0 || MinDay == 0 && !isMinDayNegative
+                    ? new TimeSpan(MinDay, MinTime.Hours, MinTime.Minutes, MinTime.Seconds, (int)MinFraction * FractionMilliseconds)
+                    : new TimeSpan(MinDay, -MinTime.Hours, -MinTime.Minutes, -MinTime.Seconds, -(int)MinFraction * FractionMilliseconds);
             }
             set
             {
                 // MinTime keeps only the absolute hours, minutes and seconds. The sign travels in
-                // MinDay alone, and the milliseconds travel in MinFraction.
+                // MinDay (for a zero day, in isMinDayNegative), and the milliseconds travel in
+                // MinFraction as units of the scale.
                 TimeSpan minValue = (TimeSpan)value;
                 MinDay = minValue.Days;
+                isMinDayNegative = minValue.Days == 0 && minValue < TimeSpan.Zero;
                 MinTime = minValue;
-                MinFraction = Math.Abs(minValue.Milliseconds);
+                MinFraction = Math.Abs(minValue.Milliseconds) / FractionMilliseconds;
             }
         }
 
@@ -276,10 +282,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 // When a part is not randomized, its minimum is used, so the range collapses to a
                 // single value for that part.
                 int maxDay = IsRandomizeDay ? MaxDay : MinDay; 
+                bool isMaxNegative = IsRandomizeDay ? isMaxDayNegative : isMinDayNegative;
                 TimeSpan maxTime = IsRandomizeTime ? MaxTime : MinTime;
-                int maxFraction = IsRandomizeFraction ? (int)MaxFraction : (int)MinFraction;
+                int maxFraction = (IsRandomizeFraction ? (int)MaxFraction : (int)MinFraction) * FractionMilliseconds;
 
-                return maxDay >= 0
+                return maxDay > 0 || maxDay == 0 && !isMaxNegative
                     ? new TimeSpan(maxDay, maxTime.Hours, maxTime.Minutes, maxTime.Seconds, maxFraction)
                     : new TimeSpan(maxDay, -maxTime.Hours, -maxTime.Minutes, -maxTime.Seconds, -maxFraction);
             }
@@ -287,8 +294,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             {
                 TimeSpan maxValue = (TimeSpan)value;
                 MaxDay = maxValue.Days;
+                isMaxDayNegative = maxValue.Days == 0 && maxValue < TimeSpan.Zero;
                 MaxTime = maxValue;
-                MaxFraction = Math.Abs(maxValue.Milliseconds);
+                MaxFraction = Math.Abs(maxValue.Milliseconds) / FractionMilliseconds;
             }
         }
 
@@ -301,7 +309,15 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             // The upper limit uses the largest time of day together with the largest fraction
             // allowed by the scale.
-            get { return new TimeSpan(MaxAllowedDay, 23, 59, 59, (int)MaxAllowedFraction); }
+            get { return new TimeSpan(MaxAllowedDay, 23, 59, 59, (int)MaxAllowedFraction * FractionMilliseconds); }
+        }
+
+        /// <summary>
+        /// Milliseconds in one unit of the fraction: 100 at scale 1, 10 at scale 2, 1 at scale 3.
+        /// </summary>
+        private int FractionMilliseconds
+        {
+            get { return (int)Math.Pow(10, fractionLengthMaxAllowed - scale); }
         }
 
         /// <summary>
