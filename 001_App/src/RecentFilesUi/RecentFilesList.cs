@@ -633,12 +633,7 @@ namespace RecentFilesUi
 				ellipsisFormat.Dispose();
 				pathFormat.Dispose();
 
-				titleBrush.Dispose();
-				pathBrush.Dispose();
-				labelBrush.Dispose();
-				valueBrush.Dispose();
-				focusPen.Dispose();
-				selectionTopBrush.Dispose();
+				DisposeBrushes();
 
 				ServiceManager.Options.OptionsChanged -= OnOptionsChanged;
 
@@ -1104,14 +1099,7 @@ namespace RecentFilesUi
 		{
 			// The brushes and pen of an earlier theme are released before they are replaced.
 			if (titleBrush != null)
-			{
-				titleBrush.Dispose();
-				pathBrush.Dispose();
-				labelBrush.Dispose();
-				valueBrush.Dispose();
-				focusPen.Dispose();
-				selectionTopBrush.Dispose();
-			}
+				DisposeBrushes();
 
 			titleBrush = new SolidBrush(colorScheme.TitleColor);
 			pathBrush = new SolidBrush(colorScheme.PathColor);
@@ -1125,6 +1113,16 @@ namespace RecentFilesUi
 			// Separators fade from the control background into the theme color, so they must be
 			// recreated when BackColor changes.
 			separatorStartColor = separatorEndColor = this.BackColor;
+		}
+
+		private void DisposeBrushes()
+		{
+			titleBrush.Dispose();
+			pathBrush.Dispose();
+			labelBrush.Dispose();
+			valueBrush.Dispose();
+			focusPen.Dispose();
+			selectionTopBrush.Dispose();
 		}
 
 		private void DrawCategory(Graphics graphics, Guid categoryId, PointF imagePoint, PointF labelPoint)
