@@ -10,10 +10,10 @@ namespace ConsoleLauncher
         {
             // Argument zero is the name this process was started with, so the target is the
             // same-named file with its extension changed to .exe, in this launcher's folder.
-            string impAssemblyfilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.ChangeExtension(Path.GetFileName(Environment.GetCommandLineArgs()[0]), "exe"));
-            if (File.Exists(impAssemblyfilePath))
+            string targetPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.ChangeExtension(Path.GetFileName(Environment.GetCommandLineArgs()[0]), "exe"));
+            if (File.Exists(targetPath))
             {
-                AssemblyName assemblyName = AssemblyName.GetAssemblyName(impAssemblyfilePath);
+                AssemblyName assemblyName = AssemblyName.GetAssemblyName(targetPath);
                 Assembly assembly = AppDomain.CurrentDomain.Load(assemblyName);
                 if (assembly.EntryPoint == null)
                 {
@@ -34,7 +34,7 @@ namespace ConsoleLauncher
             }
             else
             {
-                Console.Write(string.Format("The file \"{0}\" does not exist.", impAssemblyfilePath));
+                Console.Write(string.Format("The file \"{0}\" does not exist.", targetPath));
                 Environment.ExitCode = 100;
             }
         }
