@@ -10,7 +10,6 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Studio;
 using RecentFilesUi;
-using RecentFilesUi2;
 using Xunit;
 using FileInfoItem = RecentFilesUi.RecentFilesList.RecentFileItem;
 

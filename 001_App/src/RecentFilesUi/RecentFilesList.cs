@@ -12,7 +12,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.Snapshot;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
-using DZPyo6zfrWX3EciqoI;
 using Rendering;
 using Timer = System.Windows.Forms.Timer;
 

@@ -12,7 +12,7 @@ using Model;
 using Loading;
 using Styling;
 using Rendering;
-namespace RecentFilesUi2
+namespace RecentFilesUi
 {
 	/// <summary>
 	/// Represents an object that can return the content that needs to be displayed.
