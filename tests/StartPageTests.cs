@@ -237,7 +237,7 @@ namespace Tests
                 var items = box.Items.Cast<Model.RecentFileItem>().ToArray();
                 Assert.Equal(new[] { first, second }, items.Select(i => i.Path));
                 Assert.Equal("b.dgen", items[1].Name);
-                Assert.Equal(File.GetLastWriteTime(second), items[1].uN8qx0nifr());
+                Assert.Equal(File.GetLastWriteTime(second), items[1].GetLastModified());
 
                 ClickName(box, 1, 60);
                 Assert.NotNull(ServiceManager.Documents.FindDocument(second));
@@ -251,7 +251,7 @@ namespace Tests
 
                 File.Delete(second);
                 box.Fill();
-                Assert.True(box.Items.Cast<Model.RecentFileItem>().Single().o5EqZyf8Vq());
+                Assert.True(box.Items.Cast<Model.RecentFileItem>().Single().IsPlaceholder());
             });
         }
     }

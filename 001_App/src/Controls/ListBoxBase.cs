@@ -31,16 +31,6 @@ namespace Controls
             ApplyDrawMode();
         }
 
-        public void xDBn9ZMX3U(bool value)
-        {
-            SetOwnerDraw(value);
-        }
-
-        public void e3VnLFmZS0(bool value)
-        {
-            SetVariableItemHeight(value);
-        }
-
         /// <summary>Paints one item.</summary>
         protected abstract void PaintItem(ListBoxDrawItemEventArgs e);
 

@@ -36,31 +36,31 @@ namespace Model
         public string Path { get; }
 
         /// <summary>The icon; null for a placeholder.</summary>
-        public Image FKTqFR5Jvj()
+        public Image GetIcon()
         {
             return icon;
         }
 
         /// <summary>The last-modified text; empty for a placeholder.</summary>
-        public string i07qaSBafW()
+        public string GetLastModifiedText()
         {
             return lastModified.HasValue ? lastModified.Value.ToString() : string.Empty;
         }
 
         /// <summary>True for a placeholder, which is neither clickable nor selectable.</summary>
-        public bool o5EqZyf8Vq()
+        public bool IsPlaceholder()
         {
             return !lastModified.HasValue;
         }
 
         /// <summary>The text shown under the name, measured for the item height.</summary>
-        public string re1q4yeG1p()
+        public string GetPathText()
         {
             return Path;
         }
 
         /// <summary>The last-modified date; null for a placeholder.</summary>
-        public object uN8qx0nifr()
+        public object GetLastModified()
         {
             return lastModified;
         }

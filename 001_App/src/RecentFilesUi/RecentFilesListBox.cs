@@ -72,9 +72,9 @@ namespace RecentFilesUi
 			pendingFiles = new List<string>();
 			
 			this.BorderStyle = BorderStyles.NoBorder;
-			this.xDBn9ZMX3U(true);
+			SetOwnerDraw(true);
 			this.Size = new Size(250, 300);
-			this.e3VnLFmZS0(true);
+			SetVariableItemHeight(true);
 			
 			pathFormat = new StringFormat();
 			pathFormat.Trimming = StringTrimming.EllipsisPath;
@@ -202,21 +202,21 @@ namespace RecentFilesUi
 			if (frame != null)
 				frame.DrawBackground(this, g, rc, Point.Empty);
 			RecentFileItem rn = (RecentFileItem)Items[e.Index];
-			Image img = rn.FKTqFR5Jvj();
+			Image img = rn.GetIcon();
 			int maxTextWidth = rc.Width - (ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0) - 10;
-			SizeF szTx = g.MeasureString(Devart.SytaTor.StudioSR.LastModified + " " + rn.i07qaSBafW(), this.GetSettings().mrThqHoaT9, maxTextWidth);
+			SizeF szTx = g.MeasureString(Devart.SytaTor.StudioSR.LastModified + " " + rn.GetLastModifiedText(), this.GetSettings().PathFont, maxTextWidth);
 			SizeF szText = MeasureName(g, rn.Name, maxTextWidth - (int)szTx.Width - this.textIndent);
-			SizeF szPath = g.MeasureString(rn.Path, this.GetSettings().mrThqHoaT9, maxTextWidth, this.pathFormat);
+			SizeF szPath = g.MeasureString(rn.Path, this.GetSettings().PathFont, maxTextWidth, this.pathFormat);
 			// With an icon, the name and path block is centred vertically against the icon height;
 			// without one it starts 5 pixels down.
 			int y = img != null ? (img.Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
 			szPath.Height = img != null ? Math.Max(szPath.Height, img.Height * 2f / 3) : szPath.Height;
 			RectangleF rect = new RectangleF(rc.Left + 5 + this.textIndent, rc.Top + y, szText.Width, szText.Height);
 			RectangleF rectPath = new RectangleF(rc.Left + 5 + this.textIndent, (rc.Top + y) + szText.Height, rc.Width, szPath.Height);
-			if (rn.o5EqZyf8Vq())
+			if (rn.IsPlaceholder())
 			{
-				g.DrawString(rn.Name, this.GetSettings().zk1hr43N49, this.nameBrush, rect, this.nameFormat);
-				g.DrawString(rn.Path, this.GetSettings().mrThqHoaT9, this.pathBrush, rectPath, this.nameFormat);
+				g.DrawString(rn.Name, this.GetSettings().TitleFont, this.nameBrush, rect, this.nameFormat);
+				g.DrawString(rn.Path, this.GetSettings().PathFont, this.pathBrush, rectPath, this.nameFormat);
 				return;
 			}
 			bool isFirst = true;
@@ -228,8 +228,8 @@ namespace RecentFilesUi
 				int popupTopGradientHeight = (int)(frameRc.Height * 2f / 3);
 				Rectangle gradRc1 = new Rectangle(frameRc.X + 1, frameRc.Y + popupTopGradientHeight, frameRc.Width - 1, frameRc.Height - popupTopGradientHeight);
 				Rectangle gradRc2 = new Rectangle(frameRc.X + 1, frameRc.Y + 1, frameRc.Width - 1, popupTopGradientHeight);
-				LinearGradientBrush brButton = new LinearGradientBrush(new Point(0, gradRc1.Top), new Point(0, gradRc1.Top + popupTopGradientHeight), this.settings.xCvhu62Ne2, this.settings.su9hWLK8Ue);
-				SolidBrush br = new SolidBrush(this.settings.xCvhu62Ne2);
+				LinearGradientBrush brButton = new LinearGradientBrush(new Point(0, gradRc1.Top), new Point(0, gradRc1.Top + popupTopGradientHeight), this.settings.SelectionColor, this.settings.SelectionGradientColor);
+				SolidBrush br = new SolidBrush(this.settings.SelectionColor);
 				try
 				{
 					g.FillRectangle(brButton, gradRc1);
@@ -252,8 +252,8 @@ namespace RecentFilesUi
 				// top colour to the theme colour and back out to the bottom colour; it is skipped
 				// only when the focus rectangle was drawn.
 				int offsetY = (int)rectPath.Y + 10;
-				using (LinearGradientBrush b1 = new LinearGradientBrush(new Point((int)rectPath.X, offsetY), new Point((int)((rectPath.X + rectPath.Width) * 0.5) + 1, offsetY), this.topBackColor, this.settings.C0xhsVYX9O))
-				using (LinearGradientBrush b2 = new LinearGradientBrush(new Point((int)((rectPath.X + rectPath.Width) * 0.5) - 1, offsetY), new Point((int)rectPath.Right, offsetY), this.settings.C0xhsVYX9O, this.bottomBackColor))
+				using (LinearGradientBrush b1 = new LinearGradientBrush(new Point((int)rectPath.X, offsetY), new Point((int)((rectPath.X + rectPath.Width) * 0.5) + 1, offsetY), this.topBackColor, this.settings.SeparatorColor))
+				using (LinearGradientBrush b2 = new LinearGradientBrush(new Point((int)((rectPath.X + rectPath.Width) * 0.5) - 1, offsetY), new Point((int)rectPath.Right, offsetY), this.settings.SeparatorColor, this.bottomBackColor))
 				using (Pen p1 = new Pen(b1), p2 = new Pen(b2))
 				{
 					int y1 = (int)(rc.Y + szText.Height + szPath.Height + 10f);
@@ -263,10 +263,10 @@ namespace RecentFilesUi
 				}
 			}
 			g.DrawImage(img, rc.X, rc.Y, img.Width, img.Height);
-			g.DrawString(rn.Name, this.settings.zk1hr43N49, this.nameBrush, rect, this.nameFormat);
-			g.DrawString(rn.Path, this.settings.mrThqHoaT9, this.pathBrush, rectPath, this.pathFormat);
-			if (!string.IsNullOrEmpty(rn.i07qaSBafW()))
-				g.DrawString(Devart.SytaTor.StudioSR.LastModified + " " + rn.i07qaSBafW(), this.settings.mrThqHoaT9, this.pathBrush, rc.Width - szTx.Width - 5, rect.Y);
+			g.DrawString(rn.Name, this.settings.TitleFont, this.nameBrush, rect, this.nameFormat);
+			g.DrawString(rn.Path, this.settings.PathFont, this.pathBrush, rectPath, this.pathFormat);
+			if (!string.IsNullOrEmpty(rn.GetLastModifiedText()))
+				g.DrawString(Devart.SytaTor.StudioSR.LastModified + " " + rn.GetLastModifiedText(), this.settings.PathFont, this.pathBrush, rc.Width - szTx.Width - 5, rect.Y);
 		}
 
 		/// <summary>
@@ -292,7 +292,7 @@ namespace RecentFilesUi
 				RecentFileItem rn = (RecentFileItem)this.Items[m];
 				// Placeholder items, such as the no-recent-files entry, are never hit, clicked or
 				// highlighted.
-				if (rn.o5EqZyf8Vq())
+				if (rn.IsPlaceholder())
 				{
 					m = -1;
 					return m;
@@ -314,8 +314,8 @@ namespace RecentFilesUi
 						for (int i = this.TopIndex; i < m; i++)
 							bottom += MeasureItemSize(i, this.Width - (ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0)).Height;
 						int maxTextWidth = this.Bounds.Width - (base.ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0) - 10;
-						SizeF szPath = gr.MeasureString(rn.Path, this.settings.mrThqHoaT9, maxTextWidth, this.pathFormat);
-						int offset = rn.FKTqFR5Jvj() != null ? (rn.FKTqFR5Jvj().Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
+						SizeF szPath = gr.MeasureString(rn.Path, this.settings.PathFont, maxTextWidth, this.pathFormat);
+						int offset = rn.GetIcon() != null ? (rn.GetIcon().Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
 						bottom += offset;
 						// Only the height of the name line, after the same centring offset used in
 						// painting, is accepted.
@@ -338,7 +338,7 @@ namespace RecentFilesUi
 			if (index >= 0 && this.Items.Count > 0)
 			{
 				RecentFileItem rn = (RecentFileItem)Items[index];
-				if (rn.o5EqZyf8Vq())
+				if (rn.IsPlaceholder())
 					return;
 				IDocument doc = ServiceManager.Documents.FindDocument(rn.Path);
 				// A file that is not open, or open with unsaved changes, goes through OpenEditor;
@@ -392,9 +392,9 @@ namespace RecentFilesUi
 				this.pathBrush.Dispose();
 				this.focusPen.Dispose();
 			}
-			this.nameBrush = new SolidBrush(e.IYmhGJWxwP);
-			this.pathBrush = new SolidBrush(e.r9OhhEvO2q);
-			this.focusPen = new Pen(this.GetSettings().Mmxh2aCUIj);
+			this.nameBrush = new SolidBrush(e.TitleColor);
+			this.pathBrush = new SolidBrush(e.PathColor);
+			this.focusPen = new Pen(this.GetSettings().FocusColor);
 			this.focusPen.DashStyle = DashStyle.Dot;
 			// Resetting both colours to BackColor means a later theme change overrides colours
 			// taken from the frame.
@@ -458,7 +458,7 @@ namespace RecentFilesUi
 
 		private SizeF MeasureName(Graphics e, string g, int m)
 		{
-			SizeF sizeF = e.MeasureString(g, settings.zk1hr43N49, m, nameFormat);
+			SizeF sizeF = e.MeasureString(g, settings.TitleFont, m, nameFormat);
 			return sizeF;
 		}
 
@@ -509,17 +509,17 @@ namespace RecentFilesUi
 			using (Graphics gr = this.CreateGraphics())
 			{
 				SizeF szText = MeasureName(gr, rn.Name, g - this.textIndent);
-				SizeF szPath = gr.MeasureString(rn.re1q4yeG1p(), this.settings.mrThqHoaT9, g - this.textIndent, this.pathFormat);
+				SizeF szPath = gr.MeasureString(rn.GetPathText(), this.settings.PathFont, g - this.textIndent, this.pathFormat);
 				int maxTextHeight = (int)(szText.Height + szPath.Height);
 				// Placeholders get 10 pixels of padding; real items take at least the icon height
 				// and get 20, which leaves room for the separator line.
-				if (rn.o5EqZyf8Vq())
+				if (rn.IsPlaceholder())
 				{
 					szItem.Height = maxTextHeight + 10;
 				}
 				else
 				{
-					maxTextHeight = Math.Max(maxTextHeight, rn.FKTqFR5Jvj().Height);
+					maxTextHeight = Math.Max(maxTextHeight, rn.GetIcon().Height);
 					szItem.Height = maxTextHeight + 10 + 10;
 				}
 				szItem.Width = (int)Math.Max(szText.Width, szPath.Width)+ 10;
@@ -535,7 +535,7 @@ namespace RecentFilesUi
 			int width = 0;
 			foreach (RecentFileItem item in this.Items)
 			{
-				SizeF szf = gr.MeasureString(Devart.SytaTor.StudioSR.LastModified + "  " + item.uN8qx0nifr(), this.settings.mrThqHoaT9, this.Width);
+				SizeF szf = gr.MeasureString(Devart.SytaTor.StudioSR.LastModified + "  " + item.GetLastModified(), this.settings.PathFont, this.Width);
 				// Width is the longest last-modified text plus a scroll thumb, but never less than
 				// three indents plus 10 and a thumb; with an indent of 56 and a 16-pixel thumb
 				// that is 194.
