@@ -339,14 +339,14 @@ namespace RecentFilesUi
 				}
 			}
 
-			private static void ReadSource(ISnapshotInfoReader snReader, XmlReader reader, RecentFileItem args, bool source, IDatabaseProvider provider)
+			private static void ReadSource(ISnapshotInfoReader snReader, XmlReader reader, RecentFileItem item, bool source, IDatabaseProvider provider)
 			{
 				string connection = null;
-				bool fileFound = false;
+				bool isVersionControl = false;
 
 				// The suffix defaults to the latest revision and is replaced when IsLocal or
 				// Revision appears; it is appended to the schema only for version-control entries.
-				string txt = string.Format(" ({0})", StudioSR.LatestRevision);
+				string revisionSuffix = string.Format(" ({0})", StudioSR.LatestRevision);
 
 				while (reader.Read())
 				{
@@ -356,19 +356,19 @@ namespace RecentFilesUi
 					switch (reader.Name)
 					{
 						case "ConnectionString":
-							InitFromConnectionString(reader, args, source, provider);
+							InitFromConnectionString(reader, item, source, provider);
 							break;
 
 						case "Schema":
 							if (source)
-								args.SetSourceSchema(reader.ReadString());
+								item.SetSourceSchema(reader.ReadString());
 							else
-								args.SetTargetSchema(reader.ReadString());
+								item.SetTargetSchema(reader.ReadString());
 							break;
 
 						case "Path":
 							connection = reader.ReadString();
-							InitFromFile(snReader, connection, args, source);
+							InitFromFile(snReader, connection, item, source);
 							break;
 
 						case "Category":
@@ -377,9 +377,9 @@ namespace RecentFilesUi
 							if (!Guid.TryParse(reader.ReadString(), out categoryId))
 								break;
 							if (source)
-								args.SetSourceCategoryId(categoryId);
+								item.SetSourceCategoryId(categoryId);
 							else
-								args.SetTargetCategoryId(categoryId);
+								item.SetTargetCategoryId(categoryId);
 
 							break;
 
@@ -387,26 +387,26 @@ namespace RecentFilesUi
 							// For version control the File value is relative and is combined with
 							// the working folder returned by InitTfsInfo; otherwise it is taken as
 							// a full path. Connection must therefore precede File in the XML.
-							InitFromFile(snReader, fileFound ? Path.Combine(connection, reader.ReadString()) :
+							InitFromFile(snReader, isVersionControl ? Path.Combine(connection, reader.ReadString()) :
 							                                   reader.ReadString(),
-							             args, source);
+							             item, source);
 
 							break;
 
 						case "Connection":
 							// this is tfs connection:
-							connection = InitTfsInfo(reader, args, source);
+							connection = InitTfsInfo(reader, item, source);
 							// Marks the side as version control so the revision suffix is added
 							// after the loop.
-							fileFound = true;
+							isVersionControl = true;
 							break;
 
 						case "IsLocal":
-							txt = string.Format(" ({0})", StudioSR.LocalCopy);
+							revisionSuffix = string.Format(" ({0})", StudioSR.LocalCopy);
 							break;
 
 						case "Revision":
-							txt = string.Format(" ({0})", string.Format(StudioSR.SpecifiedRevision, reader.ReadString()));
+							revisionSuffix = string.Format(" ({0})", string.Format(StudioSR.SpecifiedRevision, reader.ReadString()));
 							break;
 
 						// Unknown elements are skipped; continue goes to the next Read just as
@@ -416,16 +416,16 @@ namespace RecentFilesUi
 					}
 				}
 
-				if (fileFound)
+				if (isVersionControl)
 				{
 					if (source)
-						args.SetSourceSchema(args.GetSourceSchema() + txt);
+						item.SetSourceSchema(item.GetSourceSchema() + revisionSuffix);
 					else
-						args.SetTargetSchema(args.GetTargetSchema() + txt);
+						item.SetTargetSchema(item.GetTargetSchema() + revisionSuffix);
 				}
 			}
 
-			private static string InitTfsInfo(XmlReader reader, RecentFileItem args, bool source)
+			private static string InitTfsInfo(XmlReader reader, RecentFileItem item, bool source)
 			{
 				string result = null;
 				// Reads until the closing Connection tag; only the WorkingFolder value is kept.
@@ -447,35 +447,35 @@ namespace RecentFilesUi
 				return result;
 			}
 
-			private static void InitFromFile(ISnapshotInfoReader snReader, string path, RecentFileItem args, bool source)
+			private static void InitFromFile(ISnapshotInfoReader snReader, string path, RecentFileItem item, bool source)
 			{
 				// The name is set from the path even when the file no longer exists, so a missing
 				// snapshot still shows its name; without a snapshot reader the file is not read.
 				if (source)
-					args.SetSourceName(Path.GetFileNameWithoutExtension(path));
+					item.SetSourceName(Path.GetFileNameWithoutExtension(path));
 				else
-					args.SetTargetName(Path.GetFileNameWithoutExtension(path));
+					item.SetTargetName(Path.GetFileNameWithoutExtension(path));
 
 				if (!File.Exists(path) || snReader == null)
 					return;
 
 				if (source)
 				{
-					args.SetSourceSnapshot(snReader.ReadSnapshotInfo(path));
+					item.SetSourceSnapshot(snReader.ReadSnapshotInfo(path));
 					// A snapshot the reader cannot parse leaves the schema unset rather than
 					// failing the whole item.
-					if (args.GetSourceSnapshot() == null) return;
-					args.SetSourceSchema(args.GetSourceSnapshot().DatabaseName);
+					if (item.GetSourceSnapshot() == null) return;
+					item.SetSourceSchema(item.GetSourceSnapshot().DatabaseName);
 				}
 				else
 				{
-					args.SetTargetSnapshot(snReader.ReadSnapshotInfo(path));
-					if (args.GetTargetSnapshot() == null) return;
-					args.SetTargetSchema(args.GetTargetSnapshot().DatabaseName);
+					item.SetTargetSnapshot(snReader.ReadSnapshotInfo(path));
+					if (item.GetTargetSnapshot() == null) return;
+					item.SetTargetSchema(item.GetTargetSnapshot().DatabaseName);
 				}
 			}
 
-			private static void InitFromConnectionString(XmlReader reader, RecentFileItem args, bool source, IDatabaseProvider provider)
+			private static void InitFromConnectionString(XmlReader reader, RecentFileItem item, bool source, IDatabaseProvider provider)
 			{
 				// The provider creates its own connection-string builder so key names match that
 				// provider's syntax.
@@ -501,9 +501,9 @@ namespace RecentFilesUi
 						serverName += string.Format(":{0}", port);
 
 					if (source)
-						args.SetSourceName(serverName);
+						item.SetSourceName(serverName);
 					else
-						args.SetTargetName(serverName);
+						item.SetTargetName(serverName);
 				}
 				catch (ArgumentException exc)
 				{
@@ -683,17 +683,17 @@ namespace RecentFilesUi
 			RecentFileItem file = (RecentFileItem)Items[e.Index];
 
 			string caption = file.GetDirectory();
-			string location = file.GetFileName();
-			string info1 = file.GetTargetName();
-			string source = file.GetSourceName();
-			string target = file.GetTargetSchema();
-			string schemaMapping = file.GetSourceSchema();
+			string fileName = file.GetFileName();
+			string targetName = file.GetTargetName();
+			string sourceName = file.GetSourceName();
+			string targetSchema = file.GetTargetSchema();
+			string sourceSchema = file.GetSourceSchema();
 
 			int labelWidth = item.Width - (ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0) -
 							 10;
 			SizeF strSize = g.MeasureString(StudioSR.LastModified + " " + file.GetLastModifiedText(), theme.PathFont, labelWidth);
 
-			SizeF nameSize = MeasureFileName(g, location, labelWidth - (int)strSize.Width);
+			SizeF nameSize = MeasureFileName(g, fileName, labelWidth - (int)strSize.Width);
 
 			SizeF capSize = g.MeasureString(caption, theme.PathFont, labelWidth, pathFormat);
 
@@ -713,7 +713,7 @@ namespace RecentFilesUi
 			if (file.GetSourceKind() == StorageKind.Empty &&
 				file.GetTargetKind() == StorageKind.Empty)
 			{
-				g.DrawString(location, theme.TitleFont, titleBrush, locationRect, ellipsisFormat);
+				g.DrawString(fileName, theme.TitleFont, titleBrush, locationRect, ellipsisFormat);
 				g.DrawString(caption, theme.PathFont, pathBrush, captionRect, ellipsisFormat);
 				return;
 			}
@@ -771,18 +771,18 @@ namespace RecentFilesUi
 			}
 
 			//draw strings
-			g.DrawString(location, theme.TitleFont, titleBrush, locationRect, ellipsisFormat);
+			g.DrawString(fileName, theme.TitleFont, titleBrush, locationRect, ellipsisFormat);
 			g.DrawString(caption, theme.PathFont, pathBrush, captionRect, pathFormat);
 
 			//draw icons & arrow
 
-			string sourceName = GetTitle(file.GetSourceKind());
-			string targetName = GetTitle(file.GetTargetKind());
+			string sourceTitle = GetTitle(file.GetSourceKind());
+			string targetTitle = GetTitle(file.GetTargetKind());
 
 			int maxIconTextWidth = 0;
 			// Label width is measured only when the target has a title; otherwise labels take no
 			// room.
-			if (!string.IsNullOrEmpty(targetName))
+			if (!string.IsNullOrEmpty(targetTitle))
 				maxIconTextWidth = GetLabelWidth(labelWidth, g);
 
 			int valueWidth = GetValueWidth((int)captionRect.Width, maxIconTextWidth);
@@ -809,24 +809,24 @@ namespace RecentFilesUi
 			g.DrawImage(image2, image2X, imageY, image2.Width, image2.Height);
 
 			// captions
-			int arrowRigthMargin = (labelWidth / 2) + arrowImage.Width / 2 + iconSpacing + iconWidth + iconSpacing;
+			int arrowRightMargin = (labelWidth / 2) + arrowImage.Width / 2 + iconSpacing + iconWidth + iconSpacing;
 			//top:
-			if (!string.IsNullOrEmpty(info1))
-				g.DrawString(targetName, theme.LabelFont, labelBrush, arrowRigthMargin, iconOffsetY);
+			if (!string.IsNullOrEmpty(targetName))
+				g.DrawString(targetTitle, theme.LabelFont, labelBrush, arrowRightMargin, iconOffsetY);
 
-			if (!string.IsNullOrEmpty(target) || file.GetTargetDescription() != null)
+			if (!string.IsNullOrEmpty(targetSchema) || file.GetTargetDescription() != null)
 				g.DrawString(file.GetTargetDescription() ?? (file.GetTargetKind() == StorageKind.VersionControl ? StudioSR.StartPageRevision : StudioSR.Database),
-					theme.LabelFont, labelBrush, arrowRigthMargin, bottomStrY);
+					theme.LabelFont, labelBrush, arrowRightMargin, bottomStrY);
 
-			int textOffset = arrowRigthMargin + maxIconTextWidth;
+			int textOffset = arrowRightMargin + maxIconTextWidth;
 			RectangleF topStrRectangle = new RectangleF(textOffset, iconOffsetY, valueWidth, imageOffsetY);
 			RectangleF bottomStrRectangle = new RectangleF(textOffset, bottomStrY, valueWidth, imageOffsetY);
 
-			if (!string.IsNullOrEmpty(info1))
-				g.DrawString(info1, theme.ValueFont, valueBrush, topStrRectangle, ellipsisFormat);
+			if (!string.IsNullOrEmpty(targetName))
+				g.DrawString(targetName, theme.ValueFont, valueBrush, topStrRectangle, ellipsisFormat);
 
-			if (!string.IsNullOrEmpty(target))
-				g.DrawString(target, theme.ValueFont, valueBrush, bottomStrRectangle, ellipsisFormat);
+			if (!string.IsNullOrEmpty(targetSchema))
+				g.DrawString(targetSchema, theme.ValueFont, valueBrush, bottomStrRectangle, ellipsisFormat);
 
 			//icons bottom
 			int leftSectionMaxStringWidth = GetLeftTextWidth(g, labelWidth, (int)captionRect.Width);
@@ -834,10 +834,10 @@ namespace RecentFilesUi
 			// over all items so every row's text starts at the same x.
 			int leftStringX = labelWidth / 2 - leftSectionMaxStringWidth - maxIconTextWidth - iconSpacing - iconWidth - iconSpacing - arrowImage.Width / 2;
 
-			if (!string.IsNullOrEmpty(source))
-				g.DrawString(sourceName, theme.LabelFont, labelBrush, leftStringX, iconOffsetY);
+			if (!string.IsNullOrEmpty(sourceName))
+				g.DrawString(sourceTitle, theme.LabelFont, labelBrush, leftStringX, iconOffsetY);
 
-			if (!string.IsNullOrEmpty(schemaMapping) || file.GetSourceDescription() != null)
+			if (!string.IsNullOrEmpty(sourceSchema) || file.GetSourceDescription() != null)
 				g.DrawString(file.GetSourceDescription() ?? (file.GetSourceKind() == StorageKind.VersionControl ? StudioSR.StartPageRevision : StudioSR.Database),
 				        theme.LabelFont, labelBrush, leftStringX, bottomStrY);
 
@@ -845,24 +845,24 @@ namespace RecentFilesUi
 			RectangleF sourceTopRect = new RectangleF(sourceTextOffset, iconOffsetY, valueWidth, imageOffsetY);
 			RectangleF sourceBottomRect = new RectangleF(sourceTextOffset, bottomStrY, valueWidth, imageOffsetY);
 
-			if (!string.IsNullOrEmpty(source))
-				g.DrawString(source, theme.ValueFont, valueBrush, sourceTopRect, ellipsisFormat);
+			if (!string.IsNullOrEmpty(sourceName))
+				g.DrawString(sourceName, theme.ValueFont, valueBrush, sourceTopRect, ellipsisFormat);
 
-			if (!string.IsNullOrEmpty(schemaMapping))
-				g.DrawString(schemaMapping, theme.ValueFont, valueBrush, sourceBottomRect, ellipsisFormat);
+			if (!string.IsNullOrEmpty(sourceSchema))
+				g.DrawString(sourceSchema, theme.ValueFont, valueBrush, sourceBottomRect, ellipsisFormat);
 
 			//category icons
 			if (file.GetSourceCategoryId() != Guid.Empty)
 				DrawCategory(g, file.GetSourceCategoryId(),
 					new PointF(image1X + image1.Width / 2 - 8, imageY + image1.Height - 8),
 					new PointF(leftStringX,
-						   bottomStrY + (string.IsNullOrEmpty(schemaMapping) && string.IsNullOrEmpty(file.GetSourceDescription()) ? 0 : nameSize.Height)));
+						   bottomStrY + (string.IsNullOrEmpty(sourceSchema) && string.IsNullOrEmpty(file.GetSourceDescription()) ? 0 : nameSize.Height)));
 
 			if (file.GetTargetCategoryId() != Guid.Empty)
 				DrawCategory(g, file.GetTargetCategoryId(),
 					new PointF(image2X + image2.Width / 2 - 8, imageY + image2.Height - 8),
-					new PointF(arrowRigthMargin,
-						   bottomStrY + (string.IsNullOrEmpty(target) && string.IsNullOrEmpty(file.GetTargetDescription()) ? 0 : nameSize.Height)));
+					new PointF(arrowRightMargin,
+						   bottomStrY + (string.IsNullOrEmpty(targetSchema) && string.IsNullOrEmpty(file.GetTargetDescription()) ? 0 : nameSize.Height)));
 
 			//right timestamp
 			if (!string.IsNullOrEmpty(file.GetLastModifiedText()))
@@ -1173,14 +1173,12 @@ namespace RecentFilesUi
 
 		private SizeF MeasureFileName(Graphics graphics, string str, int maxWidth)
 		{
-			SizeF sz = graphics.MeasureString(str, theme.TitleFont, maxWidth, ellipsisFormat);
-
-			return sz;
+			return graphics.MeasureString(str, theme.TitleFont, maxWidth, ellipsisFormat);
 		}
 
 		private Size MeasureItemSize(int index, int width)
 		{
-			Size oSize = new Size();
+			Size size = new Size();
 
 			RecentFileItem file =
 				(RecentFileItem)Items[index];
@@ -1193,20 +1191,19 @@ namespace RecentFilesUi
 				if (file.GetSourceKind() == StorageKind.Empty && file.GetTargetKind() == StorageKind.Empty)
 				{
 					//if empty file
-					oSize.Height = (int)(nameSize.Height + captionSize.Height + 10 + 15);
+					size.Height = (int)(nameSize.Height + captionSize.Height + 10 + 15);
 				}
 				else
 				{
-					int iconsKof = iconHeight;
 					// Non-empty items add the icon row and two extra 10-pixel gaps to the name and
 					// path lines.
-					oSize.Height = (int)(nameSize.Height + captionSize.Height) + iconsKof + 10 + 10 + 15;
+					size.Height = (int)(nameSize.Height + captionSize.Height) + iconHeight + 10 + 10 + 15;
 				}
 
-				oSize.Width = (int)Math.Max(nameSize.Width, captionSize.Width) + 10;
+				size.Width = (int)Math.Max(nameSize.Width, captionSize.Width) + 10;
 			}
 
-			return oSize;
+			return size;
 		}
 
 		private int CalculateMinimalWidth()

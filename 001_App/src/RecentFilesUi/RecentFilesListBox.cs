@@ -135,12 +135,12 @@ namespace RecentFilesUi
 		/// <summary>
 		/// Sets the formatting instructions for the items in the list box.
 		/// </summary>
-		/// <param name="e">
+		/// <param name="theme">
 		/// A specified <see cref="ListBoxTheme" /> object.
 		/// </param>
-		public void SetSettings(ListBoxTheme e)
+		public void SetSettings(ListBoxTheme theme)
 		{
-			this.settings = e;
+			this.settings = theme;
 			ApplySettings(this.settings);
 			this.Invalidate();
 		}
@@ -201,25 +201,25 @@ namespace RecentFilesUi
 				rc.Height = this.Height - rc.Top;
 			if (frame != null)
 				frame.DrawBackground(this, g, rc, Point.Empty);
-			RecentFileItem rn = (RecentFileItem)Items[e.Index];
-			Image img = rn.GetIcon();
+			RecentFileItem item = (RecentFileItem)Items[e.Index];
+			Image img = item.GetIcon();
 			int maxTextWidth = rc.Width - (ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0) - 10;
-			SizeF szTx = g.MeasureString(Devart.SytaTor.StudioSR.LastModified + " " + rn.GetLastModifiedText(), this.GetSettings().PathFont, maxTextWidth);
-			SizeF szText = MeasureName(g, rn.Name, maxTextWidth - (int)szTx.Width - this.textIndent);
-			SizeF szPath = g.MeasureString(rn.Path, this.GetSettings().PathFont, maxTextWidth, this.pathFormat);
+			SizeF szTx = g.MeasureString(Devart.SytaTor.StudioSR.LastModified + " " + item.GetLastModifiedText(), this.GetSettings().PathFont, maxTextWidth);
+			SizeF szText = MeasureName(g, item.Name, maxTextWidth - (int)szTx.Width - this.textIndent);
+			SizeF szPath = g.MeasureString(item.Path, this.GetSettings().PathFont, maxTextWidth, this.pathFormat);
 			// With an icon, the name and path block is centred vertically against the icon height;
 			// without one it starts 5 pixels down.
 			int y = img != null ? (img.Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
 			szPath.Height = img != null ? Math.Max(szPath.Height, img.Height * 2f / 3) : szPath.Height;
 			RectangleF rect = new RectangleF(rc.Left + 5 + this.textIndent, rc.Top + y, szText.Width, szText.Height);
 			RectangleF rectPath = new RectangleF(rc.Left + 5 + this.textIndent, (rc.Top + y) + szText.Height, rc.Width, szPath.Height);
-			if (rn.IsPlaceholder())
+			if (item.IsPlaceholder())
 			{
-				g.DrawString(rn.Name, this.GetSettings().TitleFont, this.nameBrush, rect, this.nameFormat);
-				g.DrawString(rn.Path, this.GetSettings().PathFont, this.pathBrush, rectPath, this.nameFormat);
+				g.DrawString(item.Name, this.GetSettings().TitleFont, this.nameBrush, rect, this.nameFormat);
+				g.DrawString(item.Path, this.GetSettings().PathFont, this.pathBrush, rectPath, this.nameFormat);
 				return;
 			}
-			bool isFirst = true;
+			bool drawSeparator = true;
 			if (e.Index == this.SelectedIndex)
 			{
 				Rectangle frameRc = new Rectangle(rc.Location, new Size(rc.Width - 1, (int)rectPath.Bottom - rc.Top + 5));
@@ -237,7 +237,7 @@ namespace RecentFilesUi
 					if (Focused)
 					{
 						g.DrawRectangle(this.focusPen, frameRc);
-						isFirst = false;
+						drawSeparator = false;
 					}
 				}
 				finally
@@ -246,7 +246,7 @@ namespace RecentFilesUi
 					br.Dispose();
 				}
 			}
-			if (isFirst)
+			if (drawSeparator)
 			{
 				// The separator under an item is drawn in two halves so that it fades in from the
 				// top colour to the theme colour and back out to the bottom colour; it is skipped
@@ -263,10 +263,10 @@ namespace RecentFilesUi
 				}
 			}
 			g.DrawImage(img, rc.X, rc.Y, img.Width, img.Height);
-			g.DrawString(rn.Name, this.settings.TitleFont, this.nameBrush, rect, this.nameFormat);
-			g.DrawString(rn.Path, this.settings.PathFont, this.pathBrush, rectPath, this.pathFormat);
-			if (!string.IsNullOrEmpty(rn.GetLastModifiedText()))
-				g.DrawString(Devart.SytaTor.StudioSR.LastModified + " " + rn.GetLastModifiedText(), this.settings.PathFont, this.pathBrush, rc.Width - szTx.Width - 5, rect.Y);
+			g.DrawString(item.Name, this.settings.TitleFont, this.nameBrush, rect, this.nameFormat);
+			g.DrawString(item.Path, this.settings.PathFont, this.pathBrush, rectPath, this.pathFormat);
+			if (!string.IsNullOrEmpty(item.GetLastModifiedText()))
+				g.DrawString(Devart.SytaTor.StudioSR.LastModified + " " + item.GetLastModifiedText(), this.settings.PathFont, this.pathBrush, rc.Width - szTx.Width - 5, rect.Y);
 		}
 
 		/// <summary>
@@ -284,47 +284,47 @@ namespace RecentFilesUi
 		/// </returns>
 		protected override int IndexFromPointCustom(int x, int y)
 		{
-			int m = base.IndexFromPoint(new Point(x, y));
-			if (m >= this.Items.Count)
-				m = -1;
-			if (m >= 0)
+			int index = base.IndexFromPoint(new Point(x, y));
+			if (index >= this.Items.Count)
+				index = -1;
+			if (index >= 0)
 			{
-				RecentFileItem rn = (RecentFileItem)this.Items[m];
+				RecentFileItem item = (RecentFileItem)this.Items[index];
 				// Placeholder items, such as the no-recent-files entry, are never hit, clicked or
 				// highlighted.
-				if (rn.IsPlaceholder())
+				if (item.IsPlaceholder())
 				{
-					m = -1;
-					return m;
+					index = -1;
+					return index;
 				}
 				using (Graphics gr = this.CreateGraphics())
 				{
-					SizeF szText = MeasureName(gr, rn.Name, 65535);
+					SizeF szText = MeasureName(gr, item.Name, 65535);
 					// A point only counts as a hit when it lies over the drawn name text, between
 					// the indent and the end of the name, so clicks on the path or empty space
 					// select nothing.
 					if ((int)szText.Width + this.textIndent < x || x < this.textIndent)
-						m = -1;
+						index = -1;
 					else
 					{
 						int bottom = 0;
 						// Item tops are summed from the first visible item because items have
 						// varying heights; the width passed must match OnMeasureItem or the hit
 						// band drifts from what was painted.
-						for (int i = this.TopIndex; i < m; i++)
+						for (int i = this.TopIndex; i < index; i++)
 							bottom += MeasureItemSize(i, this.Width - (ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0)).Height;
 						int maxTextWidth = this.Bounds.Width - (base.ScrollInfo.VScrollVisible ? SystemInformation.VerticalScrollBarWidth : 0) - 10;
-						SizeF szPath = gr.MeasureString(rn.Path, this.settings.PathFont, maxTextWidth, this.pathFormat);
-						int offset = rn.GetIcon() != null ? (rn.GetIcon().Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
+						SizeF szPath = gr.MeasureString(item.Path, this.settings.PathFont, maxTextWidth, this.pathFormat);
+						int offset = item.GetIcon() != null ? (item.GetIcon().Height - (int)(szText.Height + szPath.Height)) / 2 : 5;
 						bottom += offset;
 						// Only the height of the name line, after the same centring offset used in
 						// painting, is accepted.
 						if (y < bottom || y > bottom + (int)szText.Height)
-							m = -1;
+							index = -1;
 					}
 				}
 			}
-			return m;
+			return index;
 		}
 		
 		/// <summary>
@@ -337,10 +337,10 @@ namespace RecentFilesUi
 		{
 			if (index >= 0 && this.Items.Count > 0)
 			{
-				RecentFileItem rn = (RecentFileItem)Items[index];
-				if (rn.IsPlaceholder())
+				RecentFileItem item = (RecentFileItem)Items[index];
+				if (item.IsPlaceholder())
 					return;
-				IDocument doc = ServiceManager.Documents.FindDocument(rn.Path);
+				IDocument doc = ServiceManager.Documents.FindDocument(item.Path);
 				// A file that is not open, or open with unsaved changes, goes through OpenEditor;
 				// an unmodified open document just has its window activated.
 				if (doc == null || doc.Modified)
@@ -348,9 +348,9 @@ namespace RecentFilesUi
 					// A file that vanished since the list was built is reported and dropped here;
 					// when it was the last entry, the placeholder is put back so the list is never
 					// empty.
-					if (!System.IO.File.Exists(rn.Path))
+					if (!System.IO.File.Exists(item.Path))
 					{
-						ServiceManager.Messages.ShowError(null, Devart.SytaTor.SR.InvalidRecentFile, rn.Path);
+						ServiceManager.Messages.ShowError(null, Devart.SytaTor.SR.InvalidRecentFile, item.Path);
 						this.Items.RemoveAt(index);
 						if (this.Items.Count == 0) this.Items.Add(new RecentFileItem(Devart.SytaTor.StudioSR.RecentFilesControl_NoRecentFiles, Devart.SytaTor.StudioSR.RecentFilesControl_NoRecentFilesDescription));
 						return;
@@ -363,8 +363,8 @@ namespace RecentFilesUi
 						// twice.
 						if (pendingFiles.Count == 0)
 							ServiceManager.Windows.WindowCreated += OnWindowCreated;
-						pendingFiles.Add(rn.Path);
-						ServiceManager.UIShell.OpenEditor(rn.Path, null, Guid.Empty, null, null, null, true);
+						pendingFiles.Add(item.Path);
+						ServiceManager.UIShell.OpenEditor(item.Path, null, Guid.Empty, null, null, null, true);
 					}
 					finally
 					{
@@ -383,7 +383,7 @@ namespace RecentFilesUi
 		#endregion
 		
 		#region Private methods
-		private void ApplySettings(ListBoxTheme e)
+		private void ApplySettings(ListBoxTheme theme)
 		{
 			// The brushes and pen of earlier settings are released before they are replaced.
 			if (this.nameBrush != null)
@@ -392,8 +392,8 @@ namespace RecentFilesUi
 				this.pathBrush.Dispose();
 				this.focusPen.Dispose();
 			}
-			this.nameBrush = new SolidBrush(e.TitleColor);
-			this.pathBrush = new SolidBrush(e.PathColor);
+			this.nameBrush = new SolidBrush(theme.TitleColor);
+			this.pathBrush = new SolidBrush(theme.PathColor);
 			this.focusPen = new Pen(this.GetSettings().FocusColor);
 			this.focusPen.DashStyle = DashStyle.Dot;
 			// Resetting both colours to BackColor means a later theme change overrides colours
@@ -401,9 +401,9 @@ namespace RecentFilesUi
 			this.topBackColor = this.bottomBackColor = this.BackColor;
 		}
 
-		private void OnWindowCreated(IWindow e)
+		private void OnWindowCreated(IWindow window)
 		{
-			IDocumentWindow dw = e as IDocumentWindow;
+			IDocumentWindow dw = window as IDocumentWindow;
 			if (dw != null && this.pendingFiles.Contains(dw.Document.Moniker))
 			{
 				// A pending path is removed only when a document window for it appears, matched by
@@ -456,10 +456,9 @@ namespace RecentFilesUi
 			base.OnMouseDown(e);
 		}
 
-		private SizeF MeasureName(Graphics e, string g, int m)
+		private SizeF MeasureName(Graphics graphics, string name, int maxWidth)
 		{
-			SizeF sizeF = e.MeasureString(g, settings.TitleFont, m, nameFormat);
-			return sizeF;
+			return graphics.MeasureString(name, settings.TitleFont, maxWidth, nameFormat);
 		}
 
 		/// <summary>
@@ -494,32 +493,32 @@ namespace RecentFilesUi
 					refreshTimer = null;
 				}
 				// Items own their resources and are disposed together with the control.
-				foreach (RecentFileItem rn in Items)
+				foreach (RecentFileItem item in Items)
 				{
-					rn.Dispose();
+					item.Dispose();
 				}
 			}
 			base.Dispose (disposing);
 		}
 		
-		private Size MeasureItemSize(int e, int g)
+		private Size MeasureItemSize(int index, int width)
 		{
 			Size szItem = new Size();
-			RecentFileItem rn = (RecentFileItem)this.Items[e];
+			RecentFileItem item = (RecentFileItem)this.Items[index];
 			using (Graphics gr = this.CreateGraphics())
 			{
-				SizeF szText = MeasureName(gr, rn.Name, g - this.textIndent);
-				SizeF szPath = gr.MeasureString(rn.GetPathText(), this.settings.PathFont, g - this.textIndent, this.pathFormat);
+				SizeF szText = MeasureName(gr, item.Name, width - this.textIndent);
+				SizeF szPath = gr.MeasureString(item.GetPathText(), this.settings.PathFont, width - this.textIndent, this.pathFormat);
 				int maxTextHeight = (int)(szText.Height + szPath.Height);
 				// Placeholders get 10 pixels of padding; real items take at least the icon height
 				// and get 20, which leaves room for the separator line.
-				if (rn.IsPlaceholder())
+				if (item.IsPlaceholder())
 				{
 					szItem.Height = maxTextHeight + 10;
 				}
 				else
 				{
-					maxTextHeight = Math.Max(maxTextHeight, rn.GetIcon().Height);
+					maxTextHeight = Math.Max(maxTextHeight, item.GetIcon().Height);
 					szItem.Height = maxTextHeight + 10 + 10;
 				}
 				szItem.Width = (int)Math.Max(szText.Width, szPath.Width)+ 10;
@@ -557,10 +556,10 @@ namespace RecentFilesUi
 				// Files that no longer exist are skipped, and a null from the lookup adds nothing.
 				if (!System.IO.File.Exists(file)) continue;
 
-				RecentFileItem rn = itemLookup(file);
-				if (rn != null)
+				RecentFileItem item = itemLookup(file);
+				if (item != null)
 				{
-					this.Items.Add(rn);
+					this.Items.Add(item);
 				}
 			}
 			if (Items.Count == 0) Items.Add(new RecentFileItem(Devart.SytaTor.StudioSR.RecentFilesControl_NoRecentFiles, Devart.SytaTor.StudioSR.RecentFilesControl_NoRecentFilesDescription));
@@ -569,8 +568,8 @@ namespace RecentFilesUi
 		private void RefreshItems()
 		{
 			// The dropped items own their icons, which are released here.
-			foreach (RecentFileItem rn in Items)
-				rn.Dispose();
+			foreach (RecentFileItem item in Items)
+				item.Dispose();
 			Items.Clear();
 			AddItems();
 		}
@@ -606,7 +605,7 @@ namespace RecentFilesUi
 		}
 		
 		// This is where we call Fill() method to refresh tool window.
-		private void OnRecentFilesChanged(object e, EventArgs g)
+		private void OnRecentFilesChanged(object sender, EventArgs e)
 		{
 			// Refreshing while hidden is postponed to the timer.
 			if (this.CanFocus)
@@ -615,7 +614,7 @@ namespace RecentFilesUi
 				refreshPending = true;
 		}
 
-		private void OnRefreshTimerTick(object e, EventArgs g)
+		private void OnRefreshTimerTick(object sender, EventArgs e)
 		{
 			if (this.CanFocus && refreshPending)
 				this.Fill();
