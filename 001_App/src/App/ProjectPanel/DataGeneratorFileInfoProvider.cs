@@ -27,18 +27,18 @@ namespace App.ProjectPanel
         {
             // Defaults are set first, so a file with unreadable or malformed XML is still listed
             // with its path and date.
-            RecentFileItem fid = new RecentFileItem();
-            fid.SetFilePath(filePath);
-            fid.SetFileName(Path.GetFileName(filePath));
-            fid.SetDirectory(Path.GetDirectoryName(filePath));
-            fid.SetLastModifiedText(File.GetLastWriteTime(filePath).ToString());
-            fid.SetSourceSchema(" ");
-            fid.SetSourceName("            sytaTor");
-            fid.SetTargetDescription("Schema:");
-            fid.SetSourceKind(StorageKind.File);
-            fid.SetTargetKind(StorageKind.Database);
-            fid.SetSourceDescription(" ");
-            fid.SetSourceSchema("Data Generator");
+            RecentFileItem item = new RecentFileItem();
+            item.SetFilePath(filePath);
+            item.SetFileName(Path.GetFileName(filePath));
+            item.SetDirectory(Path.GetDirectoryName(filePath));
+            item.SetLastModifiedText(File.GetLastWriteTime(filePath).ToString());
+            item.SetSourceSchema(" ");
+            item.SetSourceName("            sytaTor");
+            item.SetTargetDescription("Schema:");
+            item.SetSourceKind(StorageKind.File);
+            item.SetTargetKind(StorageKind.Database);
+            item.SetSourceDescription(" ");
+            item.SetSourceSchema("Data Generator");
 
             XmlReader sectionReader = null;
             XmlTextReader reader = null;
@@ -57,7 +57,7 @@ namespace App.ProjectPanel
                         sectionReader = reader.ReadSubtree();
                         try
                         {
-                            LoadNode(sectionReader, fid);
+                            LoadNode(sectionReader, item);
                         }
                         catch (InvalidOperationException)
                         {
@@ -86,19 +86,19 @@ namespace App.ProjectPanel
                     reader.Close();
             }
 
-            return fid;
+            return item;
         }
 
-        void LoadNode(XmlReader reader, RecentFileItem fid)
+        void LoadNode(XmlReader reader, RecentFileItem item)
         {
             // If an element repeats, its last occurrence wins.
-            var ConnectionString = string.Empty;
+            var connectionString = string.Empty;
             IDatabaseProvider provider = null;
             while (reader.Read())
             {
                 if (reader.Name == "ConnectionString")
                 {
-                    ConnectionString = reader.ReadString();
+                    connectionString = reader.ReadString();
                 }
                 else
                     if (reader.Name == "Provider")
@@ -111,23 +111,23 @@ namespace App.ProjectPanel
                             // An id that is not a valid identifier leaves the default category.
                             Guid categoryId;
                             if (Guid.TryParse(reader.ReadString(), out categoryId))
-                                fid.SetTargetCategoryId(categoryId);
+                                item.SetTargetCategoryId(categoryId);
                         }
                         else
                             if (reader.Name == "DatabaseName")
                             {
-                                fid.SetTargetSchema(ReadDBName(reader));
+                                item.SetTargetSchema(ReadDBName(reader));
                             }
             }
 
             // This exception makes LoadFileInfo return null.
-            if (provider == null || String.IsNullOrEmpty(ConnectionString))
+            if (provider == null || String.IsNullOrEmpty(connectionString))
                 throw new InvalidOperationException();
 
             var csb = (DbConnectionStringBuilder)provider.CreateObject("ConnectionString");
             try
             {
-                csb.ConnectionString = ConnectionString;
+                csb.ConnectionString = connectionString;
                 object host, port;
 
                 // Keys are tried in order: "Data Source", then "Server", then "Host"; without any
@@ -139,14 +139,14 @@ namespace App.ProjectPanel
                     return;
                 }
 
-                string strHost = host.ToString();
+                string hostName = host.ToString();
                 if (csb.TryGetValue("Port", out port))
                 {
                     // Host "db01" with port 1521 becomes "db01:1521".
-                    strHost += String.Format(":{0}", port);
+                    hostName += String.Format(":{0}", port);
                 }
 
-                fid.SetTargetName(strHost);
+                item.SetTargetName(hostName);
             }
             catch (ArgumentException ex)
             {
@@ -158,28 +158,28 @@ namespace App.ProjectPanel
             }
         }
 
-        protected override string GetTitle(StorageKind fi)
+        protected override string GetTitle(StorageKind kind)
         {
-            switch (fi)
+            switch (kind)
             {
                 // Entries of file kind get no title and show the Data Generator image.
                 case StorageKind.File:
                     return String.Empty;
 
                 default:
-                    return base.GetTitle(fi);
+                    return base.GetTitle(kind);
             }
         }
 
-        protected override Image GetImage(StorageKind fi)
+        protected override Image GetImage(StorageKind kind)
         {
-            switch (fi)
+            switch (kind)
             {
                 case StorageKind.File:
                     return Resource.data_generator;
 
                 default:
-                    return base.GetImage(fi);
+                    return base.GetImage(kind);
             }
         }
 
