@@ -13,7 +13,6 @@ namespace Catalog.Items
         private int priority;
         private object tag;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CatalogItem(string name, string category, int priority)
         {
             this.name = name;
@@ -25,7 +24,6 @@ namespace Catalog.Items
             this.priority = priority;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CatalogItem(string name, string category, string description, int priority)
             :
             this(name, category, priority)
@@ -33,7 +31,6 @@ namespace Catalog.Items
             this.description = description;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CatalogItem(string name, string category, string description, int priority, object tag)
             :
             this(name, category, description, priority)
@@ -43,29 +40,24 @@ namespace Catalog.Items
 
         public string Name
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return name; }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetCategory()
         {
             return category;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetDescription()
         {
             return description;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public int GetPriority()
         {
             return priority;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public object GetTag()
         {
             return tag;
@@ -75,13 +67,11 @@ namespace Catalog.Items
         /// The tag is the only field that changes after construction; name, category, description
         /// and priority stay fixed.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetTag(object value)
         {
             tag = value;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override string ToString()
         {
             return name;
