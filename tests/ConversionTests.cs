@@ -49,7 +49,7 @@ namespace Tests
         public static IocContainerBuilder Builder()
         {
             var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
+            builder.RegisterSingletone<DgRegistrator, IDgRegistrator>();
             builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
             builder.RegisterSingletone<DgFactory, IDgFactory>();
             builder.RegisterSingletone<OracleDatabaseValueConverter, IDgDatabaseValueConverter>();
@@ -165,7 +165,7 @@ namespace Tests
 
         private static IGeneratorOptions Options(IIocContainer container, Type generator, DgColumn column)
         {
-            var registrator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
+            var registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
             registrator.Register(typeof(OracleQueryValuesGenerator).Assembly);
             Assert.Contains(generator, registrator.GetGenerators(column.DataType, column.Table.Name, column.Name));
             return container.Resolve<IDgFactory>().CreateOptions(generator, column, new DgSettings());

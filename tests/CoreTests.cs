@@ -53,7 +53,7 @@ namespace Tests
         [Fact]
         public void Registrator_offers_inherited_generators_by_priority_and_skips_ignored_ones()
         {
-            var registrator = new DgRegistrator2();
+            var registrator = new DgRegistrator();
             Assert.False(registrator.HasRegisteredGenerators(Type("CORE_TEST_TYPE")));
             registrator.Register(typeof(CoreTests).Assembly);
             registrator.Register(Path.Combine(Path.GetTempPath(), "no-such-generators-folder"));
@@ -68,7 +68,7 @@ namespace Tests
         [Fact]
         public void Module_generators_are_offered_for_their_oracle_types_with_the_priority_one_generator_first()
         {
-            var registrator = (DgRegistrator2)NumericTests.NewContainer().Resolve<IDgRegistrator>();
+            var registrator = (DgRegistrator)NumericTests.NewContainer().Resolve<IDgRegistrator>();
             Assert.False(registrator.HasRegisteredGenerators(Type("NO_SUCH_TYPE")));
             Assert.Equal("OracleNumericGenerator", registrator.GetGenerators(Type("NUMBER"))[0].Name);
             Assert.Equal("OracleBinaryDoubleGenerator", registrator.GetGenerators(Type("BINARY_DOUBLE"))[0].Name);

@@ -28,7 +28,7 @@ namespace Tests
         private static IGenerator Make(string type, int? precision, int? scale, Action<IGeneratorOptions> tune = null)
         {
             var container = NumericTests.NewContainer();
-            var registrator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
+            var registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
             var column = new DgColumn(new DgTable("EVENTS", "HR.EVENTS"),
                 new DbColumn("AT", new DbColumnType(type, precision, scale, 0), true), true, true, false, false, null);
             Assert.True(registrator.HasRegisteredGenerators(column.DataType));

@@ -27,7 +27,7 @@ namespace Tests
         internal static IIocContainer NewContainer()
         {
             var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
+            builder.RegisterSingletone<DgRegistrator, IDgRegistrator>();
             builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
             builder.RegisterSingletone<DgFactory, IDgFactory>();
             var container = builder.Build();
@@ -46,7 +46,7 @@ namespace Tests
         internal static IGenerator Make(string type, int? precision, int? scale, Action<IGeneratorOptions> tune = null)
         {
             var container = NewContainer();
-            var registrator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
+            var registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
             var column = Column(type, precision, scale);
             Type generatorType = registrator.GetGenerators(column.DataType, column.Table.Name, column.Name).First();
             var factory = container.Resolve<IDgFactory>();

@@ -33,7 +33,7 @@ namespace Tests
             builder.RegisterSingletone<ComparisonService, IComparisonService>();
             builder.Register<OracleDataGenHelper, IDgHelper>();
             IIocContainer container = builder.Build();
-            ((DgRegistrator2)container.Resolve<IDgRegistrator>()).Register(typeof(OracleDataGenHelper).Assembly);
+            ((DgRegistrator)container.Resolve<IDgRegistrator>()).Register(typeof(OracleDataGenHelper).Assembly);
             helper = (OracleDataGenHelper)container.Resolve<IDgHelper>();
         }
 

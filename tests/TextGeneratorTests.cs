@@ -27,7 +27,7 @@ namespace Tests
 
         public static IList<Type> Offered(string type)
         {
-            return ((DgRegistrator2)Container.Value.Resolve<IDgRegistrator>()).GetGenerators(Column(type).DataType);
+            return ((DgRegistrator)Container.Value.Resolve<IDgRegistrator>()).GetGenerators(Column(type).DataType);
         }
 
         public static DgColumn Column(string type, int length = 0, int? precision = null, int? scale = null)

@@ -56,7 +56,7 @@ namespace Tests
             DataConnectionRegistry.Add("Broken", hr.Replace("Server=", "Server=/none"));
 
             var builder = new IocContainerBuilder();
-            builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
+            builder.RegisterSingletone<DgRegistrator, IDgRegistrator>();
             builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
             builder.RegisterSingletone<DataGeneratorUiHelper, IDgUiHelper>();
             builder.RegisterSingletone<DgFactory, IDgFactory>();

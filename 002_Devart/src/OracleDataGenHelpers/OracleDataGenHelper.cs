@@ -20,15 +20,15 @@ namespace OracleDataGenHelpers
 	{
 		private IIocContainer _container;
 		private CompareHelper compareHelper;
-		private DgRegistrator2 _registarator;
+		private DgRegistrator _registarator;
 		private IDgColumnTypeHelper _typeHelper;
 		public OracleDataGenHelper(IIocContainer container)
 		{
 			Devart.Guard.ArgumentNotNull(container, "container");
 			_container = container;
-			// The cast requires the registered IDgRegistrator to be DgRegistrator2, because
+			// The cast requires the registered IDgRegistrator to be DgRegistrator, because
 			// HasRegisteredGenerators is called on it in CreateColumn.
-			_registarator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
+			_registarator = (DgRegistrator)container.Resolve<IDgRegistrator>();
 			_typeHelper = container.Resolve<IDgColumnTypeHelper>();
 		}
 

@@ -22,7 +22,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 		{
 			// Registers the shared Oracle services as single instances, so all consumers resolved
 			// from this container share one registrator, converter and type helper.
-			builder.RegisterSingletone<DgRegistrator2, IDgRegistrator>();
+			builder.RegisterSingletone<DgRegistrator, IDgRegistrator>();
 			builder.RegisterSingletone<DgDocumentConverter2, IDgDocumentConverter>();
 			builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
 			builder.RegisterSingletone<DgFactory, IDgFactory>();

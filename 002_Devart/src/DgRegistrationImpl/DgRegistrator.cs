@@ -16,7 +16,7 @@ namespace DgRegistrationImpl
     /// it is a public, non-abstract IGenerator with DgGeneratedType attributes of its own or
     /// inherited from its base, and has no DgRegisterIgnore attribute of its own.
     /// </summary>
-    public class DgRegistrator2 : IDgRegistrator
+    public class DgRegistrator : IDgRegistrator
     {
         private readonly List<Type> generators = new List<Type>();
         // Column type names (normalized) -> generators offered for them, in registration order.
