@@ -23,7 +23,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 			// Registers the shared Oracle services as single instances, so all consumers resolved
 			// from this container share one registrator, converter and type helper.
 			builder.RegisterSingletone<DgRegistrator, IDgRegistrator>();
-			builder.RegisterSingletone<DgDocumentConverter2, IDgDocumentConverter>();
+			builder.RegisterSingletone<DgDocumentConverter, IDgDocumentConverter>();
 			builder.RegisterSingletone<DgColumnTypeHelper, IDgColumnTypeHelper>();
 			builder.RegisterSingletone<DgFactory, IDgFactory>();
 			builder.RegisterSingletone<OracleDatabaseValueConverter, IDgDatabaseValueConverter>();

@@ -6,7 +6,7 @@ namespace DocumentConversion
     /// The Oracle module's document converter. Oracle data generation documents are read in
     /// their one current form, so there is nothing to convert.
     /// </summary>
-    public class DgDocumentConverter2 : IDgDocumentConverter
+    public class DgDocumentConverter : IDgDocumentConverter
     {
     }
 }
