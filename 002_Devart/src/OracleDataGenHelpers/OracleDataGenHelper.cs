@@ -20,7 +20,7 @@ namespace OracleDataGenHelpers
 	{
 		private IIocContainer _container;
 		private CompareHelper compareHelper;
-		private DgRegistrator _registarator;
+		private DgRegistrator _registrator;
 		private IDgColumnTypeHelper _typeHelper;
 		public OracleDataGenHelper(IIocContainer container)
 		{
@@ -28,7 +28,7 @@ namespace OracleDataGenHelpers
 			_container = container;
 			// The cast requires the registered IDgRegistrator to be DgRegistrator, because
 			// HasRegisteredGenerators is called on it in CreateColumn.
-			_registarator = (DgRegistrator)container.Resolve<IDgRegistrator>();
+			_registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
 			_typeHelper = container.Resolve<IDgColumnTypeHelper>();
 		}
 
@@ -76,7 +76,7 @@ namespace OracleDataGenHelpers
 
 			// A column is generatable only when its numeric range passes the check above and a
 			// generator is registered for its type.
-			return new DgColumn(table, oracleColumn, allowNumeric && _registarator.HasRegisteredGenerators(dgColumnType),
+			return new DgColumn(table, oracleColumn, allowNumeric && _registrator.HasRegisteredGenerators(dgColumnType),
 				IsColumnNullable(oracleColumn.DataType), false, HasOutOfLineForeignKeyReference(oracleColumn), collationInfo);
 		}
 
