@@ -26,8 +26,7 @@ namespace OracleDataGenHelpers
 		{
 			Devart.Guard.ArgumentNotNull(container, "container");
 			_container = container;
-			// The cast requires the registered IDgRegistrator to be DgRegistrator, because
-			// HasRegisteredGenerators is called on it in CreateColumn.
+			// The cast requires the registered IDgRegistrator to be DgRegistrator.
 			_registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
 			_typeHelper = container.Resolve<IDgColumnTypeHelper>();
 		}
