@@ -131,7 +131,6 @@ namespace OracleDataGenHelpers
 		public string GetSelectedObjectsText(IEnumerable<DgTable> selectedTables)
 		{
 			HashSet<string> schemas = new HashSet<string>();
-			var s = selectedTables.Count();
 			foreach (var item in selectedTables)
 			{
 				// Schemas are collected in a set, so tables owned by the same schema count once.

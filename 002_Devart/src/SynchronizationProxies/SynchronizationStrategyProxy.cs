@@ -34,8 +34,7 @@ namespace SynchronizationProxies
 			Devart.Guard.ArgumentNotNull(container, nameof(container));
 			// The strategy comes from the comparison service's own container, not from the one
 			// passed in, so it is built with the engine's registrations.
-			var temp = container.Resolve<IComparisonService>().Container;
-			this._concrete = temp.Resolve<DataDirectSynchronizationStrategy>();
+			this._concrete = container.Resolve<IComparisonService>().Container.Resolve<DataDirectSynchronizationStrategy>();
 		}
 
 		private event EventHandler<OutputMessageEventArgs> _output;

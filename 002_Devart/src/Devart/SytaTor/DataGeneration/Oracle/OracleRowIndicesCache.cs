@@ -23,8 +23,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 		{
 			// The explicit cast to long can fail or lose digits if the stored number is outside
 			// the long range.
-			OracleNumber v = ReadValue<OracleNumber>(recordIndex, columnIndex);
-			return (long)v;
+			return (long)ReadValue<OracleNumber>(recordIndex, columnIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -123,8 +123,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         protected override object GenerateNextRandom(IDgContext context)
         {
-            var result = InternalGenerateNextRandom(context);
-            return result;
+            return InternalGenerateNextRandom(context);
         }
 
 

@@ -59,8 +59,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
         public override int GetHashCode()
         {
             // Example: (1, 3) gives 256 + 3 = 259. Equal intervals give equal hashes.
-            var h = ((Year << 8) + (Month));
-            return h;
+            return ((Year << 8) + (Month));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

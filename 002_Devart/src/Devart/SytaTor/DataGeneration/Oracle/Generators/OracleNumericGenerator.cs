@@ -89,9 +89,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
         protected override decimal TryGenerateNextSequential()
         {
             // No bound is checked here; IsSequentialOverflowed decides whether the result is kept.
-            decimal result = LastGeneratedValue + _incrementLimitValue;
-
-            return result;
+            return LastGeneratedValue + _incrementLimitValue;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
