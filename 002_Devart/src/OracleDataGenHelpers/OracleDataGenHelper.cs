@@ -135,7 +135,7 @@ namespace OracleDataGenHelpers
 			{
 				// Schemas are collected in a set, so tables owned by the same schema count once.
 				// For example, three tables in two schemas give "3 tables" and "2 schemas".
-				schemas.Add(((DbObject)(DbTable)item).Owner);
+				schemas.Add(((DbTable)item).Owner);
 			}
 			var sTables = selectedTables.Count() == 1 ? OracleDataGeneratorSR.SelectedObjectsTextTable : string.Format(OracleDataGeneratorSR.SelectedObjectsTextTables, selectedTables.Count());
 			var sSchemas = schemas.Count == 1 ? OracleDataGeneratorSR.SelectedObjectsTextSchema : string.Format(OracleDataGeneratorSR.SelectedObjectsTextSchemas, schemas.Count);

@@ -204,7 +204,7 @@ namespace OracleValueConversion
 			string s = value as string;
 			if (string.IsNullOrEmpty(s))
 			{
-				result = (decimal)System.Convert.ChangeType(value, typeof(decimal));
+				result = System.Convert.ChangeType(value, typeof(decimal));
 				return true;
 			}
 
@@ -364,7 +364,7 @@ namespace OracleValueConversion
 			string s = value as string;
 			if (string.IsNullOrEmpty(s))
 			{
-				result = (DateTime)System.Convert.ChangeType(value, typeof(DateTime));
+				result = System.Convert.ChangeType(value, typeof(DateTime));
 				return true;
 			}
 

@@ -16,8 +16,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle
                            ymIntervalStart.Month + ymIntervalEnd.Month;
             // Integer division rounds the midpoint toward zero.
             minMonth /= 2;
-            var year = (int)minMonth/12;
-            var month = (int)(minMonth - year * 12);
+            var year = minMonth/12;
+            var month = minMonth - year * 12;
             return new YMInterval(year, month);
         }
     }
