@@ -11,7 +11,7 @@ namespace SynchronizationProxies
 	/// <summary>
 	/// Exposes the comparison engine's direct data sync strategy through the sync interfaces so the
 	/// data generator can insert generated rows straight into the target. Every member forwards to
-	/// the wrapped instance, cast to the base class that declares it.
+	/// the wrapped instance.
 	/// </summary>
 	internal class SynchronizationStrategyProxy : IDataDirectSynchronizationStrategy, IDataSynchronizationStrategy, ISynchronizationStrategy, IScriptSynchronizationStrategy
 	{
@@ -47,13 +47,13 @@ namespace SynchronizationProxies
 				// messages raised by the engine reach subscribers of the proxy. Add and remove
 				// must stay paired, or a handler stays attached to the engine.
 				_output += value;
-				((DataSynchronizationStrategy)_concrete).Output += value;
+				_concrete.Output += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_output -= value;
-				((DataSynchronizationStrategy)_concrete).Output -= value;
+				_concrete.Output -= value;
 			}
 		}
 
@@ -70,13 +70,13 @@ namespace SynchronizationProxies
 				// The subscription goes to both the local field and the engine, so removing
 				// through the proxy detaches from both.
 				_progress += value;
-				((CommonSynchronizationStrategy)_concrete).Progress += value;
+				_concrete.Progress += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_progress -= value;
-				((CommonSynchronizationStrategy)_concrete).Progress -= value;
+				_concrete.Progress -= value;
 			}
 		}
 
@@ -90,13 +90,13 @@ namespace SynchronizationProxies
 			add
 			{
 				_error += value;
-				((CommonSynchronizationStrategy)_concrete).Error += value;
+				_concrete.Error += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_error -= value;
-				((CommonSynchronizationStrategy)_concrete).Error -= value;
+				_concrete.Error -= value;
 			}
 		}
 
@@ -105,12 +105,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).SourceConnectionSupport;
+				return _concrete.SourceConnectionSupport;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).SourceConnectionSupport = value;
+				_concrete.SourceConnectionSupport = value;
 			}
 		}
 
@@ -119,12 +119,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).TargetConnectionSupport;
+				return _concrete.TargetConnectionSupport;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).TargetConnectionSupport = value;
+				_concrete.TargetConnectionSupport = value;
 			}
 		}
 
@@ -133,12 +133,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).Name;
+				return _concrete.Name;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).Name = value;
+				_concrete.Name = value;
 			}
 		}
 
@@ -147,12 +147,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).SourceSchema;
+				return _concrete.SourceSchema;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).SourceSchema = value;
+				_concrete.SourceSchema = value;
 			}
 		}
 
@@ -161,12 +161,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).TargetSchema;
+				return _concrete.TargetSchema;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).TargetSchema = value;
+				_concrete.TargetSchema = value;
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).CancelRequested;
+				return _concrete.CancelRequested;
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).IgnoreAllErrors;
+				return _concrete.IgnoreAllErrors;
 			}
 		}
 
@@ -197,12 +197,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataSynchronizationStrategy)_concrete).OperationStatus;
+				return _concrete.OperationStatus;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((DataSynchronizationStrategy)_concrete).OperationStatus = value;
+				_concrete.OperationStatus = value;
 			}
 		}
 
@@ -211,12 +211,12 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((CommonSynchronizationStrategy)_concrete).Options;
+				return _concrete.Options;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
-				((CommonSynchronizationStrategy)_concrete).Options = value;
+				_concrete.Options = value;
 			}
 		}
 
@@ -225,45 +225,41 @@ namespace SynchronizationProxies
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((CommonSynchronizationStrategy)_concrete).Silent;
+				return _concrete.Silent;
 			}
 		}
 
-		/// <summary>
-		/// The wrapped strategy is cast to the script strategy type, so this succeeds only while
-		/// the resolved direct strategy derives from it.
-		/// </summary>
 		public Devart.SytaTor.IScriptBuilder ScriptBuilder
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
-				return ((DataScriptSynchronizationStrategy)_concrete).ScriptBuilder;
+				return _concrete.ScriptBuilder;
 			}
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PreProcessObjects()
 		{
-			((DataSynchronizationStrategy)_concrete).PreProcessObjects();
+			_concrete.PreProcessObjects();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PostProcessObjects()
 		{
-			((DataSynchronizationStrategy)_concrete).PostProcessObjects();
+			_concrete.PostProcessObjects();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PreProcessObject(IComparisonObject comparisonObject)
 		{
-			((DataSynchronizationStrategy)_concrete).PreProcessObject(comparisonObject);
+			_concrete.PreProcessObject(comparisonObject);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PostProcessObject(IComparisonObject comparisonObject)
 		{
-			((DataSynchronizationStrategy)_concrete).PostProcessObject(comparisonObject);
+			_concrete.PostProcessObject(comparisonObject);
 		}
 
 		/// <summary>
@@ -276,7 +272,7 @@ namespace SynchronizationProxies
 			_output = null;
 			_progress = null;
 			_error = null;
-			((DataSynchronizationStrategy)_concrete).Deinitialize();
+			_concrete.Deinitialize();
 		}
 
 		/// <summary>
@@ -287,19 +283,19 @@ namespace SynchronizationProxies
 		public void Initialize(Devart.SytaTor.Compare.Cache.IDataSerializer dataSerializer)
 		{
 			this._dataSerializer = dataSerializer;
-			((DataSynchronizationStrategy)_concrete).Initialize(dataSerializer);
+			_concrete.Initialize(dataSerializer);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void DisableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
 		{
-			((DataSynchronizationStrategy)this._concrete).DisableObjects(schema, tableKeyColumnsMap);
+			this._concrete.DisableObjects(schema, tableKeyColumnsMap);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void EnableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
 		{
-			((DataSynchronizationStrategy)this._concrete).EnableObjects(schema, tableKeyColumnsMap);
+			this._concrete.EnableObjects(schema, tableKeyColumnsMap);
 		}
 
 		/// <summary>
@@ -308,37 +304,37 @@ namespace SynchronizationProxies
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public IRecordsCache OpenCacheForReading(string cacheName, System.Guid cacheId)
 		{
-			return ((DataSynchronizationStrategy)_concrete).OpenCacheForReading(cacheName, cacheId);
+			return _concrete.OpenCacheForReading(cacheName, cacheId);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void OutputFinishMessage(bool success, int count, int total)
 		{
-			((DataSynchronizationStrategy)_concrete).OutputFinishMessage(success, count, total);
+			_concrete.OutputFinishMessage(success, count, total);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessCustomAction(StatementType statementType)
 		{
-			((CommonSynchronizationStrategy)_concrete).ProcessCustomAction(statementType);
+			_concrete.ProcessCustomAction(statementType);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessObjectsBeforeTransaction(ICollection<Devart.SytaTor.IDbTable> processingObjects)
 		{
-			((DataSynchronizationStrategy)_concrete).ProcessObjectsBeforeTransaction(processingObjects);
+			_concrete.ProcessObjectsBeforeTransaction(processingObjects);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessObjectsAfterTransaction(ICollection<Devart.SytaTor.IDbTable> tables)
 		{
-			((DataSynchronizationStrategy)_concrete).ProcessObjectsAfterTransaction(tables);
+			_concrete.ProcessObjectsAfterTransaction(tables);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessDdlTriggers(string schema, bool enable, IList<string> targetEnabledDdlTriggers, int timeout)
 		{
-			((DataSynchronizationStrategy)_concrete).ProcessDdlTriggers(schema, enable, targetEnabledDdlTriggers, timeout);
+			_concrete.ProcessDdlTriggers(schema, enable, targetEnabledDdlTriggers, timeout);
 		}
 
 		/// <summary>
@@ -348,7 +344,7 @@ namespace SynchronizationProxies
 		public void ProcessInserts(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage sourceStorage,
 			ISyncRecordsStorage targetStorage)
 		{
-			((DataSynchronizationStrategy)_concrete).ProcessInserts(schema, comparisonObject, recordsCache, sourceStorage, targetStorage);
+			_concrete.ProcessInserts(schema, comparisonObject, recordsCache, sourceStorage, targetStorage);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -370,28 +366,25 @@ namespace SynchronizationProxies
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetSessionOptions()
 		{
-			((CommonSynchronizationStrategy)_concrete).SetSessionOptions();
+			_concrete.SetSessionOptions();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void RestoreSessionOptions()
 		{
-			((CommonSynchronizationStrategy)_concrete).RestoreSessionOptions();
+			_concrete.RestoreSessionOptions();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void Cancel()
 		{
-			((CommonSynchronizationStrategy)_concrete).Cancel();
+			_concrete.Cancel();
 		}
 
-		/// <summary>
-		/// Relies on the same script strategy cast as ScriptBuilder.
-		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void GenerateScriptHeader(IProductInfo productInfo)
 		{
-			((DataScriptSynchronizationStrategy)_concrete).GenerateScriptHeader(productInfo);
+			_concrete.GenerateScriptHeader(productInfo);
 		}
 	}
 }
