@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Options;
 
 #pragma warning disable 436
 #pragma warning disable 108
@@ -74,7 +75,7 @@ namespace NumericPrecisionHelpers
 			precision = effectivePrecision;
 			if (precision == 0 && scale == 0)
 			{
-				precision = 10;
+				precision = NumericGeneratorOptions.DefaultPrecision;
 			}
 			else
 			{
@@ -102,7 +103,7 @@ namespace NumericPrecisionHelpers
 			decimal result = value;
 			if (!nativeScale.HasValue || nativeScale == 0)
 				return result;
-			int precision = nativePrecision ?? 10;
+			int precision = nativePrecision ?? NumericGeneratorOptions.DefaultPrecision;
 			int writePrecision = precision;
 			int scaleFromLoader = Math.Abs((int)nativeScale);
 			if (writePrecision > 26)

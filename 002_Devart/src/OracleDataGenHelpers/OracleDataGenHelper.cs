@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.Oracle;
 using Devart.SytaTor.Oracle;
@@ -68,7 +69,7 @@ namespace OracleDataGenHelpers
 				// A missing precision is treated as 10. Generation is turned off when scale
 				// exceeds precision by 26 or more, or scale is -26 or lower. For example,
 				// NUMBER(5,31) gives 31 - 5 = 26 and is rejected, while NUMBER(5,30) is allowed.
-				int precision = dgColumnType.Precision ?? 10;
+				int precision = dgColumnType.Precision ?? NumericGeneratorOptions.DefaultPrecision;
 				if ((dgColumnType.Scale > precision && dgColumnType.Scale - precision >= 26) || (dgColumnType.Scale <= -26))
 					allowNumeric = false;
 			}

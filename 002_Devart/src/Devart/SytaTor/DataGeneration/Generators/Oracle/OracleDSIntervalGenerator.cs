@@ -204,7 +204,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 // result is an offset in milliseconds from min.
                 val = Random.Next<long>(1000000000000000, 1000000000000000 + range) - 1000000000000000;
                 // One millisecond is 10000 ticks.
-                var valTimeSpan = new TimeSpan(val * 10000);
+                var valTimeSpan = new TimeSpan(val * TimeSpan.TicksPerMillisecond);
                 valTimeSpan += min;
                 // Parts that are not randomized keep the value from min.
                 days = dsIntervalOptions.IsRandomizeDay ? valTimeSpan.Days : min.Days;
