@@ -35,7 +35,7 @@ namespace NumericPrecisionHelpers
 			scale = columnType.Scale.GetValueOrDefault(0);
 			precision = columnType.Precision.GetValueOrDefault(0);
 			// Taken before precision is capped at 26, so it reflects the declared precision.
-			int writePrecision = scale - precision;
+			int scaleOverPrecision = scale - precision;
 			if (precision > 26)
 			{
 				precision = 26;
@@ -52,7 +52,7 @@ namespace NumericPrecisionHelpers
 			else if (scale > 28)
 			{
 				scale = 28;
-				overflow = 28 - (precision + writePrecision);
+				overflow = 28 - (precision + scaleOverPrecision);
 			}
 
 			// Only a shortfall reduces the effective precision; a positive overflow leaves it as

@@ -12,12 +12,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle
         {
             var ymIntervalStart = (YMInterval) startRangeValue;
             var ymIntervalEnd = (YMInterval) endRangeValue;
-            var minMonth = (ymIntervalStart.Year + ymIntervalEnd.Year) * 12 +
+            var totalMonths = (ymIntervalStart.Year + ymIntervalEnd.Year) * 12 +
                            ymIntervalStart.Month + ymIntervalEnd.Month;
             // Integer division rounds the midpoint toward zero.
-            minMonth /= 2;
-            var year = minMonth/12;
-            var month = minMonth - year * 12;
+            totalMonths /= 2;
+            var year = totalMonths/12;
+            var month = totalMonths - year * 12;
             return new YMInterval(year, month);
         }
     }

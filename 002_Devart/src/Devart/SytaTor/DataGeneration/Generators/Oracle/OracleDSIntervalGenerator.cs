@@ -170,9 +170,9 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                         // Splits the encoded value back into day and fraction. For example, 1234
                         // at scale 3 gives day 1 and fraction 234, and 123 at scale 2 gives day 1
                         // and fraction 23, that is 230 milliseconds.
-                        var val5 = (double)next / curFracMul;
-                        var trunc = Math.Truncate(val5);
-                        var rest = Math.Round((val5 - trunc) * curFracMul);
+                        var dayAndFraction = (double)next / curFracMul;
+                        var trunc = Math.Truncate(dayAndFraction);
+                        var rest = Math.Round((dayAndFraction - trunc) * curFracMul);
                         if (next < 0 || min >= TimeSpan.Zero)
                         {
                             result = new TimeSpan((int)trunc, min.Hours, min.Minutes, min.Seconds, (int)(rest * 1000 / curFracMul));
