@@ -251,7 +251,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             }
             else
             {
-                frac = (int)Random.Next(new decimal(0), dsIntervalOptions.MaxAllowedFraction + 1);
+                frac = (int)Random.Next(0m, dsIntervalOptions.MaxAllowedFraction + 1);
             }
             return frac;
         }

@@ -59,7 +59,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 					// helper never receives a non-decimal.
 					if (res is decimal)
 						res = global::NumericPrecisionHelpers.PrecisionScaleHelper.ApplyColumnScale((decimal) res, options.ColumnType);
-					break;;
+					break;
 			}
 			return res;
 		}
