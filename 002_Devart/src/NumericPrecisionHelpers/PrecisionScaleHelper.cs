@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Options;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace NumericPrecisionHelpers
 {
 	/// <summary>

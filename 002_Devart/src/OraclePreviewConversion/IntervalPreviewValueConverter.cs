@@ -4,8 +4,6 @@ using Devart.Data.Oracle;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace OraclePreviewConversion
 {
 	/// <summary>

@@ -12,8 +12,6 @@ using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.Shell;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace OracleValueConversion
 {
 	internal partial class OracleDatabaseValueConverter : IDgDatabaseValueConverter

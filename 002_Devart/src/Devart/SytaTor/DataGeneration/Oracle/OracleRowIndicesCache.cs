@@ -3,8 +3,6 @@ using System.Text;
 using Devart.Data.Oracle;
 using Devart.SytaTor.Compare.Cache;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
