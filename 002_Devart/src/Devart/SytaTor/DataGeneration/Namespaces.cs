@@ -10,7 +10,3 @@ namespace Devart.SytaTor.DataGeneration.Interfaces.Generator
 namespace Devart.SytaTor.DataGeneration.Resources
 {
 }
-
-namespace Devart.SytaTor.Data.Oracle
-{
-}

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using Devart.SytaTor.Data.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 using Devart.SytaTor.Oracle;

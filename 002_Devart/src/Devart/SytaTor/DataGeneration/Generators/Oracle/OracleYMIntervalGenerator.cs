@@ -1,7 +1,6 @@
 namespace Devart.SytaTor.DataGeneration.Generators.Oracle {
     using System;
     using System.Runtime.InteropServices;
-    using Devart.SytaTor.DataGeneration.DbObjects;
     using Devart.SytaTor.DataGeneration.Enums;
     using Devart.SytaTor.DataGeneration.GeneralGenerator;
     using Devart.SytaTor.DataGeneration.Interfaces;
