@@ -5,10 +5,6 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 {
-	/// <summary>
-	/// The Guid identifies this generator. Changing it breaks any saved project that refers to it
-	/// by id.
-	/// </summary>
 	[Guid("558200C1-15A1-40B9-9504-8DB69AA7B16D")]
 	[DgGeneratedType("BINARY_DOUBLE")]
 	[DgInfo(Name="GeneratorNameBinaryDouble",Description="GeneratorDescriptionBinaryDouble",ResourceSource=typeof(Devart.SytaTor.Oracle.OracleDataGeneratorSR),IsBaseGenerator=true)]

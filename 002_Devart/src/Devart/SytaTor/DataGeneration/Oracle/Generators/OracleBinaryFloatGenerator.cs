@@ -5,9 +5,6 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 {
-	/// <summary>
-	/// Stable id referenced from saved projects; keep it fixed.
-	/// </summary>
 	[Guid("E29D47E5-BF9F-4F2F-88D6-B6B2D092E0CC")]
 	[DgGeneratedType("BINARY_FLOAT")]
 	[DgInfo(Name="GeneratorNameBinaryFloat",Description="GeneratorDescriptionBinaryFloat",ResourceSource=typeof(Devart.SytaTor.Oracle.OracleDataGeneratorSR),IsBaseGenerator=true)]

@@ -5,9 +5,6 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 {
-	/// <summary>
-	/// Stable id referenced from saved projects; keep it fixed.
-	/// </summary>
 	[Guid("8F9942B6-6643-415E-BF8E-B85C555E3313")]
 	[DgGeneratedType("RAW")]
 	[DgInfo(Name="GeneratorNameBinary",Description="GeneratorDescriptionBinary",ResourceSource=typeof(Devart.SytaTor.Oracle.OracleDataGeneratorSR),IsBaseGenerator=true)]
