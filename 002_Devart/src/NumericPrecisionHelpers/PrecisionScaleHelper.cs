@@ -1,9 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Options;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace NumericPrecisionHelpers
 {
 	/// <summary>
@@ -34,7 +33,7 @@ namespace NumericPrecisionHelpers
 			scale = columnType.Scale.GetValueOrDefault(0);
 			precision = columnType.Precision.GetValueOrDefault(0);
 			// Taken before precision is capped at 26, so it reflects the declared precision.
-			int writePrecision = scale - precision;
+			int scaleOverPrecision = scale - precision;
 			if (precision > 26)
 			{
 				precision = 26;
@@ -51,7 +50,7 @@ namespace NumericPrecisionHelpers
 			else if (scale > 28)
 			{
 				scale = 28;
-				overflow = 28 - (precision + writePrecision);
+				overflow = 28 - (precision + scaleOverPrecision);
 			}
 
 			// Only a shortfall reduces the effective precision; a positive overflow leaves it as
@@ -74,7 +73,7 @@ namespace NumericPrecisionHelpers
 			precision = effectivePrecision;
 			if (precision == 0 && scale == 0)
 			{
-				precision = 10;
+				precision = NumericGeneratorOptions.DefaultPrecision;
 			}
 			else
 			{
@@ -102,7 +101,7 @@ namespace NumericPrecisionHelpers
 			decimal result = value;
 			if (!nativeScale.HasValue || nativeScale == 0)
 				return result;
-			int precision = nativePrecision ?? 10;
+			int precision = nativePrecision ?? NumericGeneratorOptions.DefaultPrecision;
 			int writePrecision = precision;
 			int scaleFromLoader = Math.Abs((int)nativeScale);
 			if (writePrecision > 26)

@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.Oracle;
 using Devart.SytaTor.Oracle;
@@ -20,15 +21,14 @@ namespace OracleDataGenHelpers
 	{
 		private IIocContainer _container;
 		private CompareHelper compareHelper;
-		private DgRegistrator2 _registarator;
+		private DgRegistrator _registrator;
 		private IDgColumnTypeHelper _typeHelper;
 		public OracleDataGenHelper(IIocContainer container)
 		{
 			Devart.Guard.ArgumentNotNull(container, "container");
 			_container = container;
-			// The cast requires the registered IDgRegistrator to be DgRegistrator2, because
-			// HasRegisteredGenerators is called on it in CreateColumn.
-			_registarator = (DgRegistrator2)container.Resolve<IDgRegistrator>();
+			// The cast requires the registered IDgRegistrator to be DgRegistrator.
+			_registrator = (DgRegistrator)container.Resolve<IDgRegistrator>();
 			_typeHelper = container.Resolve<IDgColumnTypeHelper>();
 		}
 
@@ -69,14 +69,14 @@ namespace OracleDataGenHelpers
 				// A missing precision is treated as 10. Generation is turned off when scale
 				// exceeds precision by 26 or more, or scale is -26 or lower. For example,
 				// NUMBER(5,31) gives 31 - 5 = 26 and is rejected, while NUMBER(5,30) is allowed.
-				int precision = dgColumnType.Precision ?? 10;
+				int precision = dgColumnType.Precision ?? NumericGeneratorOptions.DefaultPrecision;
 				if ((dgColumnType.Scale > precision && dgColumnType.Scale - precision >= 26) || (dgColumnType.Scale <= -26))
 					allowNumeric = false;
 			}
 
 			// A column is generatable only when its numeric range passes the check above and a
 			// generator is registered for its type.
-			return new DgColumn(table, oracleColumn, allowNumeric && _registarator.HasRegisteredGenerators(dgColumnType),
+			return new DgColumn(table, oracleColumn, allowNumeric && _registrator.HasRegisteredGenerators(dgColumnType),
 				IsColumnNullable(oracleColumn.DataType), false, HasOutOfLineForeignKeyReference(oracleColumn), collationInfo);
 		}
 
@@ -132,12 +132,11 @@ namespace OracleDataGenHelpers
 		public string GetSelectedObjectsText(IEnumerable<DgTable> selectedTables)
 		{
 			HashSet<string> schemas = new HashSet<string>();
-			var s = selectedTables.Count();
 			foreach (var item in selectedTables)
 			{
 				// Schemas are collected in a set, so tables owned by the same schema count once.
 				// For example, three tables in two schemas give "3 tables" and "2 schemas".
-				schemas.Add(((DbObject)(DbTable)item).Owner);
+				schemas.Add(((DbTable)item).Owner);
 			}
 			var sTables = selectedTables.Count() == 1 ? OracleDataGeneratorSR.SelectedObjectsTextTable : string.Format(OracleDataGeneratorSR.SelectedObjectsTextTables, selectedTables.Count());
 			var sSchemas = schemas.Count == 1 ? OracleDataGeneratorSR.SelectedObjectsTextSchema : string.Format(OracleDataGeneratorSR.SelectedObjectsTextSchemas, schemas.Count);

@@ -12,8 +12,6 @@ using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.Shell;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace OracleValueConversion
 {
 	internal partial class OracleDatabaseValueConverter : IDgDatabaseValueConverter
@@ -204,7 +202,7 @@ namespace OracleValueConversion
 			string s = value as string;
 			if (string.IsNullOrEmpty(s))
 			{
-				result = (decimal)System.Convert.ChangeType(value, typeof(decimal));
+				result = System.Convert.ChangeType(value, typeof(decimal));
 				return true;
 			}
 
@@ -364,7 +362,7 @@ namespace OracleValueConversion
 			string s = value as string;
 			if (string.IsNullOrEmpty(s))
 			{
-				result = (DateTime)System.Convert.ChangeType(value, typeof(DateTime));
+				result = System.Convert.ChangeType(value, typeof(DateTime));
 				return true;
 			}
 

@@ -3,8 +3,6 @@ using System.Text;
 using Devart.Data.Oracle;
 using Devart.SytaTor.Compare.Cache;
 
-#pragma warning disable 436
-#pragma warning disable 108
 namespace Devart.SytaTor.DataGeneration.Oracle
 {
 	/// <summary>
@@ -23,8 +21,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 		{
 			// The explicit cast to long can fail or lose digits if the stored number is outside
 			// the long range.
-			OracleNumber v = ReadValue<OracleNumber>(recordIndex, columnIndex);
-			return (long)v;
+			return (long)ReadValue<OracleNumber>(recordIndex, columnIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

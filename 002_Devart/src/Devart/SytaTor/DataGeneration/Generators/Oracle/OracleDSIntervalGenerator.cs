@@ -123,8 +123,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         protected override object GenerateNextRandom(IDgContext context)
         {
-            var result = InternalGenerateNextRandom(context);
-            return result;
+            return InternalGenerateNextRandom(context);
         }
 
 
@@ -171,9 +170,9 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                         // Splits the encoded value back into day and fraction. For example, 1234
                         // at scale 3 gives day 1 and fraction 234, and 123 at scale 2 gives day 1
                         // and fraction 23, that is 230 milliseconds.
-                        var val5 = (double)next / curFracMul;
-                        var trunc = Math.Truncate(val5);
-                        var rest = Math.Round((val5 - trunc) * curFracMul);
+                        var dayAndFraction = (double)next / curFracMul;
+                        var trunc = Math.Truncate(dayAndFraction);
+                        var rest = Math.Round((dayAndFraction - trunc) * curFracMul);
                         if (next < 0 || min >= TimeSpan.Zero)
                         {
                             result = new TimeSpan((int)trunc, min.Hours, min.Minutes, min.Seconds, (int)(rest * 1000 / curFracMul));
@@ -205,7 +204,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 // result is an offset in milliseconds from min.
                 val = Random.Next<long>(1000000000000000, 1000000000000000 + range) - 1000000000000000;
                 // One millisecond is 10000 ticks.
-                var valTimeSpan = new TimeSpan(val * 10000);
+                var valTimeSpan = new TimeSpan(val * TimeSpan.TicksPerMillisecond);
                 valTimeSpan += min;
                 // Parts that are not randomized keep the value from min.
                 days = dsIntervalOptions.IsRandomizeDay ? valTimeSpan.Days : min.Days;
@@ -252,7 +251,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             }
             else
             {
-                frac = (int)Random.Next(new decimal(0), dsIntervalOptions.MaxAllowedFraction + 1);
+                frac = (int)Random.Next(0m, dsIntervalOptions.MaxAllowedFraction + 1);
             }
             return frac;
         }
