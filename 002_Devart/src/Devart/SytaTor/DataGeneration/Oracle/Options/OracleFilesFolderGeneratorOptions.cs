@@ -40,17 +40,17 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             if (column == null)
             {
-                return 0x270f;
+                return 9999;
             }
             // Blob types report no useful length, so they get the cap. Without a container the
             // blob check is skipped and the declared length is used.
             if ((base.Container != null) && base.Container.Resolve<Devart.SytaTor.DataGeneration.Interfaces.IDgColumnTypeHelper>().IsBlob(column.DataType))
             {
-                return 0x270f;
+                return 9999;
             }
-            if (0x270f < column.DataType.Length)
+            if (9999 < column.DataType.Length)
             {
-                return 0x270f;
+                return 9999;
             }
             return column.DataType.Length;
         }

@@ -59,7 +59,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             if (value.HasValue)
             {
                 int num = (int) Math.Ceiling((double) (((double) value.Value) * 0.30103));
-                this.precision = (num > 0x1a) ? 0x1a : num;
+                this.precision = (num > 26) ? 26 : num;
             }
             else
             {

@@ -20,8 +20,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [MethodImpl(MethodImplOptions.NoInlining)]
         static OracleLoremIpsumGeneratorOptions()
         {
-            LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig = 0x3e8;
-            LoremIpsumGeneratorOptions.blobMaxLenght = 0x3e8;
+            LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig = 1000;
+            LoremIpsumGeneratorOptions.blobMaxLenght = 1000;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

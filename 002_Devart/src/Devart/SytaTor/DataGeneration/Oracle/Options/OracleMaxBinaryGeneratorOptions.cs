@@ -26,7 +26,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0xfa0;
+                return 4000;
             }
             // Intentionally empty; the limit cannot be changed.
             [MethodImpl(MethodImplOptions.NoInlining)]

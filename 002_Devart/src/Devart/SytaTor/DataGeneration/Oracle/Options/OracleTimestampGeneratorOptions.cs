@@ -404,7 +404,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new TimeSpan(0x7fff, 0x17, 0x3b, 0x3b);
+                return new TimeSpan(32767, 23, 59, 59);
             }
         }
 
