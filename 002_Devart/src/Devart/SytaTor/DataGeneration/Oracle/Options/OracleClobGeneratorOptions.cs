@@ -20,7 +20,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         #endregion
 
         protected override int GetMaxStringAllowedLenght(DgColumn column) {
-            return 4000;
+            return DefaultMaxAllowedLength;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
                     (Scale != scale || Scale == Precision ?
                                                              Math.Truncate(MathHelper.GetMinDecimal(Unsigned, precision, 0)) :
                                                              base.MinAllowedValue) :
-                    new Decimal(-1, -1, -1, true, 0);
+                    decimal.MinValue;
             }
         }
 
@@ -55,7 +55,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
                     (Scale != scale || Scale == Precision ?
                                                              Math.Truncate(MathHelper.GetMaxDecimal(precision, 0)) :
                                                              base.MaxAllowedValue) :
-                    new Decimal(-1, -1, -1, false, 0);
+                    decimal.MaxValue;
             }
         }
 
@@ -100,7 +100,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
             // A column with no precision and no scale gets precision 10; a scale that is negative,
             // or positive but not below precision, is reset to 0.
             if (this.Precision == 0 && this.scale == 0)
-                this.Precision = 10;
+                this.Precision = DefaultPrecision;
             else if ((this.Precision <= this.scale && scale > 0) || scale < 0)
                 this.Scale = 0;
         }

@@ -63,7 +63,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             }
             else
             {
-                this.precision = 10;
+                this.precision = DefaultPrecision;
             }
         }
 

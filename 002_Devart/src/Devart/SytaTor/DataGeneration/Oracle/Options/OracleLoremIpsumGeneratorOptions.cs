@@ -47,7 +47,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             // this method.
             if ((base.Container != null) && base.Container.Resolve<Devart.SytaTor.DataGeneration.Interfaces.IDgColumnTypeHelper>().IsBlob(column.DataType))
             {
-                return 0xfa0;
+                return DefaultMaxAllowedLength;
             }
             int num = base.GetMaxStringAllowedLenght(column);
             if (num > LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig)
