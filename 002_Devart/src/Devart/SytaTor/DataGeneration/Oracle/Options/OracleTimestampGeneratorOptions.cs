@@ -348,7 +348,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new decimal(0);
+                return 0m;
             }
         }
 

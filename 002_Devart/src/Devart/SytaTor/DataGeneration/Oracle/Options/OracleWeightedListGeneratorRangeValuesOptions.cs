@@ -42,10 +42,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             {
                 case "NUMBER":
                     {
-                        decimal left1 = new decimal(11);
-                        decimal right1 = new decimal(22);
-                        decimal left2 = new decimal(33);
-                        decimal right2 = new decimal(44);
+                        decimal left1 = 11m;
+                        decimal right1 = 22m;
+                        decimal left2 = 33m;
+                        decimal right2 = 44m;
 
                         // Without a precision the 11 to 44 defaults stand.
                         if (columnType.Precision != null)
@@ -58,25 +58,24 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                                 scale = columnType.Scale.Value;
 
                             // Precision equal to scale leaves no integer digits, so values must
-                            // stay below 1; new decimal(1, 0, 0, false, 1) is 0.1, giving 0.1 to
-                            // 0.4.
+                            // stay below 1, giving 0.1 to 0.4.
                             if (columnType.Precision.Value == scale)
                             {
                                 //  Value < 1
-                                left1 = new decimal(1, 0, 0, false, 1);
-                                right1 = new decimal(2, 0, 0, false, 1);
-                                left2 = new decimal(3, 0, 0, false, 1);
-                                right2 = new decimal(4, 0, 0, false, 1);
+                                left1 = 0.1m;
+                                right1 = 0.2m;
+                                left2 = 0.3m;
+                                right2 = 0.4m;
                             }
                             else if (columnType.Precision.Value > scale && scale > 0)
                             {
                                 //  Value < 10
                                 if (columnType.Precision.Value - scale == 1)
                                 {
-                                    left1 = new decimal(1);
-                                    right1 = new decimal(2);
-                                    left2 = new decimal(3);
-                                    right2 = new decimal(4);
+                                    left1 = 1m;
+                                    right1 = 2m;
+                                    left2 = 3m;
+                                    right2 = 4m;
                                 }
                             }
                         }
@@ -94,11 +93,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 case "FLOAT":
                     {
                         result.Add(new WeightedListItem(
-                            new WeightedListRangeItem(new decimal(1), new decimal(2)), 25));
+                            new WeightedListRangeItem(1m, 2m), 25));
                         result.Add(new WeightedListItem(
-                            new WeightedListRangeItem(new decimal(2), new decimal(3)), 15));
+                            new WeightedListRangeItem(2m, 3m), 15));
                         result.Add(new WeightedListItem(
-                            new WeightedListRangeItem(new decimal(3), new decimal(4)), 10));
+                            new WeightedListRangeItem(3m, 4m), 10));
                         break;
                     }
                 case "BINARY_FLOAT":
