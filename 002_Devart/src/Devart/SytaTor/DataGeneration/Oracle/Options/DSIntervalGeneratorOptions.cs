@@ -72,7 +72,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
             // When the day range is a single value, stepping by a whole day could not produce
             // distinct values, so the step is one hour instead.
-            Increment = MinAllowedDay < MaxAllowedDay ? (object)new TimeSpan(1, 0, 0, 0) : (object)new TimeSpan(0, 1, 0, 0);
+            Increment = MinAllowedDay < MaxAllowedDay ? new TimeSpan(1, 0, 0, 0) : new TimeSpan(0, 1, 0, 0);
 
             MinDay = 0;
             MaxDay = MaxAllowedDay;

@@ -58,7 +58,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             if (value.HasValue)
             {
-                int num = (int) Math.Ceiling((double) (((double) value.Value) * 0.30103));
+                int num = (int) Math.Ceiling(value.Value * 0.30103);
                 this.precision = (num > 26) ? 26 : num;
             }
             else
@@ -82,7 +82,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             {
                 if (this.precision == 0)
                 {
-                    this.SetPrecision(new int?(value));
+                    this.SetPrecision(value);
                 }
             }
         }

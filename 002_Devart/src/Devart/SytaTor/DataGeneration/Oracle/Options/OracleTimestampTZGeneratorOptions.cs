@@ -83,7 +83,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 DateTimeOffset val = (DateTimeOffset)value;
                 MinDate = val.Date;
                 MinTime = val.TimeOfDay.SetMilliseconds(0);
-                MinFraction = (decimal)val.Millisecond;
+                MinFraction = val.Millisecond;
                 // Offset.Hours drops minutes, so +05:30 is stored as 5.
                 MinTimeZone = val.Offset.Hours;
             }
@@ -106,7 +106,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
                 DateTimeOffset val = (DateTimeOffset)value;
                 MaxDate = val.Date;
                 MaxTime = val.TimeOfDay.SetMilliseconds(0);
-                MaxFraction = (decimal)val.Millisecond;
+                MaxFraction = val.Millisecond;
                 MaxTimeZone = val.Offset.Hours;
             }
         }
