@@ -70,10 +70,9 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             get
             {
-                DateTime mvd = MinDate;
                 // MinFraction is passed as the millisecond argument, so it must stay within 0 to
                 // 999 or the constructor throws.
-                return new DateTimeOffset(mvd.Year, MinDate.Month, MinDate.Day,
+                return new DateTimeOffset(MinDate.Year, MinDate.Month, MinDate.Day,
                     MinTime.Hours, MinTime.Minutes, MinTime.Seconds, (int)MinFraction,
                     new TimeSpan(MinTimeZone, 0, 0));
             }
@@ -96,8 +95,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             get
             {
-                DateTime mad = MaxDate;
-                return new DateTimeOffset(mad.Year, MaxDate.Month, MaxDate.Day,
+                return new DateTimeOffset(MaxDate.Year, MaxDate.Month, MaxDate.Day,
                     MaxTime.Hours, MaxTime.Minutes, MaxTime.Seconds, (int)MaxFraction,
                     new TimeSpan(MaxTimeZone, 0, 0));
             }
