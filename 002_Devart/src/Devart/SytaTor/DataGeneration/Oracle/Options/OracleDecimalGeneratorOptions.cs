@@ -10,8 +10,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
 
     [Serializable]
     public class OracleDecimalGeneratorOptions : DecimalGeneratorOptions {
-        private int scale;
-        private int precision;
+        private int columnScale;
+        private int effectivePrecision;
         private DgColumnType _DataType;
 
         #region .ctor
@@ -42,8 +42,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         public override decimal MinAllowedValue {
             get {
                 return DataType != null ?
-                    (Scale != scale || Scale == Precision ?
-                                                             Math.Truncate(MathHelper.GetMinDecimal(Unsigned, precision, 0)) :
+                    (Scale != columnScale || Scale == Precision ?
+                                                             Math.Truncate(MathHelper.GetMinDecimal(Unsigned, effectivePrecision, 0)) :
                                                              base.MinAllowedValue) :
                     decimal.MinValue;
             }
@@ -52,8 +52,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         public override decimal MaxAllowedValue {
             get {
                 return DataType != null ?
-                    (Scale != scale || Scale == Precision ?
-                                                             Math.Truncate(MathHelper.GetMaxDecimal(precision, 0)) :
+                    (Scale != columnScale || Scale == Precision ?
+                                                             Math.Truncate(MathHelper.GetMaxDecimal(effectivePrecision, 0)) :
                                                              base.MaxAllowedValue) :
                     decimal.MaxValue;
             }
@@ -84,24 +84,24 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
 
             // Fields are filled from the column after the base has set its own precision and
             // scale.
-            int __precision;
-            int _scale;
-            int _length;
+            int precision;
+            int scale;
+            int effectivePrecision;
 
-            PrecisionScaleHelper.GetColumnPrecisionAndScale(DataType, out __precision, out _scale, out _length);
+            PrecisionScaleHelper.GetColumnPrecisionAndScale(DataType, out precision, out scale, out effectivePrecision);
 
-            this.Precision = __precision;
+            this.Precision = precision;
             // The field keeps the column's scale, so MinAllowedValue and MaxAllowedValue can tell
             // when the user has changed Scale.
-            this.Scale = this.scale = _scale;
+            this.Scale = this.columnScale = scale;
 
-            this.precision = _length;
+            this.effectivePrecision = effectivePrecision;
 
             // A column with no precision and no scale gets precision 10; a scale that is negative,
             // or positive but not below precision, is reset to 0.
-            if (this.Precision == 0 && this.scale == 0)
+            if (this.Precision == 0 && this.columnScale == 0)
                 this.Precision = DefaultPrecision;
-            else if ((this.Precision <= this.scale && scale > 0) || scale < 0)
+            else if ((this.Precision <= this.columnScale && columnScale > 0) || columnScale < 0)
                 this.Scale = 0;
         }
         #endregion
