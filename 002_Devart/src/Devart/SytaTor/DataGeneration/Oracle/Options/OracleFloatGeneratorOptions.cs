@@ -58,8 +58,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             if (value.HasValue)
             {
-                int num = (int) Math.Ceiling(value.Value * 0.30103);
-                this.precision = (num > 26) ? 26 : num;
+                int digits = (int) Math.Ceiling(value.Value * 0.30103);
+                this.precision = (digits > 26) ? 26 : digits;
             }
             else
             {

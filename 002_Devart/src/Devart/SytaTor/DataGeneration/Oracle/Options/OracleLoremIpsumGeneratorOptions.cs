@@ -49,12 +49,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             {
                 return DefaultMaxAllowedLength;
             }
-            int num = base.GetMaxStringAllowedLenght(column);
-            if (num > LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig)
+            int maxLength = base.GetMaxStringAllowedLenght(column);
+            if (maxLength > LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig)
             {
-                num = LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig;
+                maxLength = LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig;
             }
-            return num;
+            return maxLength;
         }
     }
 }

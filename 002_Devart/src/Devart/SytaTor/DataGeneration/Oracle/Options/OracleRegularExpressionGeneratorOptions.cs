@@ -35,55 +35,55 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetDefaultExpression(DgColumnType dbColumnType)
         {
-            string str = dbColumnType.Name;
-            if (str != null)
+            string typeName = dbColumnType.Name;
+            if (typeName != null)
             {
                 // BINARY_DOUBLE and BINARY_FLOAT share the same pattern: an optional sign, up to
                 // five integer digits, one or two fraction digits and an optional exponent.
-                if (!(str == "BINARY_DOUBLE") && !(str == "BINARY_FLOAT"))
+                if (!(typeName == "BINARY_DOUBLE") && !(typeName == "BINARY_FLOAT"))
                 {
-                    if (str == "INTERVAL DAY TO SECOND")
+                    if (typeName == "INTERVAL DAY TO SECOND")
                     {
                         return @"-?(0\D|1\D|2[0-8]).((\b\d)|(2[0-3])):[0-5]\d:[0-5]\d((.\d{1,3})?)";
                     }
-                    if (str == "INTERVAL YEAR TO MONTH")
+                    if (typeName == "INTERVAL YEAR TO MONTH")
                     {
                         return @"[+-]\d\d-(\d|1[0-1])";
                     }
                     // All three timestamp variants share one pattern, allowing up to seven
                     // fraction digits.
-                    if (((str == "TIMESTAMP") || (str == "TIMESTAMP WITH TIME ZONE")) || (str == "TIMESTAMP WITH LOCAL TIME ZONE"))
+                    if (((typeName == "TIMESTAMP") || (typeName == "TIMESTAMP WITH TIME ZONE")) || (typeName == "TIMESTAMP WITH LOCAL TIME ZONE"))
                     {
                         return @"(19|20)\d\d-(\D|1[0-2])-(0\D|1\D|2[0-8]) ((\b\d)|(2[0-3])):[0-5]\d:[0-5]\d((.\d{1,7})?)";
                     }
                     // Character and large-text types all get uppercase alphanumeric strings of at
                     // least one character.
-                    if (((((((str == "CLOB") || (str == "NCLOB")) || ((str == "LONG") || (str == "VARCHAR"))) || (str == "VARCHAR2")) || (str == "CHAR")) || (str == "NCHAR")) || (str == "NVARCHAR2"))
+                    if (((((((typeName == "CLOB") || (typeName == "NCLOB")) || ((typeName == "LONG") || (typeName == "VARCHAR"))) || (typeName == "VARCHAR2")) || (typeName == "CHAR")) || (typeName == "NCHAR")) || (typeName == "NVARCHAR2"))
                     {
                         return @"[0-9A-Z]+";
                     }
-                    if (str == "XMLTYPE")
+                    if (typeName == "XMLTYPE")
                     {
                         return @"(<string>\w{,10}</string>){1,5}";
                     }
-                    if (((str == "DECIMAL") || (str == "NUMBER")) || (str == "FLOAT"))
+                    if (((typeName == "DECIMAL") || (typeName == "NUMBER")) || (typeName == "FLOAT"))
                     {
                         return @"-?\D\d{,2}(.\D)?";
                     }
-                    if (str == "INTEGER")
+                    if (typeName == "INTEGER")
                     {
                         return @"-?\D\d*";
                     }
                     // DATE returns a date-only pattern. Any other name that is not RAW, LONG RAW
                     // or BLOB falls through to the base default.
-                    if (str != "DATE")
+                    if (typeName != "DATE")
                     {
                         // Binary types are generated as pairs of hex digits.
-                        if ((str == "RAW") || (str == "LONG RAW"))
+                        if ((typeName == "RAW") || (typeName == "LONG RAW"))
                         {
                             return @"(\h{2})+";
                         }
-                        if (str == "BLOB")
+                        if (typeName == "BLOB")
                         {
                             return @"(\h{2})+";
                         }
