@@ -44,7 +44,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
             }
             // Blob types report no useful length, so they get the cap. Without a container the
             // blob check is skipped and the declared length is used.
-            if ((base.Container != null) && base.Container.Resolve<Devart.SytaTor.DataGeneration.Interfaces.IDgColumnTypeHelper>().IsBlob(column.DataType))
+            if ((base.Container != null) && base.Container.Resolve<IDgColumnTypeHelper>().IsBlob(column.DataType))
             {
                 return 9999;
             }

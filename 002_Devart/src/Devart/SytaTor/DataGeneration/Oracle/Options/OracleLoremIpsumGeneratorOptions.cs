@@ -45,7 +45,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         {
             // Column is dereferenced here without a null check, so a null column must never reach
             // this method.
-            if ((base.Container != null) && base.Container.Resolve<Devart.SytaTor.DataGeneration.Interfaces.IDgColumnTypeHelper>().IsBlob(column.DataType))
+            if ((base.Container != null) && base.Container.Resolve<IDgColumnTypeHelper>().IsBlob(column.DataType))
             {
                 return DefaultMaxAllowedLength;
             }

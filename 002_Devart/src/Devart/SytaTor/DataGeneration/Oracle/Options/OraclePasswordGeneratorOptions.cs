@@ -8,7 +8,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     /// Password options for this database. Empty strings are disabled in both constructors.
     /// </summary>
     [Serializable]
-    public class OraclePasswordGeneratorOptions : Devart.SytaTor.DataGeneration.Options.PasswordGeneratorOptions
+    public class OraclePasswordGeneratorOptions : PasswordGeneratorOptions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public OraclePasswordGeneratorOptions()
