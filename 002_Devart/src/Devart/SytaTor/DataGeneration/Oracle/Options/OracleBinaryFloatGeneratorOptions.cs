@@ -29,7 +29,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
         }
         #endregion
 
-        #region Props -> IFloatPointOption
+        #region Props -> IPrecisionScaleOptions
 
         public override int Scale {
             // Fixed scale of 2 and precision of 7; both setters ignore input.
