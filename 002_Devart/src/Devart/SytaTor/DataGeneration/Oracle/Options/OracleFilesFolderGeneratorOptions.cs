@@ -4,7 +4,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     using Devart.SytaTor.DataGeneration.Options;
     using Devart.Shell;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Options for the files-folder generator when the target column belongs to this database.
@@ -13,17 +12,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     [Serializable]
     public class OracleFilesFolderGeneratorOptions : FilesFolderGeneratorOptions
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleFilesFolderGeneratorOptions()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleFilesFolderGeneratorOptions(IIocContainer container, DgColumn column) : base(container, column)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Assign(DgColumn column, DgSettings settings)
         {
             base.Assign(column, settings);
@@ -35,7 +31,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// Caps generated text at 9999 characters. A null column or a blob column gets the full
         /// cap; any other column gets its declared length if that is smaller.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override int GetMaxStringAllowedLenght(DgColumn column)
         {
             if (column == null)

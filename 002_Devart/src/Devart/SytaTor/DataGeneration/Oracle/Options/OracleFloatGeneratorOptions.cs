@@ -3,7 +3,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     using Devart.SytaTor.DataGeneration.Options;
     using Devart.Shell;
     using System;
-    using System.Runtime.CompilerServices;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -15,7 +14,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     {
         private int precision;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleFloatGeneratorOptions()
         {
         }
@@ -24,7 +22,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// Precision must be set before the min and max are read, in case the defaults depend on
         /// it. The defaults are truncated because scale is zero.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleFloatGeneratorOptions(IIocContainer container, DgColumn column) : base(container, column)
         {
             if (column != null)
@@ -38,7 +35,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// <summary>
         /// Precision is set before base.Assign so the base sees the converted value.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Assign(DgColumn column, DgSettings settings)
         {
             if (column != null)
@@ -53,7 +49,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// up, capped at 26. For example, 126 bits gives 126 * 0.30103 = 37.93, rounded up to 38,
         /// capped to 26; 10 bits gives 3.01, rounded up to 4. A null precision gives 10.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetPrecision(int? value)
         {
             if (value.HasValue)
@@ -70,14 +65,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlIgnore]
         public override int Precision
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.precision;
             }
             // Only the first nonzero assignment takes effect. After that the value stays fixed, so
             // deserialized values cannot override precision already derived from the column.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 if (this.precision == 0)
@@ -93,12 +86,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlIgnore]
         public override int Scale
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return 0;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
             }

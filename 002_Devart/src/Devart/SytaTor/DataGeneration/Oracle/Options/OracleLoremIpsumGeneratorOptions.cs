@@ -4,7 +4,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     using Devart.SytaTor.DataGeneration.Options;
     using Devart.Shell;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Lorem ipsum options for this database. Empty strings are disabled, and long and blob lengths
@@ -17,20 +16,17 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// These are static fields on the shared base class, so running this constructor changes
         /// them for every lorem ipsum options instance, not just this subclass.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static OracleLoremIpsumGeneratorOptions()
         {
             LoremIpsumGeneratorOptions.suggestedLenghtWhenToBig = 1000;
             LoremIpsumGeneratorOptions.blobMaxLenght = 1000;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleLoremIpsumGeneratorOptions()
         {
             base.IsEmptyStringSupported = false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleLoremIpsumGeneratorOptions(IIocContainer container, DgColumn column) : base(container, column)
         {
             base.IsEmptyStringSupported = false;
@@ -40,7 +36,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// A blob column gets 4000 characters. Any other column takes the base limit, capped at the
         /// suggested length, which is 1000 once the static constructor has run.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override int GetMaxStringAllowedLenght(DgColumn column)
         {
             // Column is dereferenced here without a null check, so a null column must never reach

@@ -2,7 +2,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 {
     using Devart.SytaTor.DataGeneration.Options;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Query-values options. Empty strings are disabled after each assignment from a column.
@@ -10,17 +9,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     [Serializable]
     public class OracleQueryValuesGeneratorOptions : QueryValuesGeneratorOptions
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleQueryValuesGeneratorOptions()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleQueryValuesGeneratorOptions(DgColumn column, DgSettings settings) : base(column, settings)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Assign(DgColumn column, DgSettings settings)
         {
             base.Assign(column, settings);

@@ -2,7 +2,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 {
     using Devart.SytaTor.DataGeneration.Options;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Regular-expression options. Each column type gets a default pattern, and empty strings are
@@ -11,17 +10,14 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     [Serializable]
     public class OracleRegularExpressionGeneratorOptions : RegularExpressionGeneratorOptions
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleRegularExpressionGeneratorOptions()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleRegularExpressionGeneratorOptions(DgColumn column, DgSettings settings) : base(column, settings)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Assign(DgColumn column, DgSettings settings)
         {
             base.Assign(column, settings);
@@ -32,7 +28,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// Chooses a default pattern by exact, case-sensitive type name. Any name not listed,
         /// including a null name, falls back to the base pattern.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetDefaultExpression(DgColumnType dbColumnType)
         {
             string typeName = dbColumnType.Name;

@@ -3,7 +3,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     using Devart.SytaTor.DataGeneration.Options;
     using Devart.Shell;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Shuffled-text options. Empty strings are disabled only in the constructor that takes a
@@ -12,12 +11,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     [Serializable]
     public class OracleShuffledTextGeneratorOptions : ShuffledTextGeneratorOptions
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleShuffledTextGeneratorOptions()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleShuffledTextGeneratorOptions(IIocContainer container, DgColumn column) : base(container, column)
         {
             base.IsEmptyStringSupported = false;

@@ -2,7 +2,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 {
     using Devart.SytaTor.DataGeneration.Options;
     using System;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Text-file options. Empty strings are disabled only in the constructor that takes a column
@@ -11,12 +10,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     [Serializable]
     public class OracleTextFileGeneratorOptions : TextFileGeneratorOptions
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTextFileGeneratorOptions()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTextFileGeneratorOptions(DgColumn column, DgSettings settings) : base(column, settings)
         {
             base.IsEmptyStringSupported = false;

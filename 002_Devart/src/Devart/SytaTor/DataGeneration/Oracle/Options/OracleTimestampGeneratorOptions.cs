@@ -8,7 +8,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
     using Devart.SytaTor.DataGeneration.Validate;
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -42,12 +41,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// <summary>
         /// Chains to the column constructor with nulls, so deserialization gets the same defaults.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTimestampGeneratorOptions() : this(null, null)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTimestampGeneratorOptions(DgColumn column, DgSettings settings) : base(column, settings)
         {
             // Defaults: dates run from 1970-01-01 to today, times run from 00:00:01 to the current
@@ -68,7 +65,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// Scale is applied after base.Assign. A column without a scale gets 0, which also resets
         /// MaxAllowedFraction. Column must not be null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Assign(DgColumn column, DgSettings settings)
         {
             base.Assign(column, settings);
@@ -79,7 +75,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// Returns base errors unchanged if there are any. Otherwise returns this class's errors,
         /// or null if there are none or the range type is neither Offset nor Absolute.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override List<ValidationSummary> GetValidateSummaries()
         {
             List<ValidationSummary> validateSummaries = base.GetValidateSummaries();
@@ -156,12 +151,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlElement("MaxTime")]
         public long MaxTimeTicks
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.MaxTime.Ticks;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.MaxTime = new TimeSpan(value);
@@ -174,12 +167,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlElement("MinTime")]
         public long MinTimeTicks
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.MinTime.Ticks;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.MinTime = new TimeSpan(value);
@@ -191,7 +182,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// </summary>
         public DateTime DefaultMaxDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return DateTime.Now;
@@ -200,7 +190,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public DateTime DefaultMinDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return defaultMinValueDateTime;
@@ -209,7 +198,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal DefaultMaxFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.MaxAllowedFraction;
@@ -218,7 +206,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal DefaultMinFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.MinAllowedFraction;
@@ -227,12 +214,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public bool IsRandomizeDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.randomizeDate;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.randomizeDate = value;
@@ -241,12 +226,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public bool IsRandomizeTime
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.randomizeTime;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.randomizeTime = value;
@@ -255,12 +238,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public bool IsRandomizeFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.randomizeFraction;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.randomizeFraction = value;
@@ -269,7 +250,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public DateTime MaxAllowedDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return maxAllowedDateTime;
@@ -278,12 +258,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal MaxAllowedFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.maxAllowedFraction;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.maxAllowedFraction = value;
@@ -292,13 +270,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public DateTime MaxDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.maxDate;
             }
             // Keeps only the date part; any time of day is discarded.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.maxDate = value.Date;
@@ -307,12 +283,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal MaxFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.maxFraction;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.maxFraction = value;
@@ -322,12 +296,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlIgnore]
         public TimeSpan MaxTime
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.maxTime;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.maxTime = value;
@@ -336,7 +308,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public DateTime MinAllowedDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return minAllowedDateTime;
@@ -345,7 +316,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal MinAllowedFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return 0m;
@@ -354,13 +324,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public DateTime MinDate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.minDate;
             }
             // Keeps only the date part, like MaxDate.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.minDate = value.Date;
@@ -369,12 +337,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public decimal MinFraction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.minFraction;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.minFraction = value;
@@ -384,12 +350,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         [XmlIgnore]
         public TimeSpan MinTime
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.minTime;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.minTime = value;
@@ -401,7 +365,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// </summary>
         public override object MaxIncrement
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return new TimeSpan(32767, 23, 59, 59);
@@ -413,7 +376,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
         /// </summary>
         public override object MinIncrement
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return new TimeSpan(0, 0, 0, 1);
@@ -422,12 +384,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public int Precision
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.precision;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.precision = value;
@@ -436,14 +396,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public int Scale
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.scale;
             }
             // Clamps to at most three digits and then recomputes the fraction upper limit, so
             // MaxAllowedFraction always follows the stored scale. Negative values are not clamped.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.scale = (value <= this.fractionLengthMaxAllowed) ? value : this.fractionLengthMaxAllowed;
@@ -453,7 +411,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options
 
         public TimePrecision TimePrecision
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return TimePrecision.Local;
