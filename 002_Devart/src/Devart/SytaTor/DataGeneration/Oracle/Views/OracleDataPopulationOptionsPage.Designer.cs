@@ -260,7 +260,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             cbLobDir.Properties.Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[] { new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             cbLobDir.Size = new System.Drawing.Size(1, 20);
             cbLobDir.TabIndex = 12;
-            cbLobDir.SelectedIndexChanged += cbLobSelectSharedPath_SelectedIndexChanged;
+            cbLobDir.SelectedIndexChanged += cbLobDir_SelectedIndexChanged;
             // 
             // btNewLobDir
             // 
@@ -291,7 +291,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             edLobPath.Name = "edLobPath";
             edLobPath.Size = new System.Drawing.Size(1, 20);
             edLobPath.TabIndex = 15;
-            edLobPath.CustomDisplayText += dcmbLobDir_CustomDisplayText;
+            edLobPath.CustomDisplayText += edLobPath_CustomDisplayText;
             // 
             // btBrowseLobPath
             // 

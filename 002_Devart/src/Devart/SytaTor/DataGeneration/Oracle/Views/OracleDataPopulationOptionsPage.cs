@@ -123,7 +123,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             if (chkSyncLobsViaFiles.Checked)
             {
                 Presenter.SynchronizationOptions.SetValue("BlobFolderAlias", _lobDir);
-                // The placeholder text shown by dcmbLobDir_CustomDisplayText is treated as an
+                // The placeholder text shown by edLobPath_CustomDisplayText is treated as an
                 // empty path, so it is never saved as a real folder.
                 string path = string.Equals(edLobPath.Text, CompareSR.DataSynchronizationOptionEditText_SynchronizeViaFiles) ? string.Empty : edLobPath.Text;
                 Presenter.SynchronizationOptions.SetValue("FileStoragePath", path);
@@ -408,7 +408,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// When the shared path is empty, a placeholder text is shown in its place. OnLeave
         /// recognises that text and saves it as an empty path.
         /// </summary>
-        private void dcmbLobDir_CustomDisplayText(object sender, CustomDisplayTextEventArgs e)
+        private void edLobPath_CustomDisplayText(object sender, CustomDisplayTextEventArgs e)
         {
             if (String.IsNullOrEmpty(e.DisplayText))
                 e.DisplayText = CompareSR.DataSynchronizationOptionEditText_SynchronizeViaFiles;
@@ -419,7 +419,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Choosing the refresh entry, which is the only item that is not a DatabaseInfo, reloads
         /// the list from the server. Choosing a directory makes it the alias OnLeave stores.
         /// </summary>
-        private void cbLobSelectSharedPath_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbLobDir_SelectedIndexChanged(object sender, EventArgs e)
         {
 	        int selectedIndex = cbLobDir.SelectedIndex;
 
