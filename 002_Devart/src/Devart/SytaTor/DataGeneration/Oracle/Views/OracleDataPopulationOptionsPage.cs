@@ -181,7 +181,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                     RefreshLobDirectories();
 
                     chkSyncLobsViaFiles.Checked = useFiles;
-                    SetAlignFileControlStates(useFiles);
+                    SetLobFileControlStates(useFiles);
 
                     // The saved alias is shown at once, and OnRefreshOracleDirsDone later selects
                     // it or clears it if the server list does not contain it.
@@ -192,7 +192,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                 {
                     chkSyncLobsViaFiles.Enabled = false;
                     chkSyncLobsViaFiles.Checked = false;
-                    SetAlignFileControlStates(false);               
+                    SetLobFileControlStates(false);               
                 }
             }
             else
@@ -228,7 +228,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// The directory list and New button stay disabled while a directory refresh is pending;
         /// OnRefreshOracleDirsDone enables them when it ends.
         /// </summary>
-        private void SetAlignFileControlStates(bool enabled)
+        private void SetLobFileControlStates(bool enabled)
         {
             lbDirectoryLob.Enabled = enabled;
             cbLobDir.Enabled = enabled && localDatabasesOperation == null;
@@ -526,7 +526,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         void chkSyncLobsViaFiles_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("SynchronizeViaFiles", chkSyncLobsViaFiles.Checked);
-            SetAlignFileControlStates(chkSyncLobsViaFiles.Checked);
+            SetLobFileControlStates(chkSyncLobsViaFiles.Checked);
             ResetContinue();
         }
 
