@@ -295,10 +295,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Finds the option control under the mouse and shows its description. Hidden controls and
         /// controls without a window handle are skipped, because ScreenToClient needs a handle.
         /// </summary>
-        private void SynchronizeTimer_Tick()
+        private void UpdateOptionDescription()
         {
             Point mousePos = MousePosition;
-            string curOptionState = null;
+            string curOptionDescription = null;
 
             for (int i = 0; i < _optionsDescriptionPairs.Count; i++ )
             {
@@ -318,12 +318,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                 {
                     // No break follows, so if controls overlap the last matching entry in the list
                     // wins.
-                    curOptionState = optionDescriptionPair.Value;
+                    curOptionDescription = optionDescriptionPair.Value;
                 }
             }
 
             // With no match the label reverts to its hint text and is greyed out.
-            if (string.IsNullOrEmpty(curOptionState))
+            if (string.IsNullOrEmpty(curOptionDescription))
             {
                 lbDescription.Enabled = false;
                 lbDescription.Text = CompareRes.DatabaseSynchronizationOptionsPage_lbOptionDescription_Text;
@@ -331,7 +331,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             else
             {
                 lbDescription.Enabled = true;
-                lbDescription.Text = curOptionState;
+                lbDescription.Text = curOptionDescription;
             }
         }
 
@@ -451,7 +451,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
             if (form == null || form.ContainsFocus)
             {
-	            SynchronizeTimer_Tick();
+	            UpdateOptionDescription();
             }
         }
 
