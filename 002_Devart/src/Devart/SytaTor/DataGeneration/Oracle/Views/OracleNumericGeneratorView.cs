@@ -17,7 +17,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 		/// Set only while OnReady loads values, so the ValueChanged handlers don't write them back
 		/// into the ViewModel.
 		/// </summary>
-		private bool dataLoaded;
+		private bool loadingData;
 
 		public GeneratorOptionsViewModel ViewModel { get; set; }
 
@@ -29,7 +29,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
 		public void OnReady()
 		{
-			dataLoaded = true;
+			loadingData = true;
 
 			// Bounds are set before the values so the loaded values are not clamped to the
 			// designer's limits.
@@ -46,7 +46,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 			seMaxValue.Value = Convert.ToDecimal(ViewModel.MaxValue);
 			lbMaxResult.Text = PrepareResult(seMaxValue.Value);
 
-			dataLoaded = false;
+			loadingData = false;
 			tlpLayoutPanel.Visible = true;
 		}
 
@@ -88,7 +88,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
 		private void OnMinValueChanged(object sender, EventArgs e)
 		{
-			if (dataLoaded)
+			if (loadingData)
 			{
 				return;
 			}
@@ -99,7 +99,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
 		private void OnMaxValueChanged(object sender, EventArgs e)
 		{
-			if (dataLoaded)
+			if (loadingData)
 			{
 				return;
 			}
