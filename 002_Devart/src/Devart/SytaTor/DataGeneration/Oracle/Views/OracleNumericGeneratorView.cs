@@ -24,7 +24,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 		public OracleNumericGeneratorView()
 		{
 			InitializeComponent();
-			InitializeComponents();
+			LocalizeComponent();
 		}
 
 		public void OnReady()
@@ -108,7 +108,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 			lbMaxResult.Text = PrepareResult(seMaxValue.Value);
 		}
 
-		private void InitializeComponents()
+		private void LocalizeComponent()
 		{
 			lbMin.Text = OracleDataGeneratorRes.OracleNumericGeneratorView_lbMin_Text;
 			lbMax.Text = OracleDataGeneratorRes.OracleNumericGeneratorView_lbMax_Text;
