@@ -88,11 +88,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 		{
 			destinationControl.InitializeConnections();
 
-			object mon = destinationControl.GetProperty(DestinationProperty.Provider);
+			object provider = destinationControl.GetProperty(DestinationProperty.Provider);
 			var viewModel = Presenter.Wizard.ViewModel;
 			// Seeds the control only when it has no provider yet, then resets the modified flag so
 			// this restore does not count as a user change.
-			if (mon == null && viewModel.DataConnection != null)
+			if (provider == null && viewModel.DataConnection != null)
 			{
 				destinationControl.SetProperty(DestinationProperty.Provider, viewModel.DataConnection);
 				viewModel.ResetModified();
