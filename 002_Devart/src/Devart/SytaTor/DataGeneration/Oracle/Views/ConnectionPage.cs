@@ -245,8 +245,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 			else
 			{
 				var newlist = new List<string>();
-				var schemas = this.schemas;
-				foreach (var schema in schemas)
+				foreach (var schema in this.schemas)
 				{
 					if (schema.Checked)
 					{
