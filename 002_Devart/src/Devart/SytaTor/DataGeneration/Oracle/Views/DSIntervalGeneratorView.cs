@@ -56,8 +56,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             lbDay.Visible = seMinDay.Visible = seMaxDay.Visible = chkDateRandom.Visible = true;
             // Limits are set before the EditValue bindings are added, so the bound day values are
             // accepted against the model's range and not the designer's range.
-            seMinDay.Properties.MinValue = seMaxDay.Properties.MinValue = (decimal)viewModel.MinAllowedDay;
-            seMinDay.Properties.MaxValue = seMaxDay.Properties.MaxValue = (decimal)viewModel.MaxAllowedDay;
+            seMinDay.Properties.MinValue = seMaxDay.Properties.MinValue = viewModel.MinAllowedDay;
+            seMinDay.Properties.MaxValue = seMaxDay.Properties.MaxValue = viewModel.MaxAllowedDay;
             seMaxDay.DataBindings.Add("EditValue", ViewModel, "MaxDay", false, DataSourceUpdateMode.OnPropertyChanged);
             seMinDay.DataBindings.Add("Enabled", ViewModel, "MinDayEnabled", false, DataSourceUpdateMode.OnPropertyChanged);
             seMaxDay.DataBindings.Add("Enabled", ViewModel, "MaxDayEnabled", false, DataSourceUpdateMode.OnPropertyChanged);
