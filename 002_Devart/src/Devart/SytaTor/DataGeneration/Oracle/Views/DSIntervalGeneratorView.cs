@@ -13,7 +13,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
     public partial class DSIntervalGeneratorView : ScalableControl, IGeneratorOptionsView
     {
-        private static readonly TimeSpan EmptyTimeSpan = new TimeSpan();
         private DateTimeDistributionOptionsViewModel viewModel;
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
