@@ -124,7 +124,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             if (e.PropertyName == "IsRandomizeTime") {
                 seMaxTime.EditValue = viewModel.MaxTime;
                 seMinTime.EditValue = viewModel.MinTime;
-            } else if (ReferenceEquals(e.PropertyName, "DistributionMode")) {
+            } else if (e.PropertyName == "DistributionMode") {
                 chkTimeRandom.Enabled = !ViewModel.SequentialDistributionMode;
                 chkDateRandom.Enabled = !ViewModel.SequentialDistributionMode && viewModel.MinDayEnabled;
             }
