@@ -66,7 +66,7 @@ namespace DateTimeDistribution {
                 TimeSpan increment = (TimeSpan)IncrementOptions.Increment;
                 // Returns the increment without its days and milliseconds; for example, 2.03:04:05
                 // gives 03:04:05.
-                return new TimeSpan(increment.Hours, ((TimeSpan)IncrementOptions.Increment).Minutes, ((TimeSpan)IncrementOptions.Increment).Seconds);
+                return new TimeSpan(increment.Hours, increment.Minutes, increment.Seconds);
             }
             set {
                 TimeSpan increment = (TimeSpan)IncrementOptions.Increment;
