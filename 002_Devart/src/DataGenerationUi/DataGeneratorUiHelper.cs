@@ -16,7 +16,6 @@ namespace DataGenerationUi
 	{
 		public System.Drawing.Bitmap DataGeneratorImage 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return Resource.data_generator;
@@ -25,7 +24,6 @@ namespace DataGenerationUi
 
 		public System.Drawing.Bitmap DataGeneratorWizard 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return Resource.GenerateDataProperties;
@@ -34,7 +32,6 @@ namespace DataGenerationUi
 
 		public System.Drawing.Bitmap DataPopulationWizard 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return Resource.GenerateDataSync;
@@ -43,7 +40,6 @@ namespace DataGenerationUi
 
 		public string OptionsPageDescription 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return DataGeneratorSR.WizardPageOptionsDescription;
@@ -52,7 +48,6 @@ namespace DataGenerationUi
 
 		public string DescribeDatabaseText 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return OracleDataGeneratorSR.ProgressTitleDescribeSchemas;
@@ -61,7 +56,6 @@ namespace DataGenerationUi
 
 		public string ArrowButtonHint
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return OracleDataGeneratorSR.ArrowButtonHint;
@@ -70,7 +64,6 @@ namespace DataGenerationUi
 
 		public string TooltipProviderDatabase
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Returns markup with bold tags, so the consumer must render the tooltip as
@@ -81,14 +74,12 @@ namespace DataGenerationUi
 
 		public string SqlQueryWelcomeMessage
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return OracleDataGeneratorSR.SqlQueryWelcomeMessage;
 			}
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public string GetDestinationServerName(IDataConnection connection)
 		{
 			// The connection must not be null. The connection name is shown as the destination
@@ -96,7 +87,6 @@ namespace DataGenerationUi
 			return connection.Name;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public string DatabaseNameToString(DgDatabaseName databaseName)
 		{
 			// The cast to object forces a reference check, bypassing any equality operator defined
@@ -122,7 +112,6 @@ namespace DataGenerationUi
 
 		public bool IsEmptyStringSupported 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				// Reported as unsupported because Oracle stores an empty string in a character

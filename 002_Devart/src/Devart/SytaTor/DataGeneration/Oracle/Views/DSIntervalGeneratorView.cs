@@ -28,9 +28,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         public GeneratorOptionsViewModel ViewModel
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return viewModel; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 // The handler is detached from the old model so that it no longer updates this

@@ -15,7 +15,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Required method for Designer support - do not modify 
         /// the contents of this method with the code editor.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             tlpLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
@@ -423,7 +422,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         }
         #endregion
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeAdditionalComponent()
         {
             chkExcludeComments.Properties.Caption = OracleDataGeneratorRes.OracleDataPopulationOptionsPage_chkExcludeComments_Properties_Caption;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -36,7 +35,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         private string _lobDir;
         DatabaseRefreshOperation localDatabasesOperation;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleDataPopulationOptionsPage()
         {
             InitializeComponent();
@@ -67,13 +65,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         }
         public string HelpKeyword
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return DbHelpKeywords.DataGenerationPopulationOptionsPage; }
         }
 
         public bool CanContinue
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return true;
@@ -82,7 +78,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         public DataPopulationWizardPresenter Presenter { get; set; }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnter()
         {
             // Controls are loaded before the backup is taken; the checkbox handlers fire while
@@ -112,7 +107,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             _findFormTimer.Start();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnLeave()
         {
             _findFormTimer.Stop();
@@ -142,7 +136,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnReady()
         {
         }
@@ -154,7 +147,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Checked raises the CheckedChanged handlers, which write the value back and call
         /// ResetContinue.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RestoreSynchronizationOptions()
         {
             chkExcludeComments.Checked = Presenter.SynchronizationOptions.GetValue<bool>("ExcludeComments");
@@ -444,7 +436,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Descriptions are updated only while the hosting form has focus, or when the page has no
         /// form yet.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FindFormTimer_Tick(object sender, EventArgs e)
         {
             Form form = FindForm();
@@ -459,70 +450,60 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Each option handler stores the new value and then calls ResetContinue, which discards
         /// the generation plan built for the old options.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkExcludeComments_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("ExcludeComments", chkExcludeComments.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkRollbackOnError_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("RollbackOnError", chkRollbackOnError.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableForeignKeys_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DisableForeignKeys", chkDisableForeignKeys.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableIndexesAndCheckConstraints_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DropKeys", chkDisableIndexesAndCheckConstraints.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableTrigger_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DisableDmlTriggers", chkDisableTrigger.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkRestoreSessionParameters_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("RestoreSessionParameters", chkRestoreSessionParameters.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkUseSchemaNamePrefix_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("UseSchemaNamePrefix", chkUseSchemaNamePrefix.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkUseSqlExtensionCommands_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("UseSqlExtensionCommands", chkUseSqlExtensionCommands.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkIncludePrintComments_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("IncludePrintComments", chkIncludePrintComments.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkSyncLobsViaFiles_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("SynchronizeViaFiles", chkSyncLobsViaFiles.Checked);
@@ -530,13 +511,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btNewLobDir_Click(object sender, EventArgs e)
         {
             OnSelectOracleLobDir(ref _lobDir);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btBrowseLobPath_Click(object sender, EventArgs e)
         {
             using (FolderBrowserDialog dlg = new FolderBrowserDialog())
@@ -556,7 +535,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Loads the user's saved option group into the current options, then refreshes the
         /// controls.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btMyDefaults_Click(object sender, EventArgs e)
         {
             OptionGroup group = ServiceManager.Options.GetOptionGroup(Presenter.SynchronizationOptions.OptionsId);
@@ -569,7 +547,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Saves all current options as the user's defaults. StartEditGroup and FinishEditGroup
         /// must be called as a pair.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btSaveMyDefaults_Click(object sender, EventArgs e)
         {
             IOptionGroup newGroup = ServiceManager.Options.StartEditGroup(Presenter.SynchronizationOptions.OptionsId);
@@ -581,7 +558,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Resets every option declared on the options type to the default value its controller
         /// reports, then reloads the controls.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btDevartDefaults_Click(object sender, EventArgs e)
         {
             OptionGroupInfo info = OptionGroupInfo.FromType(Presenter.SynchronizationOptions.GetType());
@@ -601,7 +577,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // The timer is stopped and disposed.
