@@ -64,7 +64,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 				return PrecisionScaleHelper.ApplyColumnScale(value, ViewModel.ColumnType).ToString();
 			}
 
-			// Zero is returned as is; the step below would turn it into -1.99.
+			// Zero is returned as is; the step below would turn it into 1.99.
 			if (value == 0)
 			{
 				return "0";
