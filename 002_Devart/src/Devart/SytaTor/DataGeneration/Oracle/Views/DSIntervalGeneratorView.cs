@@ -117,8 +117,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         private void OnViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // The time editors are not data-bound, so they are refreshed by hand whenever the
-            // model recalculates its time bounds after the randomize flag changes.
+            // The time editors are not data-bound, so they are refreshed by hand from the model
+            // when the time randomize flag changes.
             if (e.PropertyName == "IsRandomizeTime") {
                 seMaxTime.EditValue = viewModel.MaxTime;
                 seMinTime.EditValue = viewModel.MinTime;
