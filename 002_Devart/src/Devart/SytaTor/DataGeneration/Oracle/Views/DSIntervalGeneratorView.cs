@@ -13,7 +13,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
     public partial class DSIntervalGeneratorView : ScalableControl, IGeneratorOptionsView
     {
-        private static readonly TimeSpan EmptyTimeSpan = new TimeSpan();
         private DateTimeDistributionOptionsViewModel viewModel;
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
@@ -29,9 +28,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         public GeneratorOptionsViewModel ViewModel
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return viewModel; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 // The handler is detached from the old model so that it no longer updates this
@@ -56,8 +53,8 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             lbDay.Visible = seMinDay.Visible = seMaxDay.Visible = chkDateRandom.Visible = true;
             // Limits are set before the EditValue bindings are added, so the bound day values are
             // accepted against the model's range and not the designer's range.
-            seMinDay.Properties.MinValue = seMaxDay.Properties.MinValue = (decimal)viewModel.MinAllowedDay;
-            seMinDay.Properties.MaxValue = seMaxDay.Properties.MaxValue = (decimal)viewModel.MaxAllowedDay;
+            seMinDay.Properties.MinValue = seMaxDay.Properties.MinValue = viewModel.MinAllowedDay;
+            seMinDay.Properties.MaxValue = seMaxDay.Properties.MaxValue = viewModel.MaxAllowedDay;
             seMaxDay.DataBindings.Add("EditValue", ViewModel, "MaxDay", false, DataSourceUpdateMode.OnPropertyChanged);
             seMinDay.DataBindings.Add("Enabled", ViewModel, "MinDayEnabled", false, DataSourceUpdateMode.OnPropertyChanged);
             seMaxDay.DataBindings.Add("Enabled", ViewModel, "MaxDayEnabled", false, DataSourceUpdateMode.OnPropertyChanged);
@@ -120,12 +117,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         private void OnViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // The time editors are not data-bound, so they are refreshed by hand whenever the
-            // model recalculates its time bounds after the randomize flag changes.
+            // The time editors are not data-bound, so they are refreshed by hand from the model
+            // when the time randomize flag changes.
             if (e.PropertyName == "IsRandomizeTime") {
                 seMaxTime.EditValue = viewModel.MaxTime;
                 seMinTime.EditValue = viewModel.MinTime;
-            } else if (ReferenceEquals(e.PropertyName, "DistributionMode")) {
+            } else if (e.PropertyName == "DistributionMode") {
                 chkTimeRandom.Enabled = !ViewModel.SequentialDistributionMode;
                 chkDateRandom.Enabled = !ViewModel.SequentialDistributionMode && viewModel.MinDayEnabled;
             }

@@ -15,7 +15,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Required method for Designer support - do not modify 
         /// the contents of this method with the code editor.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             tlpLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
@@ -260,7 +259,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             cbLobDir.Properties.Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[] { new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             cbLobDir.Size = new System.Drawing.Size(1, 20);
             cbLobDir.TabIndex = 12;
-            cbLobDir.SelectedIndexChanged += cbLobSelectSharedPath_SelectedIndexChanged;
+            cbLobDir.SelectedIndexChanged += cbLobDir_SelectedIndexChanged;
             // 
             // btNewLobDir
             // 
@@ -291,7 +290,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             edLobPath.Name = "edLobPath";
             edLobPath.Size = new System.Drawing.Size(1, 20);
             edLobPath.TabIndex = 15;
-            edLobPath.CustomDisplayText += dcmbLobDir_CustomDisplayText;
+            edLobPath.CustomDisplayText += edLobPath_CustomDisplayText;
             // 
             // btBrowseLobPath
             // 
@@ -423,7 +422,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         }
         #endregion
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeAdditionalComponent()
         {
             chkExcludeComments.Properties.Caption = OracleDataGeneratorRes.OracleDataPopulationOptionsPage_chkExcludeComments_Properties_Caption;

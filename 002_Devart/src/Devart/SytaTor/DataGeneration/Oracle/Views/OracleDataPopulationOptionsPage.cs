@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -36,7 +35,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         private string _lobDir;
         DatabaseRefreshOperation localDatabasesOperation;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleDataPopulationOptionsPage()
         {
             InitializeComponent();
@@ -67,13 +65,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         }
         public string HelpKeyword
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return DbHelpKeywords.DataGenerationPopulationOptionsPage; }
         }
 
         public bool CanContinue
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return true;
@@ -82,7 +78,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
         public DataPopulationWizardPresenter Presenter { get; set; }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnter()
         {
             // Controls are loaded before the backup is taken; the checkbox handlers fire while
@@ -112,7 +107,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             _findFormTimer.Start();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnLeave()
         {
             _findFormTimer.Stop();
@@ -123,7 +117,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             if (chkSyncLobsViaFiles.Checked)
             {
                 Presenter.SynchronizationOptions.SetValue("BlobFolderAlias", _lobDir);
-                // The placeholder text shown by dcmbLobDir_CustomDisplayText is treated as an
+                // The placeholder text shown by edLobPath_CustomDisplayText is treated as an
                 // empty path, so it is never saved as a real folder.
                 string path = string.Equals(edLobPath.Text, CompareSR.DataSynchronizationOptionEditText_SynchronizeViaFiles) ? string.Empty : edLobPath.Text;
                 Presenter.SynchronizationOptions.SetValue("FileStoragePath", path);
@@ -142,7 +136,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnReady()
         {
         }
@@ -154,7 +147,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Checked raises the CheckedChanged handlers, which write the value back and call
         /// ResetContinue.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RestoreSynchronizationOptions()
         {
             chkExcludeComments.Checked = Presenter.SynchronizationOptions.GetValue<bool>("ExcludeComments");
@@ -181,7 +173,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                     RefreshLobDirectories();
 
                     chkSyncLobsViaFiles.Checked = useFiles;
-                    SetAlignFileControlStates(useFiles);
+                    SetLobFileControlStates(useFiles);
 
                     // The saved alias is shown at once, and OnRefreshOracleDirsDone later selects
                     // it or clears it if the server list does not contain it.
@@ -192,7 +184,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                 {
                     chkSyncLobsViaFiles.Enabled = false;
                     chkSyncLobsViaFiles.Checked = false;
-                    SetAlignFileControlStates(false);               
+                    SetLobFileControlStates(false);               
                 }
             }
             else
@@ -228,7 +220,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// The directory list and New button stay disabled while a directory refresh is pending;
         /// OnRefreshOracleDirsDone enables them when it ends.
         /// </summary>
-        private void SetAlignFileControlStates(bool enabled)
+        private void SetLobFileControlStates(bool enabled)
         {
             lbDirectoryLob.Enabled = enabled;
             cbLobDir.Enabled = enabled && localDatabasesOperation == null;
@@ -295,10 +287,10 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Finds the option control under the mouse and shows its description. Hidden controls and
         /// controls without a window handle are skipped, because ScreenToClient needs a handle.
         /// </summary>
-        private void SynchronizeTimer_Tick()
+        private void UpdateOptionDescription()
         {
             Point mousePos = MousePosition;
-            string curOptionState = null;
+            string curOptionDescription = null;
 
             for (int i = 0; i < _optionsDescriptionPairs.Count; i++ )
             {
@@ -318,12 +310,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
                 {
                     // No break follows, so if controls overlap the last matching entry in the list
                     // wins.
-                    curOptionState = optionDescriptionPair.Value;
+                    curOptionDescription = optionDescriptionPair.Value;
                 }
             }
 
             // With no match the label reverts to its hint text and is greyed out.
-            if (string.IsNullOrEmpty(curOptionState))
+            if (string.IsNullOrEmpty(curOptionDescription))
             {
                 lbDescription.Enabled = false;
                 lbDescription.Text = CompareRes.DatabaseSynchronizationOptionsPage_lbOptionDescription_Text;
@@ -331,7 +323,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
             else
             {
                 lbDescription.Enabled = true;
-                lbDescription.Text = curOptionState;
+                lbDescription.Text = curOptionDescription;
             }
         }
 
@@ -408,7 +400,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// When the shared path is empty, a placeholder text is shown in its place. OnLeave
         /// recognises that text and saves it as an empty path.
         /// </summary>
-        private void dcmbLobDir_CustomDisplayText(object sender, CustomDisplayTextEventArgs e)
+        private void edLobPath_CustomDisplayText(object sender, CustomDisplayTextEventArgs e)
         {
             if (String.IsNullOrEmpty(e.DisplayText))
                 e.DisplayText = CompareSR.DataSynchronizationOptionEditText_SynchronizeViaFiles;
@@ -419,7 +411,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Choosing the refresh entry, which is the only item that is not a DatabaseInfo, reloads
         /// the list from the server. Choosing a directory makes it the alias OnLeave stores.
         /// </summary>
-        private void cbLobSelectSharedPath_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbLobDir_SelectedIndexChanged(object sender, EventArgs e)
         {
 	        int selectedIndex = cbLobDir.SelectedIndex;
 
@@ -444,14 +436,13 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Descriptions are updated only while the hosting form has focus, or when the page has no
         /// form yet.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FindFormTimer_Tick(object sender, EventArgs e)
         {
             Form form = FindForm();
 
             if (form == null || form.ContainsFocus)
             {
-	            SynchronizeTimer_Tick();
+	            UpdateOptionDescription();
             }
         }
 
@@ -459,84 +450,72 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Each option handler stores the new value and then calls ResetContinue, which discards
         /// the generation plan built for the old options.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkExcludeComments_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("ExcludeComments", chkExcludeComments.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkRollbackOnError_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("RollbackOnError", chkRollbackOnError.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableForeignKeys_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DisableForeignKeys", chkDisableForeignKeys.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableIndexesAndCheckConstraints_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DropKeys", chkDisableIndexesAndCheckConstraints.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkDisableTrigger_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("DisableDmlTriggers", chkDisableTrigger.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkRestoreSessionParameters_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("RestoreSessionParameters", chkRestoreSessionParameters.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkUseSchemaNamePrefix_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("UseSchemaNamePrefix", chkUseSchemaNamePrefix.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkUseSqlExtensionCommands_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("UseSqlExtensionCommands", chkUseSqlExtensionCommands.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkIncludePrintComments_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("IncludePrintComments", chkIncludePrintComments.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void chkSyncLobsViaFiles_CheckedChanged(object sender, EventArgs e)
         {
             Presenter.SynchronizationOptions.SetValue("SynchronizeViaFiles", chkSyncLobsViaFiles.Checked);
-            SetAlignFileControlStates(chkSyncLobsViaFiles.Checked);
+            SetLobFileControlStates(chkSyncLobsViaFiles.Checked);
             ResetContinue();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btNewLobDir_Click(object sender, EventArgs e)
         {
             OnSelectOracleLobDir(ref _lobDir);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btBrowseLobPath_Click(object sender, EventArgs e)
         {
             using (FolderBrowserDialog dlg = new FolderBrowserDialog())
@@ -556,7 +535,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Loads the user's saved option group into the current options, then refreshes the
         /// controls.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btMyDefaults_Click(object sender, EventArgs e)
         {
             OptionGroup group = ServiceManager.Options.GetOptionGroup(Presenter.SynchronizationOptions.OptionsId);
@@ -569,7 +547,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Saves all current options as the user's defaults. StartEditGroup and FinishEditGroup
         /// must be called as a pair.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btSaveMyDefaults_Click(object sender, EventArgs e)
         {
             IOptionGroup newGroup = ServiceManager.Options.StartEditGroup(Presenter.SynchronizationOptions.OptionsId);
@@ -581,7 +558,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// Resets every option declared on the options type to the default value its controller
         /// reports, then reloads the controls.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void btDevartDefaults_Click(object sender, EventArgs e)
         {
             OptionGroupInfo info = OptionGroupInfo.FromType(Presenter.SynchronizationOptions.GetType());
@@ -601,7 +577,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // The timer is stopped and disposed.

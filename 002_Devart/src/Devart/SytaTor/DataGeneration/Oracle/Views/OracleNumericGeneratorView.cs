@@ -17,19 +17,19 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 		/// Set only while OnReady loads values, so the ValueChanged handlers don't write them back
 		/// into the ViewModel.
 		/// </summary>
-		private bool dataLoaded;
+		private bool loadingData;
 
 		public GeneratorOptionsViewModel ViewModel { get; set; }
 
 		public OracleNumericGeneratorView()
 		{
 			InitializeComponent();
-			InitializeComponents();
+			LocalizeComponent();
 		}
 
 		public void OnReady()
 		{
-			dataLoaded = true;
+			loadingData = true;
 
 			// Bounds are set before the values so the loaded values are not clamped to the
 			// designer's limits.
@@ -46,7 +46,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 			seMaxValue.Value = Convert.ToDecimal(ViewModel.MaxValue);
 			lbMaxResult.Text = PrepareResult(seMaxValue.Value);
 
-			dataLoaded = false;
+			loadingData = false;
 			tlpLayoutPanel.Visible = true;
 		}
 
@@ -64,7 +64,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 				return PrecisionScaleHelper.ApplyColumnScale(value, ViewModel.ColumnType).ToString();
 			}
 
-			// Zero is returned as is; the step below would turn it into -1.99.
+			// Zero is returned as is; the step below would turn it into 1.99.
 			if (value == 0)
 			{
 				return "0";
@@ -88,7 +88,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
 		private void OnMinValueChanged(object sender, EventArgs e)
 		{
-			if (dataLoaded)
+			if (loadingData)
 			{
 				return;
 			}
@@ -99,7 +99,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 
 		private void OnMaxValueChanged(object sender, EventArgs e)
 		{
-			if (dataLoaded)
+			if (loadingData)
 			{
 				return;
 			}
@@ -108,7 +108,7 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Views
 			lbMaxResult.Text = PrepareResult(seMaxValue.Value);
 		}
 
-		private void InitializeComponents()
+		private void LocalizeComponent()
 		{
 			lbMin.Text = OracleDataGeneratorRes.OracleNumericGeneratorView_lbMin_Text;
 			lbMax.Text = OracleDataGeneratorRes.OracleNumericGeneratorView_lbMax_Text;
