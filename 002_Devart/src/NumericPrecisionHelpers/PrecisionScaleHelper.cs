@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Options;
 
@@ -11,7 +10,6 @@ namespace NumericPrecisionHelpers
 	/// </summary>
 	internal class PrecisionScaleHelper
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static internal void GetColumnPrecisionAndScale(DgColumnType columnType, out int precision, out int scale, out int effectivePrecision)
 		{
 			int overflow;
@@ -65,7 +63,6 @@ namespace NumericPrecisionHelpers
 		/// Gives precision and scale to use for generated values, falling back to precision 10 when
 		/// both are 0.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static internal void GetDefaultPrecisionAndScale(DgColumnType columnType, out int precision, out int scale)
 		{
 			int effectivePrecision;
@@ -85,7 +82,6 @@ namespace NumericPrecisionHelpers
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static internal decimal ApplyColumnScale(decimal value, DgColumnType columnType)
 		{
 			return ApplyNativeScale(value, columnType.Precision, columnType.Scale);
@@ -95,7 +91,6 @@ namespace NumericPrecisionHelpers
 		/// Rescales a value by the column scale; without a scale, or with scale 0, the value is
 		/// returned unchanged.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static internal decimal ApplyNativeScale(decimal value, int? nativePrecision, int? nativeScale)
 		{
 			decimal result = value;

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Oracle.Views;
@@ -14,13 +13,11 @@ namespace OracleDataPopulationWizards
 	class OracleOptionsWizard
 	: Devart.SytaTor.DataGeneration.Views.DataPopulationWizard
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public OracleOptionsWizard(Devart.SytaTor.DataGeneration.Views.DataPopulationWizardPresenter presenter)
 			: base(presenter)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void RegisterOptionsPage()
 		{
 			// Resolved from the presenter's container at each call rather than being cached.

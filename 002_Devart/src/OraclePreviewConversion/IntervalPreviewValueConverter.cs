@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Devart.Data.Oracle;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
@@ -15,7 +14,6 @@ namespace OraclePreviewConversion
 	{
 		private string negativeIntervalFormat = "\\-dd\\.hh\\:mm\\:ss\\.fff";
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override object PrepareNotNullValue(string typeName, object value)
 		{
 			if (typeName == "INTERVAL DAY TO SECOND" && value is TimeSpan)

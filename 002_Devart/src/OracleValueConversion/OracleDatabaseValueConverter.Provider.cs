@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using Devart.Data.Oracle;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
@@ -18,13 +17,11 @@ namespace OracleValueConversion
 		/// Text goes to the provider as a .NET string, cut to the column length like the general
 		/// converter does.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderString(DgColumnType columnType, object value, out object result)
 		{
 			return ConvertToString(columnType, value, out result);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderDate(DgColumnType columnType, object value, out object result)
 		{
 			return ConvertAndWrap<OracleDate>(columnType, value, ConvertToDate, date => new OracleDate((DateTime)date), out result);
@@ -33,7 +30,6 @@ namespace OracleValueConversion
 		/// <summary>
 		/// A TIMESTAMP WITH TIME ZONE keeps the offset the generator made, or that its text names.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderTimestamp(DgColumnType columnType, object value, out object result)
 		{
 			bool zoned = columnType.Name == "TIMESTAMP WITH TIME ZONE";
@@ -50,7 +46,6 @@ namespace OracleValueConversion
 			return ConvertAndWrap<OracleTimeStamp>(columnType, value, ConvertToTimestamp, timestamp => new OracleTimeStamp((DateTime)timestamp), out result);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderDayToSecond(DgColumnType columnType, object value, out object result)
 		{
 			return ConvertAndWrap<OracleIntervalDS>(columnType, value, ConvertToDayToSecondInterval, interval => new OracleIntervalDS((TimeSpan)interval), out result);
@@ -61,7 +56,6 @@ namespace OracleValueConversion
 		/// and 11), and so does the Oracle interval made from it. Text reads as Oracle reads it:
 		/// "-56-10" is minus 56 years 10 months.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderYearToMonth(DgColumnType columnType, object value, out object result)
 		{
 			bool negativeText = value is string && ((string)value).TrimStart().StartsWith("-");

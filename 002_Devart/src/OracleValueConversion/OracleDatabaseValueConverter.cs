@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using Devart;
 using Devart.Data.Oracle;
@@ -26,7 +25,6 @@ namespace OracleValueConversion
 		private Dictionary<string, ConvertValueDelegate> providerConverters;
 		private IIocDependency<IDgColumnTypeHelper> columnTypeHelper;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public OracleDatabaseValueConverter(IIocContainer container)
 		{
 			columnTypeHelper = container.CreateDependency<IDgColumnTypeHelper>();
@@ -77,7 +75,6 @@ namespace OracleValueConversion
 		/// Converts to the provider type, falling back to the general converter when no provider
 		/// converter exists. Null and DBNull are passed through as success.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ConvertToProdiderType(DgColumnType columnType, object value, out object result)
 		{
 			Guard.ArgumentNotNull(columnType, "columnType");
@@ -126,7 +123,6 @@ namespace OracleValueConversion
 		/// <summary>
 		/// Converts to a plain .NET value for the column type; unknown types return false.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool Convert(DgColumnType columnType, object value, out object result)
 		{
 			Guard.ArgumentNotNull(columnType, "columnType");
@@ -167,7 +163,6 @@ namespace OracleValueConversion
 			return converted;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToProviderNumber(DgColumnType columnType, object value, out object result)
 		{
 			// An OracleNumber is passed through without scale checks.
@@ -188,7 +183,6 @@ namespace OracleValueConversion
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToDecimal(DgColumnType columnType, object value, out object result)
 		{
 			if (value is decimal)
@@ -228,7 +222,6 @@ namespace OracleValueConversion
 		/// <summary>
 		/// Same parse order as the decimal converter, giving a float.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToFloat(DgColumnType columnType, object value, out object result)
 		{
 			if (value is float)
@@ -264,7 +257,6 @@ namespace OracleValueConversion
 		/// <summary>
 		/// Same parse order as the decimal converter, giving a double.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToDouble(DgColumnType columnType, object value, out object result)
 		{
 			if (value is double)
@@ -297,7 +289,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToString(DgColumnType columnType, object value, out object result)
 		{
 			string s = value as string;
@@ -317,7 +308,6 @@ namespace OracleValueConversion
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToBinary(DgColumnType columnType, object value, out object result)
 		{
 			if (value is byte[])
@@ -350,7 +340,6 @@ namespace OracleValueConversion
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToDate(DgColumnType columnType, object value, out object result)
 		{
 			if (value is DateTime)
@@ -384,7 +373,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToDayToSecondInterval(DgColumnType columnType, object value, out object result)
 		{
 			if (value is TimeSpan)
@@ -406,7 +394,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToYearToMonthInterval(DgColumnType columnType, object value, out object result)
 		{
 			YMInterval y = value as YMInterval;
@@ -427,7 +414,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ConvertToTimestamp(DgColumnType columnType, object value, out object result)
 		{
 			if (value is DateTime)
@@ -484,7 +470,6 @@ namespace OracleValueConversion
 		/// <summary>
 		/// Tries each listed culture in order and returns the first successful parse.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool TryParseDateTimeWithCultures(string text, out DateTime result)
 		{
 			result = DateTime.MinValue;
@@ -497,7 +482,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool TryParseDateTimeOffsetWithCultures(string text, out DateTimeOffset result)
 		{
 			result = DateTimeOffset.MinValue;
@@ -510,7 +494,6 @@ namespace OracleValueConversion
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private byte[] HexStringToBytes(string hex) {
 			if (string.IsNullOrEmpty(hex))
 				return new byte[0];
@@ -527,7 +510,6 @@ namespace OracleValueConversion
 			return Encoding.ASCII.GetBytes(hex);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool IsHexString(string text) {
 			// An odd length can't form whole bytes, so such text is treated as ASCII instead.
 			if (text.Count() % 2 != 0)

@@ -26,7 +26,6 @@ namespace SynchronizationProxies
 		/// </summary>
 		private IDataSerializer _dataSerializer;
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public SynchronizationStrategyProxy(IIocContainer container)
 		{
 			// Fails fast on a null container, before the resolution chain below would dereference
@@ -40,7 +39,6 @@ namespace SynchronizationProxies
 		private event EventHandler<OutputMessageEventArgs> _output;
 		public event EventHandler<OutputMessageEventArgs> Output
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			add
 			{
 				// Each handler is stored locally and also subscribed on the wrapped strategy, so
@@ -49,7 +47,6 @@ namespace SynchronizationProxies
 				_output += value;
 				_concrete.Output += value;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_output -= value;
@@ -64,7 +61,6 @@ namespace SynchronizationProxies
 		private event EventHandler<Devart.SytaTor.ProgressEventArgs> _progress;
 		public event EventHandler<Devart.SytaTor.ProgressEventArgs> Progress 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			add
 			{
 				// The subscription goes to both the local field and the engine, so removing
@@ -72,7 +68,6 @@ namespace SynchronizationProxies
 				_progress += value;
 				_concrete.Progress += value;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_progress -= value;
@@ -86,13 +81,11 @@ namespace SynchronizationProxies
 		/// </summary>
 		private event EventHandler<ComparisonErrorEventArgs> _error;
 		public event EventHandler<ComparisonErrorEventArgs> Error{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			add
 			{
 				_error += value;
 				_concrete.Error += value;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			remove
 			{
 				_error -= value;
@@ -102,12 +95,10 @@ namespace SynchronizationProxies
 
 		public Devart.SytaTor.IDataConnectionSupport SourceConnectionSupport 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.SourceConnectionSupport;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.SourceConnectionSupport = value;
@@ -116,12 +107,10 @@ namespace SynchronizationProxies
 
 		public Devart.SytaTor.IDataConnectionSupport TargetConnectionSupport 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.TargetConnectionSupport;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.TargetConnectionSupport = value;
@@ -130,12 +119,10 @@ namespace SynchronizationProxies
 
 		public string Name
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.Name;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.Name = value;
@@ -144,12 +131,10 @@ namespace SynchronizationProxies
 
 		public string SourceSchema
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.SourceSchema;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.SourceSchema = value;
@@ -158,12 +143,10 @@ namespace SynchronizationProxies
 
 		public string TargetSchema
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.TargetSchema;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.TargetSchema = value;
@@ -176,7 +159,6 @@ namespace SynchronizationProxies
 		/// </summary>
 		public bool CancelRequested
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.CancelRequested;
@@ -185,7 +167,6 @@ namespace SynchronizationProxies
 
 		public bool IgnoreAllErrors
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.IgnoreAllErrors;
@@ -194,12 +175,10 @@ namespace SynchronizationProxies
 
 		public string OperationStatus
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.OperationStatus;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.OperationStatus = value;
@@ -208,12 +187,10 @@ namespace SynchronizationProxies
 
 		public IOptionGroup Options 
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.Options;
 			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			set
 			{
 				_concrete.Options = value;
@@ -222,7 +199,6 @@ namespace SynchronizationProxies
 
 		public bool Silent
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.Silent;
@@ -231,32 +207,27 @@ namespace SynchronizationProxies
 
 		public Devart.SytaTor.IScriptBuilder ScriptBuilder
 		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get
 			{
 				return _concrete.ScriptBuilder;
 			}
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PreProcessObjects()
 		{
 			_concrete.PreProcessObjects();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PostProcessObjects()
 		{
 			_concrete.PostProcessObjects();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PreProcessObject(IComparisonObject comparisonObject)
 		{
 			_concrete.PreProcessObject(comparisonObject);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void PostProcessObject(IComparisonObject comparisonObject)
 		{
 			_concrete.PostProcessObject(comparisonObject);
@@ -266,7 +237,6 @@ namespace SynchronizationProxies
 		/// Local handler lists are dropped before the engine is deinitialized, so later engine
 		/// events are not relayed through stale delegates.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void Deinitialize()
 		{
 			_output = null;
@@ -279,20 +249,17 @@ namespace SynchronizationProxies
 		/// The serializer is stored before forwarding, so it is set even if the engine's Initialize
 		/// throws.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void Initialize(Devart.SytaTor.Compare.Cache.IDataSerializer dataSerializer)
 		{
 			this._dataSerializer = dataSerializer;
 			_concrete.Initialize(dataSerializer);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void DisableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
 		{
 			this._concrete.DisableObjects(schema, tableKeyColumnsMap);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void EnableObjects(string schema, IDictionary<Devart.SytaTor.IDbTable, IList<Devart.SytaTor.IDbColumn>> tableKeyColumnsMap)
 		{
 			this._concrete.EnableObjects(schema, tableKeyColumnsMap);
@@ -301,37 +268,31 @@ namespace SynchronizationProxies
 		/// <summary>
 		/// Returns the engine's cache as is. Disposing it is up to the caller.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public IRecordsCache OpenCacheForReading(string cacheName, System.Guid cacheId)
 		{
 			return _concrete.OpenCacheForReading(cacheName, cacheId);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void OutputFinishMessage(bool success, int count, int total)
 		{
 			_concrete.OutputFinishMessage(success, count, total);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessCustomAction(StatementType statementType)
 		{
 			_concrete.ProcessCustomAction(statementType);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessObjectsBeforeTransaction(ICollection<Devart.SytaTor.IDbTable> processingObjects)
 		{
 			_concrete.ProcessObjectsBeforeTransaction(processingObjects);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessObjectsAfterTransaction(ICollection<Devart.SytaTor.IDbTable> tables)
 		{
 			_concrete.ProcessObjectsAfterTransaction(tables);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessDdlTriggers(string schema, bool enable, IList<string> targetEnabledDdlTriggers, int timeout)
 		{
 			_concrete.ProcessDdlTriggers(schema, enable, targetEnabledDdlTriggers, timeout);
@@ -340,14 +301,12 @@ namespace SynchronizationProxies
 		/// <summary>
 		/// Inserts are the only row operation forwarded; generated data only ever adds rows.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessInserts(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage sourceStorage,
 			ISyncRecordsStorage targetStorage)
 		{
 			_concrete.ProcessInserts(schema, comparisonObject, recordsCache, sourceStorage, targetStorage);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessDeletes(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage sourceStorage,
 			ISyncRecordsStorage targetStorage, ISyncRecordsStorage extraStorage)
 		{
@@ -356,32 +315,27 @@ namespace SynchronizationProxies
 			throw new NotSupportedException();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ProcessUpdates(string schema, IComparisonObject comparisonObject, IRecordsCache recordsCache, ISyncRecordsStorage storage)
 		{
 			// Updates always throw for the same reason: generated rows are inserted only.
 			throw new NotSupportedException();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetSessionOptions()
 		{
 			_concrete.SetSessionOptions();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void RestoreSessionOptions()
 		{
 			_concrete.RestoreSessionOptions();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void Cancel()
 		{
 			_concrete.Cancel();
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void GenerateScriptHeader(IProductInfo productInfo)
 		{
 			_concrete.GenerateScriptHeader(productInfo);

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Text;
 using Devart.Data.Oracle;
 using Devart.SytaTor.Compare.Cache;
@@ -10,13 +9,11 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 	/// </summary>
 	public class OracleRowIndicesCache : RowIndicesCache
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public OracleRowIndicesCache(string cacheDirectory)
 			: base(cacheDirectory)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override long Read(long recordIndex, int columnIndex)
 		{
 			// The explicit cast to long can fail or lose digits if the stored number is outside
@@ -24,7 +21,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 			return (long)ReadValue<OracleNumber>(recordIndex, columnIndex);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Write(long[] indices)
 		{
 			// Assumes the values buffer holds at least as many slots as indices.
@@ -36,7 +32,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle
 			WriteValues();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override string GenerateSelectExpression(int columnsCount)
 		{
 			StringBuilder sb = new StringBuilder();

@@ -21,7 +21,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
         /// <summary>
         /// All date and time logic comes from DateTimeGenerator.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OracleTimestampGenerator(IGeneratorOptions options)
             : base(options)
         {

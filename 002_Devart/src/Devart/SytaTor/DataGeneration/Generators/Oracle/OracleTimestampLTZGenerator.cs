@@ -22,7 +22,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
         /// Nothing specific to local time zones is done here; the base generator produces the
         /// values.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OracleTimestampLTZGenerator(IGeneratorOptions options)
             : base(options)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Extentions;
@@ -30,7 +29,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
     {
         #region Constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTimestampTZGenerator(Interfaces.IGeneratorOptions options)
             : base(options)
         {
@@ -48,7 +46,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         #region Methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override object GenerateNextRandom(IDgContext context)
         {
             var value = base.GenerateNextRandom(context);
@@ -80,7 +77,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool IsMinMaxEquivalent(out object value)
         {
             value = minValue;
@@ -89,13 +85,11 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return dateTimeRangeOptions != null && dateTimeRangeOptions.DateTimeRange != DateTimeRangeType.GeneratorRange ? false : minDateTime == maxDateTime;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override object GetDefaultSequentialValue()
         {
             return minValue;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override object TryGenerateNextSequential()
         {
             var prevValue = (DateTimeOffset) LastGeneratedValue;
@@ -119,7 +113,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return valueDateTimeOffset.Value.SetMilliseconds(fraction);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool IsSequentialOverflowed(object newGeneratedValue)
         {
             return !newGeneratedValue.IsBetween<object>(minValue, maxValue);
@@ -127,7 +120,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         #region Helper
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetRandomTimeZone()
         {
             // With randomization off, the minimum zone is always used and the maximum is ignored.
@@ -138,7 +130,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return Random.Next(timeZoneOptions.MinTimeZone, timeZoneOptions.MaxTimeZone + 1);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private DateTimeOffset ConvertUtcDateTime(DateTime dateTime, int zoneOffset)
         {
             // The zone is whole hours only; minutes are always zero.

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 
 namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 {
@@ -20,12 +19,10 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
         private int _m_Year;
         private int _m_Month;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public YMInterval(): this(0,0)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public YMInterval(int year, int month)
         {
             Year = year;
@@ -34,35 +31,28 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         public int Year
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _m_Year; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _m_Year = value; }
         }
 
         public int Month
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _m_Month; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _m_Month = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
             // Example: (2, 5) prints as "+2-5" and (-2, 5) as "-2-5".
             return string.Format(Year < 0 ? formatNegative : formatPositive, Year, Month);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
             // Example: (1, 3) gives 256 + 3 = 259. Equal intervals give equal hashes.
             return ((Year << 8) + (Month));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Equals(object obj)
         {
             var y = obj as YMInterval;
@@ -73,7 +63,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return base.Equals(obj);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool TryParse(string input, out YMInterval value)
         {
             value = null;
@@ -110,7 +99,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static YMInterval operator +(YMInterval value1, YMInterval value2)
         {
             var m = (value1.Month + value2.Month);
@@ -124,7 +112,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return new YMInterval(y, m);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static YMInterval operator -(YMInterval value1, YMInterval value2)
         {
             var m = (value1.Month - value2.Month);
@@ -138,25 +125,21 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
             return new YMInterval(y, m);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator <=(YMInterval value1, YMInterval value2)
         {
             return value1.Year < value2.Year || (value1.Year == value2.Year && value1.Month <= value2.Month);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator >=(YMInterval value1, YMInterval value2)
         {
             return value1.Year > value2.Year || (value1.Year == value2.Year && value1.Month >= value2.Month);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator <(YMInterval value1, YMInterval value2)
         {
             return value1.Year < value2.Year || (value1.Year == value2.Year && value1.Month < value2.Month);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator ==(YMInterval value1, YMInterval value2)
         {
             // The static object.Equals is used for the null checks so that this operator does not
@@ -167,7 +150,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 return object.ReferenceEquals(value1, value2);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator !=(YMInterval value1, YMInterval value2)
         {
             if (!Equals(value1, null) && !Equals(value2, null))
@@ -176,7 +158,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
                 return !object.ReferenceEquals(value1, value2);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator >(YMInterval value1, YMInterval value2)
         {
             return value1.Year > value2.Year || (value1.Year == value2.Year && value1.Month > value2.Month);
@@ -184,7 +165,6 @@ namespace Devart.SytaTor.DataGeneration.Generators.Oracle
 
         #region IComparable Members
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(object other)
         {
             // Throws for an argument that is not a YMInterval. A null argument makes the >

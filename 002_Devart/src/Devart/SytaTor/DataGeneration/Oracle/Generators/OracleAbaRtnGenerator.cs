@@ -9,7 +9,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	/// </summary>
 	public class OracleAbaRtnGenerator : Devart.SytaTor.DataGeneration.Generators.AbaRtnGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleAbaRtnGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -12,7 +12,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	[DgMatchPattern(Table=".*",Column=".*",Priority=1)]
 	public class OracleBinaryDoubleGenerator : Devart.SytaTor.DataGeneration.Generators.FloatGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleBinaryDoubleGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

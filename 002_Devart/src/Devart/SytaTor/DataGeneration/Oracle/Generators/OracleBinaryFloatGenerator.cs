@@ -12,7 +12,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	[DgMatchPattern(Table=".*",Column=".*",Priority=1)]
 	public class OracleBinaryFloatGenerator : Devart.SytaTor.DataGeneration.Generators.RealGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleBinaryFloatGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -12,7 +12,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	[DgMatchPattern(Table=".*",Column=".*",Priority=1)]
 	public class OracleBinaryGenerator : Devart.SytaTor.DataGeneration.Generators.BinaryGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleBinaryGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -9,7 +9,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	/// </summary>
 	public class OracleBirthDateGenerator : Devart.SytaTor.DataGeneration.Generators.BirthDateGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleBirthDateGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -9,7 +9,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	/// </summary>
 	public class OracleCASINGenerator : Devart.SytaTor.DataGeneration.Generators.CASINGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleCASINGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -9,7 +9,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	/// </summary>
 	public class OracleCODENGenerator : Devart.SytaTor.DataGeneration.Generators.CODENGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleCODENGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

@@ -16,7 +16,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	[DgMatchPattern(Table=".*",Column=".*",Priority=0)]
 	public class OracleClobGenerator : Devart.SytaTor.DataGeneration.Generators.StringGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleClobGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 	}

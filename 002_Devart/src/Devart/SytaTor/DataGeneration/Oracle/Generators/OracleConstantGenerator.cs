@@ -36,14 +36,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 	[DgGeneratedType("NVARCHAR2")]
 	public class OracleConstantGenerator : Devart.SytaTor.DataGeneration.Generators.ConstantGenerator
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleConstantGenerator(Devart.SytaTor.DataGeneration.Interfaces.IGeneratorOptions options):base(options){}
 		
 		/// <summary>
 		/// Post-processes the base constant so that numeric values fit the column's scale before
 		/// they are inserted.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override object GenerateNextRandom(Devart.SytaTor.DataGeneration.Interfaces.IDgContext context)
 		{
 			var res = base.GenerateNextRandom(context);

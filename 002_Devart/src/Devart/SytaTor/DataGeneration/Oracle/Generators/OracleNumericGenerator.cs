@@ -42,7 +42,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
         private decimal _maxValue;
         private decimal _minValue;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OracleNumericGenerator(IGeneratorOptions options)
             : base(options)
         {
@@ -54,7 +53,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
             _incrementLimitValue = PrecisionScaleHelper.ApplyColumnScale(Convert.ToDecimal(_options.Increment), _options.DataType);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override decimal GenerateNextRandom(IDgContext context)
         {
             decimal value = base.GenerateNextRandom(context);
@@ -85,14 +83,12 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
             return PrecisionScaleHelper.ApplyColumnScale(value, _options.DataType);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override decimal TryGenerateNextSequential()
         {
             // No bound is checked here; IsSequentialOverflowed decides whether the result is kept.
             return LastGeneratedValue + _incrementLimitValue;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override decimal GetDefaultSequentialValue()
         {
             // Bounds are rounded to the column scale here and cached for the overflow check, so
@@ -105,7 +101,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
             return _incrementLimitValue >= 0 ? _minValue : _maxValue;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override bool IsSequentialOverflowed(decimal newGeneratedValue)
         {
             // Only the bound in the direction of travel is checked; with a step of 0 the value
@@ -113,7 +108,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
             return _incrementLimitValue >= 0 ? newGeneratedValue > _maxValue : newGeneratedValue < _minValue;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override List<decimal> GenerateObligatoryBoundaryValues()
         {
             // Boundary values from the base are rounded in place so each fits the column scale.
@@ -127,7 +121,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
             return list;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override List<decimal> GenerateSupplementalBoundaryValues()
         {
             // Rounded the same way as the obligatory boundary values.

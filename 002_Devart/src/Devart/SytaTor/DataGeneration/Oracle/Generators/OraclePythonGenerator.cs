@@ -42,7 +42,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
         /// <summary>
         /// Adds no behaviour of its own; the options are handed unchanged to the base generator.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OraclePythonGenerator(IGeneratorOptions options)
             : base(options)
         {

@@ -41,7 +41,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
         /// The base class does all the work; this type exists to carry the Oracle type and option
         /// registrations.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OracleQueryValuesGenerator(QueryValuesGeneratorOptions options)
             : base(options)
         {

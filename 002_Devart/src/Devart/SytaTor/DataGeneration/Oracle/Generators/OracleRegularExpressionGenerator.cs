@@ -33,7 +33,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// Passes the options straight to the base regular expression generator.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleRegularExpressionGenerator(IGeneratorOptions options) : base(options)
 		{
 		}

@@ -11,7 +11,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// Delegates entirely to the base generator.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleSEDOLGenerator(IGeneratorOptions options) : base(options)
 		{
 		}

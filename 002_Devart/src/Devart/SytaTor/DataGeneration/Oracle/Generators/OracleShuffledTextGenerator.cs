@@ -22,7 +22,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// No Oracle-specific behaviour is added beyond the registrations.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleShuffledTextGenerator(IGeneratorOptions options) : base(options)
 		{
 		}

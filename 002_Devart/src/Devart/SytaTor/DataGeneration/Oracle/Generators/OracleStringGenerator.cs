@@ -26,7 +26,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// Options must be the Oracle string options type declared above.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleStringGenerator(IGeneratorOptions options) : base(options)
 		{
 		}

@@ -25,7 +25,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// Uses the same Oracle regular expression options as the non-string variant.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleStringRegularExpressionGenerator(IGeneratorOptions options) : base(options)
 		{
 		}

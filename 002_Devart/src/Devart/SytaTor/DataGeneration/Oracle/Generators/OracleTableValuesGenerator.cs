@@ -41,7 +41,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// Passes the options to the base generator unchanged.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleTableValuesGenerator(DatabaseTableValuesGeneratorOptions options) : base(options)
 		{
 		}

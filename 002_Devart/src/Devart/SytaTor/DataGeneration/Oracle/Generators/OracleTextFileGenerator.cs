@@ -23,7 +23,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 		/// <summary>
 		/// The constructor takes the base text file options type.
 		/// </summary>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public OracleTextFileGenerator(TextFileGeneratorOptions options) : base(options)
 		{
 		}

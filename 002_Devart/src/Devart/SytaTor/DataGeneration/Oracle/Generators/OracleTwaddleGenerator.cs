@@ -1,7 +1,6 @@
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Oracle.Options;
-using System.Runtime.CompilerServices;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 {
@@ -24,7 +23,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Constructors
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleTwaddleGenerator(IGeneratorOptions options)
             : base(options)
         {

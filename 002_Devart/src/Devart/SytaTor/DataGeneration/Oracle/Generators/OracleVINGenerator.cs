@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
@@ -12,7 +11,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Constructors
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleVINGenerator(IGeneratorOptions options)
             : base(options)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Views;
@@ -45,7 +44,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleWeightedListGeneratorNestedValues(IGeneratorOptions options)
             : base(options)
         {
@@ -54,7 +52,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override object GenerateNextRandom(IDgContext context)
         {
             // The options are cast to the Oracle type because the precision, scale and type name

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Views;
@@ -31,7 +30,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
     {
         #region Constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleWeightedListGeneratorRangeValues(IGeneratorOptions options)
             : base(options)
         {

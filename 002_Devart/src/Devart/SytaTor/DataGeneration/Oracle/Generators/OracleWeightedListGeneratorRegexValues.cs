@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Views;
@@ -44,7 +43,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public OracleWeightedListGeneratorRegexValues(IGeneratorOptions options)
             : base(options)
         {
@@ -53,7 +51,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Generators
 
         #region Methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override object GenerateNextRandom(IDgContext context)
         {
             var optionsEx = (OracleWeightedListGeneratorRegexValuesOptions) Options;
