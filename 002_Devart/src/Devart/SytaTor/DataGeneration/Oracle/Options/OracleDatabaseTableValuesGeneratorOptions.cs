@@ -1,6 +1,5 @@
 namespace Devart.SytaTor.DataGeneration.Oracle.Options {
     using System;
-    using Devart.SytaTor.DataGeneration.DbObjects;
     using Devart.SytaTor.DataGeneration.Options;
 
     [Serializable]

@@ -2,7 +2,6 @@ namespace Devart.SytaTor.DataGeneration.Oracle.Options {
     using System;
     using System.Collections.Generic;
     using System.Xml.Serialization;
-    using Devart.SytaTor.DataGeneration.DbObjects;
     using Devart.SytaTor.DataGeneration.Extentions;
     using Devart.SytaTor.DataGeneration.Options;
     using Devart.SytaTor.DataGeneration.Validate;

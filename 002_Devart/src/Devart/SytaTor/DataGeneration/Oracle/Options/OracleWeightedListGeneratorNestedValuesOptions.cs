@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
-using Devart.SytaTor.Oracle.Data;
 using Devart.Shell;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Options {

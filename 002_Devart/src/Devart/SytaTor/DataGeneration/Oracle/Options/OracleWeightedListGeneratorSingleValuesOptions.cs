@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Devart.SytaTor.DataGeneration.Generators.Oracle;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
-using Devart.SytaTor.DataGeneration.Resources;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Serializables;

@@ -7,7 +7,6 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Validate;
 using Devart.SytaTor.Oracle;
-using Devart.SytaTor.Oracle.Data;
 using Devart.Shell;
 
 namespace Devart.SytaTor.DataGeneration.Oracle.Options {

@@ -1,6 +1,5 @@
 using System;
 using Devart.SytaTor.DataGeneration.Interfaces;
-using Devart.SytaTor.DataGeneration.Interfaces.Generator;
 using Devart.SytaTor.Oracle;
 using Devart.Shell.Common;
 using DevExpress.Utils.Text;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.SytaTor.DataGeneration.Interfaces;
-using Devart.SytaTor.DataGeneration.Interfaces.Generator;
 using Devart.SytaTor.Oracle;
 using Devart.Shell.Controls;
 using DevExpress.XtraEditors;
